@@ -1,0 +1,23 @@
+using System;
+using System.Timers;
+
+namespace Cysafen.Knight.Core.Database
+{
+    public class KnightTimer
+    {
+        private static readonly global::System.Timers.Timer time = new global::System.Timers.Timer();
+
+        public static void Start()
+        {
+        }
+
+        /// <summary>
+        /// Writes only a fixed line to the console. Start attaches this handler to nothing, so
+        /// nothing here makes it run.
+        /// </summary>
+        public static void time_Elapsed(object sender, global::System.Timers.ElapsedEventArgs e)
+        {
+            global::System.Console.WriteLine("dsadawwww客流将哦上的");
+        }
+    }
+}
