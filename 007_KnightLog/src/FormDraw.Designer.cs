@@ -6,7 +6,6 @@ using System;
 
 namespace KnightLog
 {
-    [ComVisible(false)]
     partial class FormDraw : System.Windows.Forms.Form
     {
         /// <summary>
