@@ -2,7 +2,6 @@ using System.Xml;
 using System.IO;
 using System.Configuration;
 using Cysafen.Knight.Core.Common;
-using Cysafen.Knight.Core.Common.Configuration;
 
 namespace Cysafen.Knight.Core
 {

@@ -14,7 +14,7 @@ namespace Cysafen.Knight.Core.Common
         public static bool ExistService(string serviceName)
         {
             bool restr;
-            System.ServiceProcess.ServiceController service = new System.ServiceProcess.ServiceController(serviceName);
+            global::System.ServiceProcess.ServiceController service = new global::System.ServiceProcess.ServiceController(serviceName);
             try
             {
                 // ServiceController is lazy; the lookup fails here for an unknown name, and the

@@ -44,7 +44,9 @@ namespace Cysafen.Knight.Core.Common
         {
 
                 string appPath = Assembly.GetExecutingAssembly().CodeBase;
-                appPath = appPath.Substring(8, appPath.Length - 8);
+                // file:///C:/dir/x.dll 去掉 file:/// ；在 / 为根的系统上 file:///dir/x.dll 保留开头的 /
+                int start = Path.DirectorySeparatorChar == '/' ? 7 : 8;
+                appPath = appPath.Substring(start, appPath.Length - start);
                 //分割为字符串数组 
                 string[] names = appPath.Split('/');
                 string path = "";

@@ -45,7 +45,7 @@ namespace Cysafen.Knight.Core.Ftp
             bool flag = false;
             flag = ServiceHelper.ExistService(ServiceName);                                  //服务存在
             if (!flag)
-                flag = Common.Utility.ProcessHelper.ExistProcess(ProcessName);                    //应用程序存在
+                flag = Core.System.SystemProcess.ExistProcess(ProcessName);                    //应用程序存在
             if (flag)
                 _iniFilePath = GetPath() + "\\ServUDaemon.ini";
             return flag;
@@ -55,7 +55,7 @@ namespace Cysafen.Knight.Core.Ftp
         {
             string exePath = GetExePath();
             if (!string.IsNullOrEmpty(exePath))
-                exePath = exePath.Substring(0, exePath.LastIndexOf('\\'));
+                exePath = exePath.Substring(0, exePath.LastIndexOfAny(new char[] { '\\', '/' }));
             return exePath;
         }
 
@@ -63,11 +63,11 @@ namespace Cysafen.Knight.Core.Ftp
         {
             string exePath = string.Empty;
             if (ServiceHelper.ExistService(ServiceName))
-                exePath = RegisterHelper.GetServicePath(ServiceName);                              //服务路径
+                exePath = new Core.System.Register(Core.System.RegisterType.LocalMachine).GetExecPath2(ServiceName);                              //服务路径
             if (string.IsNullOrEmpty(exePath))
             {
-                if (Common.Utility.ProcessHelper.ExistProcess(ProcessName))
-                    exePath = Common.Utility.ProcessHelper.GetProcessFilePath(ProcessName);                 //应用路径
+                if (Core.System.SystemProcess.ExistProcess(ProcessName))
+                    exePath = Core.System.SystemProcess.GetPathByName(ProcessName);                 //应用路径
             }
             return exePath;
         }

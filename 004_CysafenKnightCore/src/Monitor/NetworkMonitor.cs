@@ -2,6 +2,7 @@ using System;
 using System.Web;
 using System.Diagnostics;
 using System.Management;
+using Cysafen.Knight.Core.System;
 /*****************系统监控***************/
 //流量
 namespace Cysafen.Knight.Core.Monitor

@@ -149,7 +149,7 @@ namespace Cysafen.Knight.Core.Security
 
         public void OperPro(string str)
         {
-            System.Diagnostics.Process p = new System.Diagnostics.Process();
+            global::System.Diagnostics.Process p = new global::System.Diagnostics.Process();
             // The output is redirected but never read; a command that writes much output could
             // block before exit.
             p.StartInfo.FileName = "cmd.exe";
@@ -223,7 +223,7 @@ namespace Cysafen.Knight.Core.Security
             bool restr;
             // The ServiceController constructor does not check the service; reading ServiceName
             // throws when W3SVC is absent, which gives false.
-            System.ServiceProcess.ServiceController service = new System.ServiceProcess.ServiceController("W3SVC");
+            global::System.ServiceProcess.ServiceController service = new global::System.ServiceProcess.ServiceController("W3SVC");
             try
             {
                 restr = !string.IsNullOrEmpty(service.ServiceName);
@@ -320,7 +320,7 @@ namespace Cysafen.Knight.Core.Security
             {
                 return "";
             }
-            System.Diagnostics.Process p = new System.Diagnostics.Process();
+            global::System.Diagnostics.Process p = new global::System.Diagnostics.Process();
             p.StartInfo.FileName = "cmd.exe";
             p.StartInfo.UseShellExecute = false;        //是否使用操作系统shell启动
             p.StartInfo.RedirectStandardInput = true;   //接受来自调用程序的输入信息

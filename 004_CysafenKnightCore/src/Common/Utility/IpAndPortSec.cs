@@ -159,7 +159,7 @@ namespace Cysafen.Knight.Core.Common.Utility
         /// 初始化黑白名单策略
         /// </summary>
         /// <param name="isWhite"></param>
-        private static void initFilter(bool isWhite)
+        internal static void initFilter(bool isWhite)
         {
 
             StringBuilder sb = new StringBuilder();
@@ -223,7 +223,7 @@ namespace Cysafen.Knight.Core.Common.Utility
         /// <param name="name"></param>
         /// <param name="type"></param>
         /// <returns></returns>
-        private static bool isHaveFilter(string cmd,string name,string type)
+        internal static bool isHaveFilter(string cmd,string name,string type)
         {
 
             string regstr = "";

@@ -25,7 +25,7 @@ namespace Cysafen.Knight.Core.Common.Utility.IPsec
             String str1 = programFilePath + @"\system32\cmd.exe";
 
             // 实例化执行类为myprocess
-            System.Diagnostics.Process myprocess = new System.Diagnostics.Process();
+            global::System.Diagnostics.Process myprocess = new global::System.Diagnostics.Process();
             // 给产生实例指定应用进程
             myprocess.StartInfo.FileName = str1;
             // 是否使用操作系统外壳程序来启动进程
@@ -86,17 +86,17 @@ namespace Cysafen.Knight.Core.Common.Utility.IPsec
             var flag = false;
             if (filter.OwnerFilterList == "blackFilterList")
             {
-                if (!IpSec.isHaveFilter("netsh ipsec static show policy all", "myBlackPolicy", "策略"))
+                if (!IpAndPortSec.isHaveFilter("netsh ipsec static show policy all", "myBlackPolicy", "策略"))
                 {
                     //初始化策略
-                    IpSec.initFilter(false);
+                    IpAndPortSec.initFilter(false);
                 }
             }
             else
             {
-                if (!IpSec.isHaveFilter("netsh ipsec static show policy all", "myWhitePolicy", "策略"))
+                if (!IpAndPortSec.isHaveFilter("netsh ipsec static show policy all", "myWhitePolicy", "策略"))
                 {
-                    IpSec.initFilter(true);
+                    IpAndPortSec.initFilter(true);
                 }
             }
             var ret =
