@@ -55,7 +55,7 @@ namespace Cysafen.Knight.Core.Ftp
         {
             string exePath = GetExePath();
             if (!string.IsNullOrEmpty(exePath))
-                exePath = exePath.Substring(0, exePath.LastIndexOfAny(new char[] { '\\', '/' }));
+                exePath = exePath.Substring(0, exePath.LastIndexOf('\\'));
             return exePath;
         }
 
