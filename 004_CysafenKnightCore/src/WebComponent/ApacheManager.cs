@@ -8,7 +8,6 @@ using System.Management;
 
 using Cysafen.Knight.Core.Common;
 using Cysafen.Knight.Core.System;
-using Cysafen.Knight.Core.Servers;
 using Cysafen.Knight.Core.Files;
 using Cysafen.Knight.Core.Security;
 using Cysafen.Knight.Core.WebComponent;
@@ -1249,6 +1248,21 @@ namespace Cysafen.Knight.Core.WebComponent
 		{
 			// Pausing is handled by WebSiteStatus; this method always throws.
 			throw new Exception("当前服务器不支持暂停站点");
+		}
+
+		/// <summary>
+		/// 站点日志目录
+		/// </summary>
+		/// <param name="name">站点名称</param>
+		/// <returns>ErrorLog所在目录</returns>
+		public string GetLogPath(string name)
+		{
+			WebSiteInfo site = SiteInfo(name);
+			if (site == null || string.IsNullOrEmpty(site.SiteLogDir))
+			{
+				return string.Empty;
+			}
+			return site.SiteLogDir.Substring(0, site.SiteLogDir.LastIndexOf("\\"));
 		}
 
 	}

@@ -623,7 +623,7 @@ namespace Cysafen.Knight.Core.WebComponent
                 container.Properties["FilterPath"][0] = FilterPath;
                 container.Properties["FilterEnabled"][0] = true;
                 container.CommitChanges();
-                var order = System.Convert.ToString(filers.Properties["FilterLoadOrder"].Value);
+                var order = global::System.Convert.ToString(filers.Properties["FilterLoadOrder"].Value);
                 if (string.IsNullOrEmpty(order))
                 {
                     // The load order gets the literal ISAPI_Rewrite appended, whatever FilterName
@@ -825,7 +825,7 @@ namespace Cysafen.Knight.Core.WebComponent
                 siteInfo.BandLimit = long.Parse(PropertyValue(item, "MaxBandwidth").ToString());
                 siteInfo.ConnLimit = long.Parse(PropertyValue(item, "MaxConnections").ToString());
                 siteInfo.IsSingleAppPool = !PropertyValue(item, "AppPoolId").ToString().ToLower().Equals("defaultapppool");
-                siteInfo.NetVer = DotNetAssist.GetSiteAspnetVersion(int.Parse(item.Name));
+                siteInfo.NetVer = DotNetAssist.GetSiteAspNetVersion(int.Parse(item.Name));
                 // Bandwidth and connection limits stored as -1 are read back as uint.MaxValue.
                 // SiteConfig only writes these limits when they are above zero, so a site showing
                 // uint.MaxValue keeps its stored value when saved again.
