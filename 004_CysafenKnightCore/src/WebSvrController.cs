@@ -228,8 +228,8 @@ namespace Cysafen.Knight.Core
                 switch (s)
                 {
                     case "fastcgi":
-                        Common.Command.RunCommand(@"msiexec.exe /i """ + installPath + @"\fastcgi\fcgisetup_1.5_rtw_x86.msi"" /qn");
-                        System.IO.Directory.Delete(installPath + @"\fastcgi", true);
+                        System.Command.RunCommand(@"msiexec.exe /i """ + installPath + @"\fastcgi\fcgisetup_1.5_rtw_x86.msi"" /qn");
+                        global::System.IO.Directory.Delete(installPath + @"\fastcgi", true);
                         break;
 
                     case "PHP":

@@ -1,7 +1,6 @@
 using System;
 using System.DirectoryServices;
 using Cysafen.Knight.Core.Files;
-using Microsoft.Web.Administration;
 using System.Windows.Forms;
 using Cysafen.Knight.Core.Common;
 
@@ -11,12 +10,12 @@ namespace Cysafen.Knight.Core.SoftInstall
     {        
         public EnvironmentSoftUtility()
         {
-            var asm = System.Reflection.Assembly.GetExecutingAssembly();
+            var asm = global::System.Reflection.Assembly.GetExecutingAssembly();
             // The resource name must match the embedded file's namespace path exactly; on a
             // mismatch the stream is null and Load below throws.
-            System.IO.Stream stream = asm.GetManifestResourceStream("Cysafen.Knight.Core.Config.SourceData.xml");
+            global::System.IO.Stream stream = asm.GetManifestResourceStream("Cysafen.Knight.Core.Config.SourceData.xml");
 
-            System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+            global::System.Xml.XmlDocument doc = new global::System.Xml.XmlDocument();
             doc.Load(stream);
             // Set once here, so every lookup reads this in-memory catalogue and never reloads it.
             XmlDoc = doc;
@@ -54,11 +53,11 @@ namespace Cysafen.Knight.Core.SoftInstall
             return GetChildNodeInnertext(node, "InstallArguments");
         }        
 
-        private string GetChildNodeInnertext(System.Xml.XmlNode node, string nodeName)
+        private string GetChildNodeInnertext(global::System.Xml.XmlNode node, string nodeName)
         {
             // The node must not be null: calling a Product* getter with an ID absent from the
             // catalogue throws here, so check NodeExist first.
-            foreach (System.Xml.XmlNode n in node.ChildNodes)
+            foreach (global::System.Xml.XmlNode n in node.ChildNodes)
             {
                 if (n.Name == nodeName)
                     return n.InnerText;
@@ -67,7 +66,7 @@ namespace Cysafen.Knight.Core.SoftInstall
             return string.Empty;
         }
 
-        private System.Xml.XmlNode GetNode(string Name)
+        private global::System.Xml.XmlNode GetNode(string Name)
         {
             return this.Node("Item", "ID", Name);
         }

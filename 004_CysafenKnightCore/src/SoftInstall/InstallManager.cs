@@ -6,11 +6,7 @@ using System.Diagnostics;
 using System.Threading;
 using System.Globalization;
 using Cysafen.Knight.Core;
-using Cysafen.Knight.Core.STFiler;
-using Cysafen.Knight.Core.Param;
 using System.Security.Cryptography.X509Certificates;
-using Cysafen.Knight.Core.Net;
-using Cysafen.Knight.Core.Authenticode;
 using Cysafen.Knight.Core.Common;
 using Cysafen.Knight.Core.System;
 namespace Cysafen.Knight.Core.SoftInstall
