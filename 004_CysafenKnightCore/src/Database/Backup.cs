@@ -8,7 +8,7 @@ using System.Web;
 using System.IO;
 using System.Timers;
 using System.Threading;
-using Cysafen.Knight.Core.Mail;
+using Cysafen.Knight.Core.Files;
 using Cysafen.Knight.Core.KnightConfig;
 using Cysafen.Knight.Core.WebComponent;
 using Cysafen.Knight.Core.Ftp;
@@ -126,7 +126,7 @@ namespace Cysafen.Knight.Core.Database
                      {
                          siteBackupInfo.Command += "\\" + siteBackupInfo.DBName.Substring(siteBackupInfo.DBName.LastIndexOf("\\") + 1) + "_" + DateTime.Now.ToString("yyyy-MM-dd_HHmmss") + ".zip";
                      }
-                     ZipApp.ZipFileDictory(siteBackupInfo.DBName, siteBackupInfo.Command, null);
+                     ZipApp.Zip(siteBackupInfo.DBName, siteBackupInfo.Command, null);
                      break;
              }
              siteBackupInfo.IsBackUp = 2;
@@ -282,7 +282,7 @@ namespace Cysafen.Knight.Core.Database
                          string foler = Path.GetFileName(info.Name);
                          string bakpath = info.Name+"\\"+foler+".zip";
                          string bakpath2 = info.Name +".zip";
-                         if (ZipApp.ZipFileDictory(info.Name, bakpath2, "") && info.BackupAIP == address.ToString())
+                         if (ZipApp.Zip(info.Name, bakpath2, "") && info.BackupAIP == address.ToString())
                          {
                              string str = HttpUtility.UrlEncode(Convert.ToBase64String(Encoding.UTF8.GetBytes(KnightBack.jiami.RsaEncryt(info.UserName + ":" + info.Password))));
                              str = "ty=" + str;

@@ -242,7 +242,7 @@ namespace Cysafen.Knight.Core.Database
         /// </summary>
         /// <param name="command"></param>
         /// <param name="connection"></param>
-        protected static void PrepareCommand(DbCommand command, DbConnection connection)
+        protected static DbCommand PrepareCommand(DbCommand command, DbConnection connection)
         {
             if (command == null)
             {
@@ -253,6 +253,7 @@ namespace Cysafen.Knight.Core.Database
                 throw new ArgumentNullException("connection");
             }
             command.Connection = connection;
+            return command;
         }
 
         /// <summary>

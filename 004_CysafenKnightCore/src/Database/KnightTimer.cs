@@ -9,6 +9,14 @@ namespace Cysafen.Knight.Core.Database
 
         public static void Start()
         {
+            if (time.Enabled)
+            {
+                return;
+            }
+            // 每分钟检查一次定时备份和双机备份任务
+            time.Interval = 60000;
+            time.Elapsed += new global::System.Timers.ElapsedEventHandler(Backup.time_Elapsed);
+            time.Start();
         }
 
         /// <summary>

@@ -8,6 +8,7 @@ using Microsoft.Win32;
 using System.Web;
 using Cysafen.Knight.Entity;
 using Cysafen.Knight.Core.Common;
+using Cysafen.Knight.Core.Files;
 
 namespace Cysafen.Knight.Core.Database
 {
@@ -109,7 +110,7 @@ namespace Cysafen.Knight.Core.Database
 		}
 		public static  ArrayList GetServerList()
 		{
-			System.Data.Sql.SqlDataSourceEnumerator instance=System.Data.Sql.SqlDataSourceEnumerator.Instance;
+			global::System.Data.Sql.SqlDataSourceEnumerator instance=global::System.Data.Sql.SqlDataSourceEnumerator.Instance;
 			DataTable dt=instance.GetDataSources();
 			ArrayList arr=new ArrayList();
 			for(int i=0;i<dt.Rows.Count;i++)
@@ -150,8 +151,8 @@ namespace Cysafen.Knight.Core.Database
 		}
 		public static bool checkServerExists(string servicename)
 		{
-			System.ServiceProcess.ServiceController[] svrs=System.ServiceProcess.ServiceController.GetServices();
-			foreach(System.ServiceProcess.ServiceController svr in svrs)
+			global::System.ServiceProcess.ServiceController[] svrs=global::System.ServiceProcess.ServiceController.GetServices();
+			foreach(global::System.ServiceProcess.ServiceController svr in svrs)
 			{
 				if(svr.ServiceName.IndexOf(servicename,StringComparison.OrdinalIgnoreCase)==0)
 				{
@@ -874,7 +875,7 @@ namespace Cysafen.Knight.Core.Database
 		{
 			XmlDocument doc=new XmlDocument();
 			string path=cfgPath+@"\myconfig.xml";
-			if (System.IO.File.Exists(path))
+			if (global::System.IO.File.Exists(path))
 				doc.Load(path);
 			else
 			{					
@@ -913,16 +914,16 @@ namespace Cysafen.Knight.Core.Database
 		{
 			if(strsort=="file")
 			{
-				if(System.IO.File.Exists(file))
+				if(global::System.IO.File.Exists(file))
 				{
-					System.IO.File.Delete(file);
+					global::System.IO.File.Delete(file);
 				}
 			}
 			else if(strsort=="directory")
 			{
-				if(System.IO.Directory.Exists(file))
+				if(global::System.IO.Directory.Exists(file))
 				{
-					System.IO.Directory.Delete(file);
+					global::System.IO.Directory.Delete(file);
 				}
 			}
 		}
@@ -1033,7 +1034,7 @@ namespace Cysafen.Knight.Core.Database
 			}
 			else
 			{
-				System.Windows.Forms.MessageBox.Show("该信息不存在！");
+				global::System.Windows.Forms.MessageBox.Show("该信息不存在！");
 			}
 			return bFlag;
 		}
@@ -1067,7 +1068,7 @@ namespace Cysafen.Knight.Core.Database
 		#region 判断目录是否存在
 		public static bool isExistPath(string strpath)
 		{
-			if(!System.IO.Directory.Exists(strpath))
+			if(!global::System.IO.Directory.Exists(strpath))
 				return false;
 			return true;
 		}
@@ -1076,7 +1077,7 @@ namespace Cysafen.Knight.Core.Database
 		public static void writeData(string mystr)
 		{
 			string dbpath=cfgPath+"\\textbook1.txt";
-			System.IO.StreamWriter sw=new System.IO.StreamWriter(dbpath,true);
+			global::System.IO.StreamWriter sw=new global::System.IO.StreamWriter(dbpath,true);
 			sw.Write(mystr);
 			sw.Close();
 		}

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using Cysafen.Knight.Core.Common;
 using Cysafen.Knight.Core.Files;
-using Cysafen.Knight.Core.Zip;
 
 namespace Cysafen.Knight.Core.Database
 {
@@ -11,7 +10,7 @@ namespace Cysafen.Knight.Core.Database
     /// </summary>
     public class UnZipClass
     {
-        static Zip.SevenZipClass myzip = new Zip.SevenZipClass();
+        static Common.SevenZipClass myzip = new Common.SevenZipClass();
         public static void UnZip(string FileToUpZip, string ZipedFolder, string Password)
         {
             if (!File.Exists(FileToUpZip))

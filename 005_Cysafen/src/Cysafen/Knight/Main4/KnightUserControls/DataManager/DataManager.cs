@@ -202,7 +202,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.DataManager
                 {
                     try
                     {
-                        DataSet set = this.Service.Databases(DatabaseType.MsSql);
+                        DataSet set = this.Service.Databases(DatabaseType.MsSQL);
                         if (set.Tables[0].Rows.Count > 0)
                         {
                             foreach (DataRow row in set.Tables[0].Rows)
@@ -253,7 +253,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.DataManager
                 {
                     try
                     {
-                        DataSet set = this.Service.Databases(DatabaseType.MySql);
+                        DataSet set = this.Service.Databases(DatabaseType.MySQL);
                         if (set.Tables[0].Rows.Count > 0)
                         {
                             foreach (DataRow row in set.Tables[0].Rows)
@@ -379,7 +379,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.DataManager
                 string dbName = path.Substring(path.LastIndexOf(@"\") + 1);
                 try
                 {
-                    if (this.Service.DataBaseAttach(DatabaseType.MySql, dbPath, dbName))
+                    if (this.Service.DataBaseAttach(DatabaseType.MySQL, dbPath, dbName))
                     {
                         MessageBox.Show("附加成功！");
                     }
@@ -434,7 +434,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.DataManager
                     dbName = path.Substring(path.LastIndexOf(@"\") + 1, path.LastIndexOf(".") - (path.LastIndexOf(@"\") + 1));
                     try
                     {
-                        if (this.Service.DataBaseAttach(DatabaseType.MsSql, dbPath, dbName))
+                        if (this.Service.DataBaseAttach(DatabaseType.MsSQL, dbPath, dbName))
                         {
                             MessageBox.Show("附加成功！");
                         }
@@ -534,7 +534,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.DataManager
                     {
                         try
                         {
-                            if (this.Service.DataBaseBak(DatabaseType.MsSql, this._DbName, path, isFilePath))
+                            if (this.Service.DataBaseBak(DatabaseType.MsSQL, this._DbName, path, isFilePath))
                             {
                                 MessageBox.Show("备份成功!");
                             }
@@ -578,7 +578,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.DataManager
                     {
                         try
                         {
-                            if (this.Service.DataBaseBak(DatabaseType.MySql, this._DbName, path, isFilePath))
+                            if (this.Service.DataBaseBak(DatabaseType.MySQL, this._DbName, path, isFilePath))
                             {
                                 MessageBox.Show("备份成功");
                             }
@@ -626,7 +626,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.DataManager
         private void btnChangePwd_Click(object sender, EventArgs e)
         {
             string databaseName = string.Empty;
-            DatabaseType mySql = DatabaseType.MySql;
+            DatabaseType mySql = DatabaseType.MySQL;
             // These literals must match the combo items "MySql" and "MsSql" exactly. Renaming an
             // item makes every choice fall through to the empty-name message.
             if ("MySql".Equals(this.cbSelectDB.SelectedItem.ToString()))
@@ -635,7 +635,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.DataManager
                 {
                     databaseName = this.lblMysqlName.Text;
                 }
-                mySql = DatabaseType.MySql;
+                mySql = DatabaseType.MySQL;
             }
             else if ("MsSql".Equals(this.cbSelectDB.SelectedItem.ToString()))
             {
@@ -643,7 +643,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.DataManager
                 {
                     databaseName = this.lblMssqlName.Text;
                 }
-                mySql = DatabaseType.MsSql;
+                mySql = DatabaseType.MsSQL;
             }
             // databaseName is still empty when the active engine's label shows "--".
             if (string.IsNullOrEmpty(databaseName))
@@ -672,7 +672,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.DataManager
                 this._DbName = this.lblMssqlName.Text;
                 try
                 {
-                    if (this.Service.DataBaseZip(DatabaseType.MsSql, this._DbName))
+                    if (this.Service.DataBaseZip(DatabaseType.MsSQL, this._DbName))
                     {
                         MessageBox.Show("压缩成功!");
                     }
@@ -699,7 +699,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.DataManager
                 this._DbName = this.lblMysqlName.Text;
                 try
                 {
-                    if (this.Service.DataBaseZip(DatabaseType.MySql, this._DbName))
+                    if (this.Service.DataBaseZip(DatabaseType.MySQL, this._DbName))
                     {
                         MessageBox.Show("压缩成功!");
                     }
@@ -749,7 +749,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.DataManager
                     {
                         try
                         {
-                            if (this.DbService.ExecSqlFile(DatabaseType.MsSql, this._DbName, sqlFile))
+                            if (this.DbService.ExecSqlFile(DatabaseType.MsSQL, this._DbName, sqlFile))
                             {
                                 MessageBox.Show("执行成功!");
                             }
@@ -791,7 +791,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.DataManager
                     {
                         try
                         {
-                            if (this.Service.ExecSqlFile(DatabaseType.MySql, this._DbName, sqlFile))
+                            if (this.Service.ExecSqlFile(DatabaseType.MySQL, this._DbName, sqlFile))
                             {
                                 MessageBox.Show("执行成功!");
                             }
@@ -826,7 +826,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.DataManager
                 {
                     try
                     {
-                        if (this.Service.DataBaseRecover(DatabaseType.MySql, this._DbName, str))
+                        if (this.Service.DataBaseRecover(DatabaseType.MySQL, this._DbName, str))
                         {
                             MessageBox.Show("还原成功!");
                         }
@@ -858,7 +858,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.DataManager
                 {
                     try
                     {
-                        if (this.Service.DataBaseRecover(DatabaseType.MsSql, this._DbName, str))
+                        if (this.Service.DataBaseRecover(DatabaseType.MsSQL, this._DbName, str))
                         {
                             MessageBox.Show("还原成功!");
                         }
@@ -982,7 +982,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.DataManager
         {
             // The second argument asks the service to start the server. On success the whole
             // screen is reloaded through backgroundWorker1.
-            if (this.Service.DatabaseStatus(DatabaseType.MsSql, true))
+            if (this.Service.DatabaseStatus(DatabaseType.MsSQL, true))
             {
                 MessageBox.Show("启动成功!");
                 this.backgroundWorker1.RunWorkerAsync();
@@ -999,7 +999,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.DataManager
         {
             // Unlike the MSSQL start, this does not reload the list. The user has to rescan or
             // switch engines to see the result.
-            if (this.Service.DatabaseStatus(DatabaseType.MySql, true))
+            if (this.Service.DatabaseStatus(DatabaseType.MySQL, true))
             {
                 MessageBox.Show("启动成功!");
             }
@@ -1118,7 +1118,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.DataManager
             else if (DialogResult.Yes == MessageBox.Show("确定要删除该数据库吗?此操作不可恢复!", "提示", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk))
             {
                 // The label text is passed untrimmed, unlike the "--" test above.
-                if (this.Service.DataBaseDel(DatabaseType.MySql, this.lblMysqlName.Text))
+                if (this.Service.DataBaseDel(DatabaseType.MySQL, this.lblMysqlName.Text))
                 {
                     MessageBox.Show("删除成功!");
                 }
