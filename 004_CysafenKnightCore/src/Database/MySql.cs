@@ -6,7 +6,6 @@ using System.Globalization;
 using System.IO;
 using System.Text;
 using MySql.Data.MySqlClient;
-using Cysafen.Knight.Core.Common;
 using Cysafen.Knight.Core.System;
 
 namespace Cysafen.Knight.Core.Database
@@ -192,7 +191,7 @@ namespace Cysafen.Knight.Core.Database
         {
             if (!reName)
             {
-                BakPath = StringUtility.StringEndWith(BakPath, "\\") + dbNameCrtByDate(DbName) + ".sql";
+                BakPath = Common.StringUtility.StringEndWith(BakPath, "\\") + dbNameCrtByDate(DbName) + ".sql";
             }
             try
             {

@@ -117,7 +117,7 @@ namespace Cysafen.Knight.Core.Files
             {
                 // Whole-file rewrite in the system ANSI code page, unlike the other overloads,
                 // which use the writer's default encoding.
-                StreamWriter sw = new StreamWriter(FileName, false, System.Text.Encoding.Default);
+                StreamWriter sw = new StreamWriter(FileName, false, global::System.Text.Encoding.Default);
                 sw.Write(fileText);
                 sw.Close();
             }
