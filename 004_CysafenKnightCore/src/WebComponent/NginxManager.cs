@@ -481,7 +481,7 @@ namespace Cysafen.Knight.Core.WebComponent
             foreach (string item in SiteNames)
             {
                 string node = item.Replace(".conf", "");
-                AllSites.Add(node.Substring(node.LastIndexOf("\\") + 1));
+                AllSites.Add(node.Substring(node.LastIndexOfAny(new char[] { '\\', '/' }) + 1));
             }
             return AllSites;
         }

@@ -829,12 +829,14 @@ namespace Cysafen.Knight.Core.WebComponent
             if (string.IsNullOrEmpty(targetRow)) return false;
             string targetRow2 = targetRow.Trim();
             bool IsAnnotation = targetRow2.Substring(0, 1).Equals(";");
+            // Already in the wanted state: the row is left as it is.
+            if (Switch != IsAnnotation) return true;
             if (Switch)
             {
                 if (IsAnnotation)
                 {
                     // The "\n" and "\r" are put back so the replacement keeps the surrounding line
-                    // breaks. An already-enabled line is left unchanged.
+                    // breaks.
                     targetRow2 = string.Format("\n{0}\r", targetRow2.Substring(1));
                 }
             }
