@@ -1,7 +1,16 @@
 using System;
 using System.Collections;
+using System.Data.SQLite;
+using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
 using Cysafen.Knight.Core;
+using Cysafen.Knight.Core.Common;
+using Cysafen.Knight.Core.KnightConfig;
+using Cysafen.Knight.Core.SoftInstall;
 using Cysafen.Knight.Core.WebComponent;
 using Cysafen.Knight.Entity;
 using Microsoft.Win32;
@@ -209,6 +218,83 @@ namespace Knight.Tests
             Assert.True(php.PhpExtendSetting(PhpExtend.MySQL, true));
             Assert.True(php.PhpExtendSetting(PhpExtend.MySQL, false));
             Assert.Equal("[PHP]\r\n;extension=php_mysql.dll\r\nfile_uploads = On\r\n", File.ReadAllText(ini));
+        }
+        [Fact]
+        public void ServerPackageIsDownloadedFromItsRowAndUnpackedIntoItsFolder()
+        {
+            // the package: nginx.exe and conf\nginx.conf, packed with 7z
+            string content = Path.Combine(folder, "package");
+            Directory.CreateDirectory(Path.Combine(content, "conf"));
+            File.WriteAllText(Path.Combine(content, "nginx.exe"), "MZ");
+            File.WriteAllText(Path.Combine(content, "conf", "nginx.conf"), "#gzip  on;");
+            ProcessStartInfo pack = new ProcessStartInfo("7z", "a -t7z ../nginx-1.0.0.7z *");
+            pack.WorkingDirectory = content;
+            pack.UseShellExecute = false;
+            pack.RedirectStandardOutput = true;
+            using (Process p = Process.Start(pack)) { p.StandardOutput.ReadToEnd(); p.WaitForExit(); }
+            byte[] archive = File.ReadAllBytes(Path.Combine(folder, "nginx-1.0.0.7z"));
+
+            // a loopback server hands it out
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            HttpListener server = new HttpListener();
+            server.Prefixes.Add(string.Format("http://127.0.0.1:{0}/", port));
+            server.Start();
+            Thread serving = new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                    {
+                        HttpListenerContext context = server.GetContext();
+                        context.Response.ContentLength64 = archive.Length;
+                        context.Response.OutputStream.Write(archive, 0, archive.Length);
+                        context.Response.Close();
+                    }
+                }
+                catch (Exception) { }
+            });
+            serving.IsBackground = true;
+            serving.Start();
+
+            // the Nginx row of EnvironmentSoftList points at it
+            EnvironmentSoftListInfo row = new KnightConfig().GetEnvironmentSoft("Nginx");
+            SqliteHelper.ExecSql("UPDATE EnvironmentSoftList SET SoftUrl=@u WHERE Id=@id",
+                new SQLiteParameter("@u", string.Format("http://127.0.0.1:{0}/Knigth3/nginx-1.0.0.7z", port)), new SQLiteParameter("@id", row.Id));
+            string cache = Path.Combine(StringUtility.GetAppRoot(), "DownloadTemp\\Nginx");
+            string installPath = Path.Combine(folder, "soft");
+            try
+            {
+                if (Directory.Exists(cache)) Directory.Delete(cache, true);
+
+                // the same steps as WebSvrController.InstallSofts, whose service check ends at the host here
+                EnvironmentSoftListInfo info = new KnightConfig().GetEnvironmentSoft("Nginx");
+                Product product = new Product
+                {
+                    ProductName = info.SoftName,
+                    ProductVer = info.SoftVersion,
+                    ProductLink = new Uri(info.SoftUrl),
+                    InstallType = info.SoftInstallType,
+                    InstallArguments = info.SoftInstallArguments,
+                    InstallDir = installPath
+                };
+                Installer installer = (Installer)Activator.CreateInstance(typeof(Installer), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { product }, null);
+                InstallManager manager = new InstallManager();
+                manager.InstallerContexts(new InstallerContext(installer));
+                manager.StartSynchronousInstallation();
+
+                Assert.Equal(InstallationState.InstallCompleted, manager.GlobalState);
+                Assert.Equal("MZ", File.ReadAllText(Path.Combine(installPath, "Nginx", "nginx.exe")));
+                Assert.Equal("#gzip  on;", File.ReadAllText(Path.Combine(installPath, "Nginx", "conf", "nginx.conf")));
+            }
+            finally
+            {
+                SqliteHelper.ExecSql("UPDATE EnvironmentSoftList SET SoftUrl=@u WHERE Id=@id", new SQLiteParameter("@u", row.SoftUrl), new SQLiteParameter("@id", row.Id));
+                server.Stop();
+                if (Directory.Exists(cache)) Directory.Delete(cache, true);
+            }
         }
     }
 }
