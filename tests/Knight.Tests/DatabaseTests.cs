@@ -2,8 +2,10 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Cysafen.Knight.Core;
 using Cysafen.Knight.Core.Database;
+using Cysafen.Knight.Core.KnightConfig;
 using MySql.Data.MySqlClient;
 using Xunit;
 
@@ -88,6 +90,40 @@ namespace Knight.Tests
             finally
             {
                 _Db.ExecQuery("DROP USER '" + user + "'@'localhost'");
+            }
+        }
+
+        [Fact]
+        public void TimedBackupStoredAndRunOnceToABackupFile()
+        {
+            Assert.True(_Db.DataBaseCrt(_DbName, 0, "", 0));
+            Assert.Equal(1, _Db.ExecQuery("CREATE TABLE `" + _DbName + "`.orders(id INT)"));
+            // The task is due in the minute it names.
+            if (DateTime.Now.Second > 50)
+            {
+                Thread.Sleep((61 - DateTime.Now.Second) * 1000);
+            }
+            string name = "timed-" + _DbName;
+            Assert.True(new Backup().InsertBackup(new TimingBackupInfo { Name = name, DBName = _DbName, ExecTime = DateTime.Now.ToString("HH:mm"), State = 0, IsBackUp = 0, BackUpType = 0, DbType = 0, Command = _Dir + Path.DirectorySeparatorChar, LocalBackup = 1 }));
+
+            Backup.time_Elapsed(null, null);
+            KnightConfig config = new KnightConfig();
+            TimingBackupInfo task = config.GetBackUpList().Single(b => b.Name == name);
+            for (int i = 0; i < 100 && task.IsBackUp != 2; i++)
+            {
+                Thread.Sleep(100);
+                task = config.GetBackUpList().Single(b => b.Name == name);
+            }
+            try
+            {
+                Assert.Equal(2, task.IsBackUp);
+                string file = Directory.GetFiles(_Dir, "MYSQL_" + _DbName + "_*.sql").Single();
+                Assert.Equal(file, task.Command);
+                Assert.Contains("CREATE TABLE `orders`", File.ReadAllText(file));
+            }
+            finally
+            {
+                config.DeleteBackup(task.Id);
             }
         }
 
