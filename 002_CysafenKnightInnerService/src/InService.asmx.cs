@@ -2089,7 +2089,7 @@ namespace Cysafen.Knight.InnerService
         public bool MySqlLogin()
         {
             log4.Info("根据mysql配置信息进行登录");
-            return MySql.instance.MySqlLogin();
+            return Cysafen.Knight.Core.Database.MySql.instance.MySqlLogin();
         }
 
         /// <summary>
