@@ -954,7 +954,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.DataManager
 
         private void linklblConnMysql_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            MysqlConfigFrm frm = new MysqlConfigFrm();
+            SysConFrm frm = new SysConFrm();
             if (frm.ShowDialog() == DialogResult.OK)
             {
                 // The list is reloaded only when the configuration dialog returns OK.

@@ -17,7 +17,6 @@ using System.Net.Sockets;
 using System.ServiceProcess;
 using System.Timers;
 using System.Web;
-using ZedGraph;
 
 using Cysafen.Knight.InnerService;
 

@@ -7,8 +7,6 @@ using Cysafen.Knight.WebServicesHelp;
 using System.Threading;
 using Cysafen.Knight.Core;
 using System.IO;
-using Cysafen.Knight.Utility;
-using Cysafen.Knight.Main4.IISManage.WebConfig;
 
 
 namespace Cysafen.Knight.Main4.KnightUserControls.EnvironmentConfig {
@@ -78,31 +76,31 @@ namespace Cysafen.Knight.Main4.KnightUserControls.EnvironmentConfig {
 				// The names passed to SoftsInstall ("MySQL", "PhpMyAdmin") differ from the row
 				// captions and must match those in bgwInstallSoft_DoWork. Every install call here
 				// passes the same 82, so change them together.
-				_Ins.SoftsInstall(WebSvrType.Webserver_Nginx, arySoftNames, _Path, 82, _CheckNginx.GetSoftVersion);
+				_Ins.SoftsInstall(WebSvrType.Nginx, arySoftNames, _Path, 82, new string[] { _CheckNginx.GetSoftVersion });
 			}
 			if(_CheckPHP.Checked) {
 				arySoftNames = new ArrayList();
 				arySoftNames.Add("PHP");
 				_Oper.SetControlTextFun(labStatus, "正在安装PHP...");
-				_Ins.SoftsInstall(WebSvrType.Webserver_Nginx, arySoftNames, _Path, 82, _CheckPHP.GetSoftVersion);
+				_Ins.SoftsInstall(WebSvrType.Nginx, arySoftNames, _Path, 82, new string[] { _CheckPHP.GetSoftVersion });
 			}
 			if(_CheckMySql.Checked) {
 				arySoftNames = new ArrayList();
 				arySoftNames.Add("MySQL");
 				_Oper.SetControlTextFun(labStatus, "正在安装MySql...");
-				_Ins.SoftsInstall(WebSvrType.Webserver_Nginx, arySoftNames, _Path, 82, _CheckMySql.GetSoftVersion);
+				_Ins.SoftsInstall(WebSvrType.Nginx, arySoftNames, _Path, 82, new string[] { _CheckMySql.GetSoftVersion });
 			}
 			if(_CheckFtp.Checked) {
 				arySoftNames = new ArrayList();
 				arySoftNames.Add("Serv-U");
 				_Oper.SetControlTextFun(labStatus, "正在安装Serv-U...");
-				_Ins.SoftsInstall(WebSvrType.Webserver_Nginx, arySoftNames, _Path, 82, _CheckFtp.GetSoftVersion);
+				_Ins.SoftsInstall(WebSvrType.Nginx, arySoftNames, _Path, 82, new string[] { _CheckFtp.GetSoftVersion });
 			}
 			if(_CheckPHPMyadmin.Checked) {
 				arySoftNames = new ArrayList();
 				arySoftNames.Add("PhpMyAdmin");
 				_Oper.SetControlTextFun(labStatus, "正在安装PHPMyAdmin...");
-				_Ins.SoftsInstall(WebSvrType.Webserver_Nginx, arySoftNames, _Path, 82, _CheckPHPMyadmin.GetSoftVersion);
+				_Ins.SoftsInstall(WebSvrType.Nginx, arySoftNames, _Path, 82, new string[] { _CheckPHPMyadmin.GetSoftVersion });
 			}
 			// Cbo and picLoading are left as they are here. The rescan started on completion
 			// re-enables Cbo and hides picLoading.
@@ -119,7 +117,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.EnvironmentConfig {
 		public void GetWebServerStatus(object state) {
 			_Oper.SetControlTextFun(labWebServerOperStatus, "正在获取Nginx服务状态...");
 			_Oper.SetControlEnabledFun(pnlWebServerOper, false);
-			bool b = _Ins.WebSvrStatus(WebSvrType.Webserver_Nginx);
+			bool b = _Ins.WebSvrStatus(WebSvrType.Nginx);
 			if(b) {
 				_Oper.SetControlEnabledFun(btnStart, false);
 				_Oper.SetControlEnabledFun(btnStop, true);
@@ -143,7 +141,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.EnvironmentConfig {
 			if(_BtnServerStatus == 0) {
 				_Oper.SetControlTextFun(labWebServerOperStatus, "正在启动Nginx服务器,请稍等...");
 				// Button states change only on success; a failed start leaves them as they were.
-				if(_Ins.WebSvrStart(WebSvrType.Webserver_Nginx)) {
+				if(_Ins.WebSvrStart(WebSvrType.Nginx)) {
 					_Oper.SetControlEnabledFun(btnStart, false);
 					_Oper.SetControlEnabledFun(btnStop, true);
 					_Oper.SetControlEnabledFun(btnReset, true);
@@ -151,7 +149,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.EnvironmentConfig {
 				}
 			} else if(_BtnServerStatus == 1) {
 				_Oper.SetControlTextFun(labWebServerOperStatus, "正在停止Nginx服务器,请稍等...");
-				if(_Ins.WebSvrStop(WebSvrType.Webserver_Nginx)) {
+				if(_Ins.WebSvrStop(WebSvrType.Nginx)) {
 					_Oper.SetControlEnabledFun(btnStart, true);
 					_Oper.SetControlEnabledFun(btnStop, false);
 					_Oper.SetControlEnabledFun(btnReset, false);
@@ -160,7 +158,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.EnvironmentConfig {
 			} else if(_BtnServerStatus == 2) {
 				_Oper.SetControlTextFun(labWebServerOperStatus, "正在重启Nginx服务器,请稍等...");
 				// A restart keeps the server running, so the buttons need no change.
-				if(_Ins.WebSvrRestart(WebSvrType.Webserver_Nginx)) {
+				if(_Ins.WebSvrRestart(WebSvrType.Nginx)) {
 					MessageBox.Show("重启Nginx服务器成功");
 				}
 			}
@@ -186,7 +184,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.EnvironmentConfig {
 			_Oper.SetControlVisibleFun(picLoading, true);
 			_Oper.SetControlVisibleFun(link_Gzip, false);
 			_Oper.SetControlTextFun(labStatus, "正在检测Nginx是否安装...");
-			_NginxIsInstall = _Ins.WebSvrExist(WebSvrType.Webserver_Nginx);
+			_NginxIsInstall = _Ins.WebSvrExist(WebSvrType.Nginx);
 			if(_CheckNginx == null) {
 				_CheckNginx = new ucCheckConfigItem();
 				_CheckNginx.Location = new Point(40, 0);
@@ -196,7 +194,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.EnvironmentConfig {
 			}
 			string sVer;
 			if(_NginxIsInstall) {
-				sVer = _Ins.WebSvrVer(WebSvrType.Webserver_Nginx);
+				sVer = _Ins.WebSvrVer(WebSvrType.Nginx);
 				_CheckNginx.SetSoftVersion = sVer;
 			} else {
 				_Oper.SetControlVisibleFun(groupBox2, false);
@@ -210,7 +208,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.EnvironmentConfig {
 			//获取服务器
 			ThreadPool.QueueUserWorkItem(GetWebServerStatus);
 			_Oper.SetControlTextFun(labStatus, "正在检测PHP是否安装...");
-			bool bPHP = _Ins.PhpExist(WebSvrType.Webserver_Nginx);
+			bool bPHP = _Ins.PhpExist(WebSvrType.Nginx);
 			if(_CheckPHP == null) {
 				_CheckPHP = new ucCheckConfigItem();
 				_CheckPHP.SetSoftName = "PHP";
@@ -226,7 +224,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.EnvironmentConfig {
 			_CheckPHP.SetSoftStatus = bPHP;
 			_Oper.AddControlFun(pnlCheckResult, _CheckPHP);
 			if(bPHP) {
-				_CheckPHP.SetSoftVersion = _Ins.PhpVersion(WebSvrType.Webserver_Nginx);
+				_CheckPHP.SetSoftVersion = _Ins.PhpVersion(WebSvrType.Nginx);
 				_CheckPHP.SetCustomInstall = false;
 			} else {
 				// When PHP is absent, the row lists the versions it can install and turns on
@@ -273,7 +271,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.EnvironmentConfig {
 			// PHPMyAdmin is probed only when Nginx is installed. Without Nginx it is reported
 			// absent and its link stays hidden.
 			if(_NginxIsInstall) {
-				bPHPMyadmin = _Ins.PhpMyAdminExist(WebSvrType.Webserver_Nginx);
+				bPHPMyadmin = _Ins.PhpMyAdminExist(WebSvrType.Nginx);
 			}
 			if(_CheckPHPMyadmin == null) {
 				_CheckPHPMyadmin = new ucCheckConfigItem();
@@ -470,7 +468,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.EnvironmentConfig {
 			_Oper.SetControlEnabledFun(llbSiteConfig, false);
 			ArrayList ai = new ArrayList();
 			ai.Add(sSoftName);
-			_Ins.SoftsInstall(WebSvrType.Webserver_Nginx, ai, _Path, 82, sVersion);
+			_Ins.SoftsInstall(WebSvrType.Nginx, ai, _Path, 82, new string[] { sVersion });
 			_Oper.SetControlEnabledFun(pnlWebServerOper, true);
 			_Oper.SetControlEnabledFun(pnlCheckResult, true);
 			_Oper.SetControlEnabledFun(llbSiteConfig, true);
@@ -574,7 +572,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.EnvironmentConfig {
 			_Oper.SetControlEnabledFun(llbSiteConfig, false);
 			ArrayList ai = new ArrayList();
 			ai.Add(sSoftName);
-			_Ins.SoftsUnInstall(WebSvrType.Webserver_Nginx, ai, bIsWebserver);
+			_Ins.SoftsUnInstall(WebSvrType.Nginx, ai, bIsWebserver);
 			_Oper.SetControlEnabledFun(pnlWebServerOper, true);
 			_Oper.SetControlEnabledFun(pnlCheckResult, true);
 			_Oper.SetControlEnabledFun(llbSiteConfig, true);
@@ -660,7 +658,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.EnvironmentConfig {
 
 		private void bgwPHPCustomInstall_DoWork(object sender, DoWorkEventArgs e) {
 			// e.Argument is the folder path given to RunWorkerAsync.
-			_Ins.PHPCustomInstall(e.Argument.ToString(), WebSvrType.Webserver_Nginx);
+			_Ins.PHPCustomInstall(e.Argument.ToString(), WebSvrType.Nginx);
 
 		}
 

@@ -9,7 +9,6 @@ using Microsoft.Win32;
 using System.Threading;
 using System.Collections;
 using System.Web;
-using Cysafen.Knight.Control;
 using Cysafen.Knight.InnerService;
 using Cysafen.Knight.WebServicesHelp;
 using Cysafen.Knight.Entity;
