@@ -350,9 +350,9 @@ namespace Cysafen.Knight.InnerService
         /// <returns></returns>
         [SoapHeader("_Uh", Direction = SoapHeaderDirection.In), WebMethod(Description = "获取自动备份列表")]
         [KnightSoapExtension]
-        public IList<TimingBackupInfo> GetBackupList()
+        public List<TimingBackupInfo> GetBackupList()
         {
-            return new KnightConfig().GetBackUpList();
+            return new KnightConfig().GetBackUpList() as List<TimingBackupInfo>;
         }
         /// <summary>
         /// 根据Id更新IsBackup字段为2
@@ -403,14 +403,14 @@ namespace Cysafen.Knight.InnerService
         /// <returns></returns>
         [SoapHeader("_Uh", Direction = SoapHeaderDirection.In), WebMethod(Description = "获取备份文件")]
         [KnightSoapExtension]
-        public IList<TimingBackupInfo> GetBackupInfo(int id)
+        public List<TimingBackupInfo> GetBackupInfo(int id)
         {
             KnightConfig knightConfig = new KnightConfig();
             if (string.IsNullOrEmpty(id.ToString()))
             {
                 return null;
             }
-            return knightConfig.GetSingleInfo(id);
+            return knightConfig.GetSingleInfo(id) as List<TimingBackupInfo>;
         }
         /// <summary>
         /// 获取单个备份文件信息
@@ -507,9 +507,9 @@ namespace Cysafen.Knight.InnerService
         /// </summary>
         [SoapHeader("_Uh", Direction = SoapHeaderDirection.In), WebMethod(Description = "双机备份信息查询")]
         [KnightSoapExtension]
-        public IList<MutualBackupInfo> GetBackTb(int states, bool isBack)
+        public List<MutualBackupInfo> GetBackTb(int states, bool isBack)
         {
-            return new KnightConfig().GetBackTabel(states, isBack);
+            return new KnightConfig().GetBackTabel(states, isBack) as List<MutualBackupInfo>;
         }
 
         /// <summary>

@@ -29,7 +29,6 @@ using Cysafen.Knight.Core.Common.Utility.IPsec;
 using Cysafen.Knight.Entity.IISWebsite;
 using Cysafen.Knight.InnerService.SoapHandler;
 using log4net;
-using Cysafen.Knight.Core.Common.Command;
 using System.Drawing.Drawing2D;
 using Cysafen.Knight.Core.KnightConfig;
 using System.Xml;
@@ -52,7 +51,7 @@ namespace Cysafen.Knight.InnerService
         /// <summary>
         /// Log日志对象
         /// </summary>
-        log4net.ILog log4 = Log.GetInstance(MethodBase.GetCurrentMethod().DeclaringType);
+        log4net.ILog log4 = Core.Log.GetInstance(MethodBase.GetCurrentMethod().DeclaringType);
         IISWebSiteManagement iismgmt = new IISWebSiteManagement();
         private Common _Common;
 
@@ -822,10 +821,10 @@ namespace Cysafen.Knight.InnerService
         [WebMethod(Description = "获取ftp列表")]
         [SoapHeader("_Uh", Direction = SoapHeaderDirection.In)]
         [KnightSoapExtensionAttribute()]
-        public IList<FtpUser> GetFtpList()
+        public List<FtpUser> GetFtpList()
         {
             log4.Info("获取ftp列表");
-            return Cysafen.Knight.Core.Ftp.FtpManager.Instance.GetUser();
+            return Cysafen.Knight.Core.Ftp.FtpManager.Instance.GetUser() as List<FtpUser>;
         }
 
         /// <summary>
@@ -907,10 +906,10 @@ namespace Cysafen.Knight.InnerService
         [WebMethod(Description = "获取Ftp用户列表")]
         [SoapHeader("_Uh", Direction = SoapHeaderDirection.In)]
         [KnightSoapExtensionAttribute()]
-        public IList<FtpUser> GetUser()
+        public List<FtpUser> GetUser()
         {
             log4.Info("获取Ftp用户列表");
-            return Cysafen.Knight.Core.Ftp.FtpManager.Instance.GetUser();
+            return Cysafen.Knight.Core.Ftp.FtpManager.Instance.GetUser() as List<FtpUser>;
         }
 
         /// <summary>
@@ -1893,7 +1892,7 @@ namespace Cysafen.Knight.InnerService
         public bool DataBaseCrt(DatabaseType type, string DbName, int DbSize, string DbPath, int DbLogSize)
         {
             log4.Info("数据库创建");
-            DataBaseController database = DataBaseController.GetInstance(type);
+            Database database = DataBaseController.GetInstance(type);
             return database.DataBaseCrt(DbName, DbSize, DbPath, DbLogSize);
         }
 
@@ -1911,7 +1910,7 @@ namespace Cysafen.Knight.InnerService
         public bool DataBaseBak(DatabaseType type, string DbName, string BakPath, bool reName)
         {
             log4.Info("数据库备份");
-            DataBaseController database = DataBaseController.GetInstance(type);
+            Database database = DataBaseController.GetInstance(type);
             return database.DataBaseBak(DbName, BakPath, reName);
         }
 
@@ -1927,7 +1926,7 @@ namespace Cysafen.Knight.InnerService
         public bool DataBaseDel(DatabaseType type, string DbName)
         {
             log4.Info("数据库删除");
-            DataBaseController database = DataBaseController.GetInstance(type);
+            Database database = DataBaseController.GetInstance(type);
             return database.DataBaseDel(DbName);
         }
 
@@ -1943,7 +1942,7 @@ namespace Cysafen.Knight.InnerService
         public bool DataBaseZip(DatabaseType type, string DbName)
         {
             log4.Info("压缩数据库");
-            DataBaseController database = DataBaseController.GetInstance(type);
+            Database database = DataBaseController.GetInstance(type);
             return database.DataBaseZip(DbName);
         }
 
@@ -1960,7 +1959,7 @@ namespace Cysafen.Knight.InnerService
         public bool DataBaseAttach(DatabaseType type, string dbPath, string dbName)
         {
             log4.Info("附加数据库");
-            DataBaseController database = DataBaseController.GetInstance(type);
+            Database database = DataBaseController.GetInstance(type);
             return database.AttachDatabase(dbPath, dbName);
         }
 
@@ -1977,7 +1976,7 @@ namespace Cysafen.Knight.InnerService
         public bool DataBaseRecover(DatabaseType type, string DbName, string BakPath)
         {
             log4.Info("数据库恢复");
-            DataBaseController database = DataBaseController.GetInstance(type);
+            Database database = DataBaseController.GetInstance(type);
             return database.DataBaseRecover(DbName, BakPath);
         }
 
@@ -1992,7 +1991,7 @@ namespace Cysafen.Knight.InnerService
         public bool DataBaseExists(DatabaseType type, string DbName)
         {
             log4.Info("数据库是否存在");
-            DataBaseController database = DataBaseController.GetInstance(type);
+            Database database = DataBaseController.GetInstance(type);
             return database.DataBaseExists(DbName);
         }
 
@@ -2010,7 +2009,7 @@ namespace Cysafen.Knight.InnerService
         public bool DataBaseUserCrt(DatabaseType type, string User, string Pwd, string dbName)
         {
             log4.Info("创建数据库用户");
-            DataBaseController database = DataBaseController.GetInstance(type);
+            Database database = DataBaseController.GetInstance(type);
             return database.DataBaseUserCrt(User, Pwd, dbName);
         }
 
@@ -2026,7 +2025,7 @@ namespace Cysafen.Knight.InnerService
         public bool ExecNonQuery(DatabaseType type, string SqlQuery)
         {
             log4.Info("执行SQL语句，返回受影响的行");
-            DataBaseController database = DataBaseController.GetInstance(type);
+            Database database = DataBaseController.GetInstance(type);
             int result = database.ExecQuery(SqlQuery);
             return result > -1;
         }
@@ -2043,7 +2042,7 @@ namespace Cysafen.Knight.InnerService
         public DataSet ExecDataSet(DatabaseType type, string SqlQuery)
         {
             log4.Info("执行SQL语句，返回DataSet对象");
-            DataBaseController database = DataBaseController.GetInstance(type);
+            Database database = DataBaseController.GetInstance(type);
             return database.DoExecSql(SqlQuery);
         }
 
@@ -2075,7 +2074,7 @@ namespace Cysafen.Knight.InnerService
         public bool DatabaseStatus(DatabaseType type, bool isRun)
         {
             log4.Info("设置Sql服务的运行状态：启动|停止");
-            DataBaseController database = DataBaseController.GetInstance(type);
+            Database database = DataBaseController.GetInstance(type);
             return database.DatabaseStatus(isRun);
         }
 
@@ -2144,7 +2143,7 @@ namespace Cysafen.Knight.InnerService
         public DataSet Databases(DatabaseType type)
         {
             log4.Info("获取所有数据库列表");
-            DataBaseController database = DataBaseController.GetInstance(type);
+            Database database = DataBaseController.GetInstance(type);
             return database.Databases();
         }
         #endregion

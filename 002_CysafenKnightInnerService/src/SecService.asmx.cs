@@ -15,7 +15,7 @@ namespace Cysafen.Knight.InnerService
     [System.ComponentModel.ToolboxItem(false)]
     public class SecService : System.Web.Services.WebService
     {
-        private ILog log4 = Core.Common.Log.GetInstance(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
+        private ILog log4 = Core.Log.GetInstance(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
         public UserHeader _Uh;
         /// <summary>
         /// 系统目录的权限设置

@@ -41,7 +41,7 @@ namespace Cysafen.Knight.InnerService
         {
             log4.Info("ASP web扩展是否存在");
 
-            WebSvrController websvrobj = new WebSvrController(WebSvrType.iis);
+            WebSvrController websvrobj = new WebSvrController(WebSvrType.IIS);
 
             return websvrobj.WebServer.WebSvcExtExist("Active Server Pages");
         }
@@ -57,7 +57,7 @@ namespace Cysafen.Knight.InnerService
         {
             log4.Info("启用ASP web扩展");
 
-            WebSvrController websvrobj = new WebSvrController(WebSvrType.iis);
+            WebSvrController websvrobj = new WebSvrController(WebSvrType.IIS);
 
             return websvrobj.WebServer.EnableWebSvcExt("Active Server Pages", true);
         }
@@ -73,7 +73,7 @@ namespace Cysafen.Knight.InnerService
         {
             log4.Info("禁用ASP web扩展");
 
-            WebSvrController websvrobj = new WebSvrController(WebSvrType.iis);
+            WebSvrController websvrobj = new WebSvrController(WebSvrType.IIS);
 
             return websvrobj.WebServer.EnableWebSvcExt("Active Server Pages", false);
         }
@@ -89,7 +89,7 @@ namespace Cysafen.Knight.InnerService
         {
             log4.Info("ASP.NET v1.1.4322 web扩展是否存在");
 
-            WebSvrController websvrobj = new WebSvrController(WebSvrType.iis);
+            WebSvrController websvrobj = new WebSvrController(WebSvrType.IIS);
 
             return websvrobj.WebServer.WebSvcExtExist("ASP.NET v1.1.4322");
         }
@@ -105,7 +105,7 @@ namespace Cysafen.Knight.InnerService
         {
             log4.Info("启用ASP.NET v1.1.4322 web扩展");
 
-            WebSvrController websvrobj = new WebSvrController(WebSvrType.iis);
+            WebSvrController websvrobj = new WebSvrController(WebSvrType.IIS);
 
             return websvrobj.WebServer.EnableWebSvcExt("ASP.NET v1.1.4322", true);
         }
@@ -121,7 +121,7 @@ namespace Cysafen.Knight.InnerService
         {
             log4.Info("禁用ASP.NET v1.1.4322 web扩展");
 
-            WebSvrController websvrobj = new WebSvrController(WebSvrType.iis);
+            WebSvrController websvrobj = new WebSvrController(WebSvrType.IIS);
 
             return websvrobj.WebServer.EnableWebSvcExt("ASP.NET v1.1.4322", false);
         }
@@ -137,7 +137,7 @@ namespace Cysafen.Knight.InnerService
         {
             log4.Info("ASP.NET v2.0.50727 web扩展是否存在");
 
-            WebSvrController websvrobj = new WebSvrController(WebSvrType.iis);
+            WebSvrController websvrobj = new WebSvrController(WebSvrType.IIS);
 
             return websvrobj.WebServer.WebSvcExtExist("ASP.NET v2.0.50727");
         }
@@ -153,7 +153,7 @@ namespace Cysafen.Knight.InnerService
         {
             log4.Info("启用ASP.NET v2.0.50727 web扩展");
 
-            WebSvrController websvrobj = new WebSvrController(WebSvrType.iis);
+            WebSvrController websvrobj = new WebSvrController(WebSvrType.IIS);
 
             return websvrobj.WebServer.EnableWebSvcExt("ASP.NET v2.0.50727", true);
         }
@@ -169,7 +169,7 @@ namespace Cysafen.Knight.InnerService
         {
             log4.Info("禁用ASP.NET v2.0.50727 web扩展");
 
-            WebSvrController websvrobj = new WebSvrController(WebSvrType.iis);
+            WebSvrController websvrobj = new WebSvrController(WebSvrType.IIS);
 
             return websvrobj.WebServer.EnableWebSvcExt("ASP.NET v2.0.50727", false);
         }
@@ -185,7 +185,7 @@ namespace Cysafen.Knight.InnerService
         {
             log4.Info("ASP.NET v4.0.30319 web扩展是否存在");
 
-            WebSvrController websvrobj = new WebSvrController(WebSvrType.iis);
+            WebSvrController websvrobj = new WebSvrController(WebSvrType.IIS);
 
             return websvrobj.WebServer.WebSvcExtExist("ASP.NET v4.0.30319");
         }
@@ -201,7 +201,7 @@ namespace Cysafen.Knight.InnerService
         {
             log4.Info("启用ASP.NET v4.0.30319 web扩展");
 
-            WebSvrController websvrobj = new WebSvrController(WebSvrType.iis);
+            WebSvrController websvrobj = new WebSvrController(WebSvrType.IIS);
 
             return websvrobj.WebServer.EnableWebSvcExt("ASP.NET v4.0.30319", true);
         }
@@ -217,7 +217,7 @@ namespace Cysafen.Knight.InnerService
         {
             log4.Info("禁用ASP.NET v4.0.30319 web扩展");
 
-            WebSvrController websvrobj = new WebSvrController(WebSvrType.iis);
+            WebSvrController websvrobj = new WebSvrController(WebSvrType.IIS);
 
             return websvrobj.WebServer.EnableWebSvcExt("ASP.NET v4.0.30319", false);
         }
