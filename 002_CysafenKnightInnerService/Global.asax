@@ -1,1 +1,0 @@
-<%@ Application Language="C#" Inherits="Cysafen.Knight.InnerService.Global" %>
