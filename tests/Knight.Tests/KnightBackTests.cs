@@ -1,0 +1,168 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using KnightBack;
+using Xunit;
+
+namespace Knight.Tests
+{
+    // MonitoringPort keeps its ports in "test.txt" of the current directory, so these tests change it
+    // and run apart from the other collections.
+    [CollectionDefinition("KnightBack", DisableParallelization = true)]
+    public class KnightBackCollection { }
+
+    /// <summary>
+    /// Runs the backup server stand-in (stubs/BackupServer) on a free loopback port with its own folder.
+    /// </summary>
+    public sealed class BackupServerProcess : IDisposable
+    {
+        public readonly int Port;
+        public readonly string Folder;
+        private readonly Process _Process;
+
+        public BackupServerProcess(string folder)
+        {
+            Folder = folder;
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            Port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BackupServer.exe");
+            _Process = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + Port + " \"" + folder + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
+            _Process.BeginOutputReadLine();
+            for (int i = 0; i < 100; i++)
+            {
+                try
+                {
+                    using (TcpClient probe = new TcpClient("127.0.0.1", Port))
+                        return;
+                }
+                catch (SocketException)
+                {
+                    Thread.Sleep(100);
+                }
+            }
+            throw new Exception("backup server stand-in did not start");
+        }
+
+        public void Dispose()
+        {
+            if (!_Process.HasExited)
+                _Process.Kill();
+            _Process.Dispose();
+        }
+    }
+
+    [Collection("KnightBack")]
+    public class KnightBackTests : IDisposable
+    {
+        private readonly string _Dir;
+        private readonly string _OldDir;
+
+        public KnightBackTests()
+        {
+            _Dir = Path.Combine(Path.GetTempPath(), "knightback-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(_Dir);
+            _OldDir = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = _Dir;
+        }
+
+        public void Dispose()
+        {
+            Environment.CurrentDirectory = _OldDir;
+            Directory.Delete(_Dir, true);
+        }
+
+        private static T Field<T>(object form, string name)
+        {
+            return (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+        }
+
+        /// <summary>
+        /// Clicks the button; a message box it opens is closed and its text returned (null when none opened).
+        /// </summary>
+        private static string ClickClosingMessageBox(Button button)
+        {
+            string shown = null;
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
+            timer.Tick += delegate
+            {
+                foreach (Form open in Application.OpenForms)
+                {
+                    if (open.GetType().Name == "MessageBoxForm")
+                    {
+                        shown = open.Text;
+                        open.Close();
+                        timer.Stop();
+                        return;
+                    }
+                }
+            };
+            timer.Start();
+            button.PerformClick();
+            timer.Stop();
+            timer.Dispose();
+            return shown;
+        }
+
+        [Fact]
+        public void MonitoringPort_ListsThe3389ConnectionsOfTheServerAndAddsAPort()
+        {
+            using (BackupServerProcess server = new BackupServerProcess(Path.Combine(_Dir, "server")))
+            using (MonitoringPort form = new MonitoringPort { _Ip = "127.0.0.1", _Port = server.Port.ToString(), _UserName = "admin", _Password = "pwd" })
+            {
+                TcpListener rdp = new TcpListener(IPAddress.Loopback, 3389);
+                rdp.Start();
+                TcpClient client = new TcpClient("127.0.0.1", 3389);
+                TcpClient accepted = rdp.AcceptTcpClient();
+                try
+                {
+                    form.Show();
+                    ListView list = Field<ListView>(form, "listV_Port");
+                    TextBox port = Field<TextBox>(form, "txt_Port");
+                    Button add = Field<Button>(form, "btn_Ok");
+                    LinkLabel refresh = Field<LinkLabel>(form, "linkLabel1");
+
+                    // The first refresh makes the empty port file; a port can only be added after that.
+                    typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.Instance | BindingFlags.NonPublic)
+                        .Invoke(refresh, new object[] { new LinkLabelLinkClickedEventArgs(refresh.Links[0]) });
+                    Assert.True(File.Exists("test.txt"));
+                    Assert.Empty(list.Items);
+
+                    port.Text = "3389";
+                    Assert.Null(ClickClosingMessageBox(add));
+                    Assert.Equal(" 3389", File.ReadAllText("test.txt"));
+
+                    string clientPort = ((IPEndPoint)client.Client.LocalEndPoint).Port.ToString();
+                    ListViewItem row = null;
+                    foreach (ListViewItem item in list.Items)
+                    {
+                        Assert.Equal("3389", item.SubItems[1].Text);
+                        if (item.SubItems[3].Text == clientPort)
+                            row = item;
+                    }
+                    Assert.NotNull(row);
+                    Assert.Equal("127.0.0.1", row.SubItems[0].Text);
+                    Assert.Equal("127.0.0.1", row.SubItems[2].Text);
+                    // The location server can't be reached here: the cell stays empty.
+                    Assert.True(string.IsNullOrEmpty(row.SubItems[4].Text));
+
+                    port.Text = "33a9";
+                    Assert.NotNull(ClickClosingMessageBox(add));
+                    Assert.Equal(" 3389", File.ReadAllText("test.txt"));
+                }
+                finally
+                {
+                    accepted.Close();
+                    client.Close();
+                    rdp.Stop();
+                }
+            }
+        }
+    }
+}
