@@ -16,7 +16,7 @@ namespace Cysafen.Knight.Core.Common
         /// <param name="userName"></param>
         /// <param name="password"></param>
         /// <returns></returns>
-        public static bool CreateUser(string userName, string password, string description)
+        public static bool CreateAccount(string userName, string password, string description)
         {
             try
             {
@@ -75,7 +75,7 @@ namespace Cysafen.Knight.Core.Common
         /// </summary>
         /// <param name="userName"></param>
         /// <returns></returns>
-        public static bool DeleteUser(string userName)
+        public static bool DeleteAccount(string userName)
         {
             try
             {

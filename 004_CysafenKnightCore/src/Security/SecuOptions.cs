@@ -1,6 +1,5 @@
 using System;
 using Microsoft.Win32;
-using Cysafen.Knight.Core.Common;
 using Cysafen.Knight.Core.System;
 
 namespace Cysafen.Knight.Core.Security
@@ -87,7 +86,7 @@ namespace Cysafen.Knight.Core.Security
         public string ServiceStop()
         {
             SetDWord(WorkstationPath, "Start", 4);
-            return ServiceHelper.StopService(WorkstationService).ToString().ToLower();
+            return SystemService.StopService(WorkstationService).ToString().ToLower();
         }
 
         /// <summary>
@@ -96,7 +95,7 @@ namespace Cysafen.Knight.Core.Security
         public string ServiceStart()
         {
             SetDWord(WorkstationPath, "Start", 2);
-            return ServiceHelper.StartService(WorkstationService).ToString().ToLower();
+            return SystemService.StartService(WorkstationService).ToString().ToLower();
         }
 
         private static void SetDWord(string path, string name, int value)

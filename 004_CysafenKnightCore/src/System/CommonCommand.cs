@@ -1,5 +1,7 @@
 using System.ComponentModel;
 using System.Diagnostics;
+using System.Net;
+using System.Net.NetworkInformation;
 
 namespace Cysafen.Knight.Core.System
 {
@@ -22,6 +24,36 @@ namespace Cysafen.Knight.Core.System
         public static bool DeleteService(string serviceName)
         {
             return RunSc("delete \"" + serviceName + "\"");
+        }
+
+        /// <summary>
+        /// 端口是否被占用(TCP监听、TCP连接或UDP监听)
+        /// </summary>
+        public static bool IsPortUsed(int port)
+        {
+            IPGlobalProperties properties = IPGlobalProperties.GetIPGlobalProperties();
+            foreach (IPEndPoint endPoint in properties.GetActiveTcpListeners())
+            {
+                if (endPoint.Port == port)
+                {
+                    return true;
+                }
+            }
+            foreach (TcpConnectionInformation connection in properties.GetActiveTcpConnections())
+            {
+                if (connection.LocalEndPoint.Port == port)
+                {
+                    return true;
+                }
+            }
+            foreach (IPEndPoint endPoint in properties.GetActiveUdpListeners())
+            {
+                if (endPoint.Port == port)
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         /// <summary>

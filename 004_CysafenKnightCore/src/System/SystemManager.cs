@@ -1,4 +1,7 @@
 using System;
+using System.Diagnostics;
+using System.IO;
+using Microsoft.VisualBasic.Devices;
 
 namespace Cysafen.Knight.Core.System
 {
@@ -32,6 +35,36 @@ namespace Cysafen.Knight.Core.System
         public static double UnitConvert(long bytes, DataUnit unit)
         {
             return bytes / Math.Pow(1024, (int)unit);
+        }
+
+        /// <summary>
+        /// 服务器信息
+        /// </summary>
+        public static SystemInformation GetSystemInformation()
+        {
+            SystemInformation info = new SystemInformation();
+            info.MachineName = Environment.MachineName;
+            info.OSVersion = Environment.OSVersion.VersionString;
+            info.Is64Bit = Environment.Is64BitOperatingSystem;
+            info.ProcessorCount = Environment.ProcessorCount;
+            info.ProcessorName = new Register(RegisterType.LocalMachine).GetRegVal(@"HARDWARE\DESCRIPTION\System\CentralProcessor\0", "ProcessorNameString", string.Empty).Trim();
+            info.TotalPhysicalMemory = (long)UnitConvert((long)new ComputerInfo().TotalPhysicalMemory, DataUnit.MegaByte);
+            info.SystemDirectory = Environment.SystemDirectory;
+            info.ClrVersion = Environment.Version.ToString();
+            return info;
+        }
+
+        /// <summary>
+        /// 立即重启系统(shutdown -r)
+        /// </summary>
+        public static void Restart()
+        {
+            Process p = new Process();
+            p.StartInfo.FileName = Path.Combine(Environment.SystemDirectory, "shutdown.exe");
+            p.StartInfo.Arguments = "-r -t 0";
+            p.StartInfo.UseShellExecute = false;
+            p.StartInfo.CreateNoWindow = true;
+            p.Start();
         }
     }
 }

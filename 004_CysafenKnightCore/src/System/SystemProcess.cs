@@ -1,3 +1,5 @@
+using System;
+using System.Collections;
 using System.Diagnostics;
 
 namespace Cysafen.Knight.Core.System
@@ -26,6 +28,51 @@ namespace Cysafen.Knight.Core.System
                 return string.Empty;
             }
             return processes[0].MainModule.FileName;
+        }
+
+        /// <summary>
+        /// 进程列表
+        /// </summary>
+        /// <returns>ProcessInfo 列表</returns>
+        public static ArrayList ProcessList()
+        {
+            ArrayList list = new ArrayList();
+            foreach (Process p in Process.GetProcesses())
+            {
+                try
+                {
+                    ProcessInfo info = new ProcessInfo();
+                    info.Id = p.Id;
+                    info.Name = p.ProcessName;
+                    info.Memory = p.WorkingSet64 / 1024;
+                    info.Threads = p.Threads.Count;
+                    list.Add(info);
+                }
+                catch (InvalidOperationException)
+                {
+                    // 读取期间进程已退出
+                }
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// 结束进程
+        /// </summary>
+        /// <param name="pid">进程ID</param>
+        /// <returns>进程已结束返回true</returns>
+        public static bool Kill(int pid)
+        {
+            try
+            {
+                Process p = Process.GetProcessById(pid);
+                p.Kill();
+                return p.WaitForExit(10000);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
         }
     }
 }

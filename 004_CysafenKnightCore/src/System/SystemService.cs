@@ -1,3 +1,5 @@
+using System.Collections;
+using System.ServiceProcess;
 using Cysafen.Knight.Core.Common;
 
 namespace Cysafen.Knight.Core.System
@@ -33,6 +35,25 @@ namespace Cysafen.Knight.Core.System
         public static bool CanStartService(string serviceName)
         {
             return ServiceHelper.CanStartService(serviceName);
+        }
+
+        /// <summary>
+        /// 服务列表
+        /// </summary>
+        /// <returns>ServiceInfo 列表</returns>
+        public static ArrayList GetServiceList()
+        {
+            ArrayList list = new ArrayList();
+            foreach (ServiceController sc in ServiceController.GetServices())
+            {
+                ServiceInfo info = new ServiceInfo();
+                info.ServiceName = sc.ServiceName;
+                info.DisplayName = sc.DisplayName;
+                info.Status = sc.Status.ToString();
+                list.Add(info);
+                sc.Close();
+            }
+            return list;
         }
     }
 }

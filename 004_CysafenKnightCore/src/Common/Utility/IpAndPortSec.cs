@@ -104,7 +104,7 @@ namespace Cysafen.Knight.Core.Common.Utility
         /// </summary>
         /// <param name="value"></param>
         /// <returns></returns>
-        private static bool isSafeArg(string value)
+        internal static bool isSafeArg(string value)
         {
             // null counts as safe; the set covers cmd operators, quoting, variable expansion and
             // line breaks.
@@ -251,7 +251,7 @@ namespace Cysafen.Knight.Core.Common.Utility
 
         }
 
-        private static List<string> getIpSecInfo(string text,string reg)
+        internal static List<string> getIpSecInfo(string text,string reg)
         {
             List<string> rList=new List<string>();
 
