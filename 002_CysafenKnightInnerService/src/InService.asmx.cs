@@ -2113,7 +2113,7 @@ namespace Cysafen.Knight.InnerService
             confiInfo.Pwd = pwd;
             confiInfo.Port = port;
             confiInfo.NickName = nick;
-            confiInfo.DbType = DatabaseType.MySql;
+            confiInfo.DbType = DatabaseType.MySQL;
             confiInfo.DbName = "";
             return knightConfig.UpdateDb(confiInfo);
         }
