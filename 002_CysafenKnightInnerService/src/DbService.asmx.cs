@@ -134,7 +134,7 @@ namespace Cysafen.Knight.InnerService
             {
                 return false;
             }
-            return MySql.instance.ExistUser(userName);
+            return Cysafen.Knight.Core.Database.MySql.instance.ExistUser(userName);
         }
         /// <summary>
         /// 返回dataTable

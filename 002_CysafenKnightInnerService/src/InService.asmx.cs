@@ -426,7 +426,7 @@ namespace Cysafen.Knight.InnerService
         [WebMethod(Description = "服务器进程列表")]
         [SoapHeader("_Uh", Direction = SoapHeaderDirection.In)]
         [KnightSoapExtensionAttribute()]
-        [System.Xml.Serialization.XmlInclude(typeof(ProcessInfo))]
+        [System.Xml.Serialization.XmlInclude(typeof(Cysafen.Knight.Core.System.ProcessInfo))]
         public ArrayList ProcList()
         {
             log4.Info("服务器进程列表");
@@ -2088,7 +2088,7 @@ namespace Cysafen.Knight.InnerService
         public bool MySqlLogin()
         {
             log4.Info("根据mysql配置信息进行登录");
-            return MySql.instance.MySqlLogin();
+            return Cysafen.Knight.Core.Database.MySql.instance.MySqlLogin();
         }
 
         /// <summary>

@@ -1,0 +1,1 @@
+<%@ Application Language="C#" Inherits="Cysafen.Knight.InnerService.Global" %>
