@@ -1,11 +1,14 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using Cysafen.Knight.Core.KnightConfig;
 using KnightBack;
 using Xunit;
 
@@ -84,19 +87,19 @@ namespace Knight.Tests
         }
 
         /// <summary>
-        /// Clicks the button; a message box it opens is closed and its text returned (null when none opened).
+        /// Clicks the button; a dialog of the given type it opens is closed and returned (null when none opened).
         /// </summary>
-        private static string ClickClosingMessageBox(Button button)
+        private static Form ClickClosingDialog(Button button, string dialogType)
         {
-            string shown = null;
+            Form shown = null;
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
             timer.Tick += delegate
             {
                 foreach (Form open in Application.OpenForms)
                 {
-                    if (open.GetType().Name == "MessageBoxForm")
+                    if (open.GetType().Name == dialogType)
                     {
-                        shown = open.Text;
+                        shown = open;
                         open.Close();
                         timer.Stop();
                         return;
@@ -135,7 +138,7 @@ namespace Knight.Tests
                     Assert.Empty(list.Items);
 
                     port.Text = "3389";
-                    Assert.Null(ClickClosingMessageBox(add));
+                    Assert.Null(ClickClosingDialog(add, "MessageBoxForm"));
                     Assert.Equal(" 3389", File.ReadAllText("test.txt"));
 
                     string clientPort = ((IPEndPoint)client.Client.LocalEndPoint).Port.ToString();
@@ -153,7 +156,7 @@ namespace Knight.Tests
                     Assert.True(string.IsNullOrEmpty(row.SubItems[4].Text));
 
                     port.Text = "33a9";
-                    Assert.NotNull(ClickClosingMessageBox(add));
+                    Assert.NotNull(ClickClosingDialog(add, "MessageBoxForm"));
                     Assert.Equal(" 3389", File.ReadAllText("test.txt"));
                 }
                 finally
@@ -162,6 +165,43 @@ namespace Knight.Tests
                     client.Close();
                     rdp.Stop();
                 }
+            }
+        }
+
+        [Fact]
+        public void ShowBack_AddsATaskAndOpensItsPortWatch()
+        {
+            string path = Path.Combine(_Dir, "site-" + Guid.NewGuid().ToString("N") + ".zip");
+            using (ShowBack form = new ShowBack())
+            {
+                form.Show();
+                Field<TextBox>(form, "txt_Path").Text = path;
+                Field<TextBox>(form, "txt_Ip").Text = "127.0.0.1";
+                Field<TextBox>(form, "txt_Port").Text = "8090";
+                Field<TextBox>(form, "txt_UserName").Text = "backuser";
+                Field<TextBox>(form, "txt_Password").Text = "backpwd";
+                Field<ComboBox>(form, "cmb_Type").SelectedIndex = 2;
+                Field<DateTimePicker>(form, "dtp_ExecTime").Value = new DateTime(2027, 3, 1, 2, 30, 0);
+                Assert.Null(ClickClosingDialog(Field<Button>(form, "btn_Add"), "MessageBoxForm"));
+
+                MutualBackupInfo task = new KnightConfig().GetBackTabel(0, true).Single(b => b.Name == path);
+                Assert.Equal(2, task.BackupType);
+                Assert.Equal("2027-03-01 02:30", task.ExecTime);
+                ListView list = Field<ListView>(form, "listV_Back");
+                ListViewItem row = list.Items.Cast<ListViewItem>().Single(i => i.Text == path);
+                Assert.Equal("一次", row.SubItems[1].Text);
+
+                row.Selected = true;
+                MonitoringPort monitor = (MonitoringPort)ClickClosingDialog(Field<Button>(form, "btn_Monitor"), "MonitoringPort");
+                Assert.NotNull(monitor);
+                Assert.Equal("127.0.0.1", monitor._Ip);
+                Assert.Equal("8090", monitor._Port);
+                Assert.Equal("backuser", monitor._UserName);
+                Assert.Equal("backpwd", monitor._Password);
+
+                Assert.Null(ClickClosingDialog(Field<Button>(form, "btn_Delete"), "MessageBoxForm"));
+                Assert.DoesNotContain(list.Items.Cast<ListViewItem>(), i => i.Text == path);
+                Assert.Null(new KnightConfig().GetBackTabel(0, false)?.SingleOrDefault(b => b.Name == path));
             }
         }
     }
