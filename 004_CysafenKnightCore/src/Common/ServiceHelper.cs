@@ -21,13 +21,23 @@ namespace Cysafen.Knight.Core.Common
                 // catch turns that into false.
                 restr = !string.IsNullOrEmpty(service.ServiceName);
             }
+            catch (NotImplementedException)
+            {
+                // Mono has no service control manager: the service's own key under
+                // SYSTEM\CurrentControlSet\Services (where the SCM keeps it) answers instead.
+                using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Services\" + serviceName))
+                {
+                    restr = key != null;
+                }
+            }
             catch
             {
                 restr = false;
             }
             finally
             {
-                service.Close();
+                // Dispose is what Close does; Mono implements only Dispose.
+                service.Dispose();
             }
             return restr;
         }
