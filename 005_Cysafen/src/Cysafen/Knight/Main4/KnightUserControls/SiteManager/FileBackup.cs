@@ -56,13 +56,20 @@ namespace Cysafen.Knight.Main4.KnightUserControls.SiteManager
             string from = txtFrom.Text.Trim().TrimEnd('\\');
             // 备份文件以文件夹名命名
             string name = from.Substring(from.LastIndexOf('\\') + 1);
-            if (db.fileBak(name, from, txtTo.Text.Trim().TrimEnd('\\')))
+            try
             {
-                MessageBox.Show("备份成功！");
+                if (db.fileBak(name, from, txtTo.Text.Trim().TrimEnd('\\')))
+                {
+                    MessageBox.Show("备份成功！");
+                }
+                else
+                {
+                    MessageBox.Show("备份失败！");
+                }
             }
-            else
+            catch (Exception ex)
             {
-                MessageBox.Show("备份失败！");
+                MessageBox.Show("备份失败，错误信息为:" + ex.Message);
             }
         }
 
