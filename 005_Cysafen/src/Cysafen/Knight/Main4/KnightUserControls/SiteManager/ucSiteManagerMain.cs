@@ -401,9 +401,9 @@ namespace Cysafen.Knight.Main4.KnightUserControls.SiteManager
 
                                 string[] netverList = rs.DotNetVer();
                                 string defaultNetVer = rs.DotNetDefVer();
-                                // Of the three branches, only this one assigns logPath, which
-                                // KnightLog passes to the log analyser. logpath holds the
-                                // displayed log folder and is not passed there.
+                                // The IIS and Apache branches assign logPath, which KnightLog
+                                // passes to the log analyser (Core has no log path for Nginx).
+                                // logpath holds the displayed log folder and is not passed there.
                                 logPath = rs.GetSiteLogPath(info.Name, WebSvrType.IIS);
                                 
                                 if (info.SiteStatus == true)
@@ -456,6 +456,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.SiteManager
 
                                 _Oper.SelectSiteManger(labLog, info.SiteLogDir);
                                 logpath = labLog.Text;
+                                logPath = rs.GetSiteLogPath(info.Name, WebSvrType.Apache);
 
                                 _Oper.fillGroup(groupBox2, domain, info.Domain);
                                 _Oper.fillGroup(groupBox4, detildefault, info.DefDoc);
