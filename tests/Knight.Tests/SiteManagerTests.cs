@@ -8,7 +8,10 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Cysafen.Knight.Core;
+using Cysafen.Knight.Core.Database;
+using Cysafen.Knight.Core.KnightConfig;
 using Cysafen.Knight.Core.WebComponent;
+using Cysafen.Knight.Entity;
 using Cysafen.Knight.Main4.KnightUserControls.SiteManager;
 using Microsoft.Win32;
 using Xunit;
@@ -36,7 +39,9 @@ namespace Knight.Tests
             if (host != null) host.Dispose();
             Registry.LocalMachine.DeleteSubKeyTree(ServicesKey + "Apache2.2", false);
             Registry.LocalMachine.DeleteSubKeyTree(ServicesKey + "nginx", false);
+            Registry.LocalMachine.DeleteSubKeyTree(ServicesKey + "Serv-U", false);
             Directory.Delete(folder, true);
+            if (Directory.Exists(ServU)) Directory.Delete(ServU, true);
         }
 
         private string WriteConfig(string relativePath, params string[] lines)
@@ -109,6 +114,37 @@ namespace Knight.Tests
                 "}");
             SetImagePath("nginx", folder + "\\nginx.exe");
             return conf;
+        }
+
+        /// <summary>
+        /// Serv-U's folder. Core's FtpManager reads its ImagePath once a process, so the folder's
+        /// name is the same in every test.
+        /// </summary>
+        private static readonly string ServU = Path.Combine(Path.GetTempPath(), "knightsite-servu");
+
+        /// <summary>
+        /// ServUDaemon.ini with the user u1, and ServUDaemon.exe (any file with a version) in the
+        /// folder the Serv-U service's ImagePath names.
+        /// </summary>
+        private string ServUDaemon()
+        {
+            Directory.CreateDirectory(ServU);
+            File.Copy(typeof(Assert).Assembly.Location, Path.Combine(ServU, "ServUDaemon.exe"), true);
+            string ini = Path.Combine(ServU, "ServUDaemon.ini");
+            File.WriteAllText(ini, string.Join("\r\n",
+                "[GLOBAL]",
+                "Version=6.4.0.6",
+                "[DOMAINS]",
+                "Domain1=127.0.0.1||21|MyFtpServer|1|0|0",
+                "[Domain1]",
+                "User1=u1|1|0",
+                "[USER=u1|1]",
+                "Password=ab0123456789abcdef0123456789abcdef",
+                "HomeDir=" + folder + "\\ftp1",
+                "Access1=" + folder + "\\ftp1|RWAMLCDP",
+                "DiskQuota=1|104857600|0") + "\r\n");
+            SetImagePath("Serv-U", ServU + "\\ServUDaemon.exe");
+            return ini;
         }
 
         /// <summary>
@@ -416,6 +452,244 @@ namespace Knight.Tests
             Assert.Contains("ServerName a.test", text);
             Assert.Contains("<VirtualHost *:8080>", text);
             Assert.Contains("ServerAlias www.a.test", text);
+        }
+
+        [Fact]
+        public void FtpUsersAreAddedChangedAndDeletedFromTheFtpList()
+        {
+            string ini = ServUDaemon();
+            string home = Directory.CreateDirectory(Path.Combine(folder, "ftp2")).FullName;
+            ucSiteManagerMain screen = Screen();
+            List<string> listed = new List<string>();
+
+            using (Dialogs dialogs = new Dialogs(new Dictionary<string, Action<Form>>
+            {
+                { "FtpList", f =>
+                    {
+                        ListView list = Find<ListView>(f, "lstFtpList");
+                        Press(f, "btnAddFtp");
+                        listed.AddRange(list.Items.Cast<ListViewItem>().Select(i => i.Text));
+                        list.Items.Cast<ListViewItem>().Single(i => i.Text == "u2").Selected = true;
+                        Press(f, "btnUpdateFtp");
+                        list.Items.Cast<ListViewItem>().Single(i => i.Text == "u1").Selected = true;
+                        Press(f, "btnDelFtp");
+                        listed.AddRange(list.Items.Cast<ListViewItem>().Select(i => i.Text + " " + i.SubItems[2].Text));
+                        f.Close();
+                    } },
+                { "FtpAdd", f => { Fill(f, "txtUser", "u2"); Fill(f, "txtPwd", "p2"); Fill(f, "txtQuota", "50"); Fill(f, "txtDir", home); Press(f, "btnOK"); } },
+                { "FtpUpdate", f => { Fill(f, "txtUser", "u3"); Fill(f, "txtPwd", "p3"); Fill(f, "txtQuota", "200"); Press(f, "btnOK"); } }
+            }))
+            {
+                Call(screen, "linklblFtpList_LinkClicked", null, null);
+                Assert.Equal(new[] { "添加成功", "修改成功", "确定要删除该ftp用户", "删除成功" }, dialogs.Messages);
+            }
+
+            Assert.Equal(new[] { "u1", "u2", "u3 200" }, listed);
+            string text = File.ReadAllText(ini);
+            Assert.Contains("[USER=u3|1]", text);
+            Assert.Contains("HomeDir=" + home.Replace("/", "\\"), text);
+            Assert.Contains("DiskQuota=1|209715200|0", text);
+            Assert.DoesNotContain("u1", text);
+        }
+
+        [Fact]
+        public void FtpSettingsAreBackedUpAndRestored()
+        {
+            string ini = ServUDaemon();
+            string saved = File.ReadAllText(ini);
+            string backups = Directory.CreateDirectory(Path.Combine(folder, "bak")).FullName;
+            ucSiteManagerMain screen = Screen();
+
+            using (Dialogs dialogs = new Dialogs())
+            {
+                dialogs.Paths.Enqueue(backups);
+                Click(screen, "btnBackFtp_Click");
+                string backup = Directory.GetFiles(backups).Single();
+                Assert.EndsWith("__FtpBack.fkdb", backup);
+                Assert.Equal(saved, File.ReadAllText(backup));
+
+                File.WriteAllText(ini, "[GLOBAL]\r\n");
+                dialogs.Paths.Enqueue(backup);
+                Click(screen, "btnRestoreFtp_Click");
+                Assert.Equal(new[] { "备份成功!", "确定要还原Ftp吗？此操作不可恢复！", "还原成功!" }, dialogs.Messages);
+            }
+            Assert.Equal(saved, File.ReadAllText(ini));
+        }
+
+        [Fact]
+        public void ApacheAndNginxRewriteIsSwitchedOnForASite()
+        {
+            Apache();
+            string nginxConf = Nginx();
+            WebSiteInfo site = new WebSiteInfo { Name = "n.test", Domain = "n.test", SiteDir = folder + "\\nwww", SiteLogDir = folder + "\\nlogs", DefDoc = "index.html", Port = 8081 };
+            Directory.CreateDirectory(Path.Combine(folder, "nwww"));
+            new WebSiteController(WebSvrType.Nginx).WebSite.WebSiteCrt(site);
+            ucSiteManagerMain screen = Screen();
+
+            using (Dialogs dialogs = new Dialogs())
+            {
+                Select(screen, "Apache", "a.test");
+                Find<RadioButton>(screen, "radbtn_AllSite").Checked = true;
+                Call(screen, "linkSecurity_LinkClicked", null, null);
+
+                Select(screen, "Nginx", "n.test");
+                Find<RadioButton>(screen, "radbtn_AllSite").Checked = true;
+                Call(screen, "linkSecurity_LinkClicked", null, null);
+                Assert.Equal(new[] { "Apache伪静态设置成功！", "Nginx伪静态设置成功！" }, dialogs.Messages);
+            }
+
+            Assert.Contains("\nLoadModule rewrite_module", File.ReadAllText(Path.Combine(folder, "conf", "httpd.conf")));
+            Assert.Contains("gzip  on;", File.ReadAllText(nginxConf));
+            Assert.Contains("rewrite.conf", File.ReadAllText(Path.Combine(folder, "conf", "vhosts", "n.test.conf")));
+            Assert.True(File.Exists(Path.Combine(folder, "nwww", "rewrite.conf")));
+        }
+
+        [Fact]
+        public void TwoMachineBackupLinkOpensShowBack()
+        {
+            ucSiteManagerMain screen = Screen();
+            using (Dialogs dialogs = new Dialogs(new Dictionary<string, Action<Form>> { { "ShowBack", f => f.Close() } }))
+            {
+                Call(screen, "link_BackNest_LinkClicked", null, null);
+                Assert.Equal(new[] { "ShowBack" }, dialogs.Opened);
+            }
+        }
+
+        [Fact]
+        public void FilesChangedTodayAreListedForASite()
+        {
+            Apache();
+            File.WriteAllText(Path.Combine(folder, "www", "index.html"), "new");
+            string old = Path.Combine(folder, "www", "old.html");
+            File.WriteAllText(old, "old");
+            File.SetLastWriteTime(old, DateTime.Today.AddDays(-2));
+            ucSiteManagerMain screen = Screen();
+            List<string> files = new List<string>();
+
+            MouseDown(screen, Root(screen, "Apache").Nodes[0], MouseButtons.Right);
+            using (Dialogs dialogs = new Dialogs(new Dictionary<string, Action<Form>>
+            {
+                { "UpdateSitesInfo", f => { files.AddRange(Find<ListView>(f, "lstFiles").Items.Cast<ListViewItem>().Select(i => Path.GetFileName(i.Text.Replace("\\", "/")))); f.Close(); } }
+            }))
+            {
+                Click(screen, "查询当天修改的网站文件ToolStripMenuItem_Click");
+            }
+            Assert.Equal(new[] { "index.html" }, files);
+        }
+
+        /// <summary>
+        /// The timed backup rows a test added, read back and removed from Knight.cdb.
+        /// </summary>
+        private static List<TimingBackupInfo> TakeTasks(params string[] names)
+        {
+            KnightConfig config = new KnightConfig();
+            List<TimingBackupInfo> tasks = config.GetBackUpList().Where(t => names.Contains(t.Name)).ToList();
+            foreach (TimingBackupInfo task in tasks)
+            {
+                config.DeleteBackup(task.Id);
+            }
+            return tasks;
+        }
+
+        [Fact]
+        public void TimedSiteListAndFtpBackupsAreAddedAndRun()
+        {
+            Apache();
+            string ini = ServUDaemon();
+            string backups = Directory.CreateDirectory(Path.Combine(folder, "bak")).FullName;
+            string siteTask = "site-" + Guid.NewGuid().ToString("N");
+            string ftpTask = "ftp-" + Guid.NewGuid().ToString("N");
+            ucSiteManagerMain screen = Screen();
+            List<TimingBackupInfo> tasks;
+
+            MouseDown(screen, Root(screen, "Apache"), MouseButtons.Right);
+            try
+            {
+                using (Dialogs dialogs = new Dialogs(new Dictionary<string, Action<Form>>
+                {
+                    { "AutoBackSite", f => { Fill(f, "txtName", siteTask); Fill(f, "txtPath", backups); Find<RadioButton>(f, "radWeek").Checked = true; Press(f, "btnOK"); } },
+                    { "AutoBakFtp", f => { Fill(f, "txtName", ftpTask); Fill(f, "txtPath", backups); Press(f, "btnOK"); } }
+                }))
+                {
+                    Click(screen, "定时备份ToolStripMenuItem_Click");
+                    Click(screen, "定时备份FtpToolStripMenuItem_Click");
+                    Assert.Equal(new[] { "定时备份任务添加成功！", "定时备份任务添加成功！" }, dialogs.Messages);
+                }
+            }
+            finally
+            {
+                tasks = TakeTasks(siteTask, ftpTask);
+            }
+
+            TimingBackupInfo site = tasks.Single(t => t.Name == siteTask);
+            Assert.Equal(new object[] { 8, 1, 0, 0 }, new object[] { site.DbType, site.BackUpType, site.State, site.IsBackUp });
+            TimingBackupInfo ftp = tasks.Single(t => t.Name == ftpTask);
+            Assert.Equal(new object[] { 5, 0 }, new object[] { ftp.DbType, ftp.BackUpType });
+
+            // the tasks as the timer runs them
+            Backup.BackupTiming(site);
+            Backup.BackupTiming(ftp);
+            Assert.Equal("a.test", BackSiteInfo.RestoreSiteInfo(Path.Combine(backups, "ApacheWebListBak.db")).Rows[0]["Name"]);
+            Assert.Equal(File.ReadAllText(ini), File.ReadAllText(Path.Combine(backups, "FtpBack.fkdb")));
+        }
+
+        [Fact]
+        public void FolderBackupIsAddedAsATimedTask()
+        {
+            string source = Directory.CreateDirectory(Path.Combine(folder, "data")).FullName;
+            string backups = Directory.CreateDirectory(Path.Combine(folder, "bak")).FullName;
+            string task = "file-" + Guid.NewGuid().ToString("N");
+            ucSiteManagerMain screen = Screen();
+            List<TimingBackupInfo> tasks;
+
+            // (立即备份 zips the folder, then logs it in an Access database through OleDb, which
+            // Mono does not implement: that job ends at the host here.)
+            try
+            {
+                using (Dialogs dialogs = new Dialogs(new Dictionary<string, Action<Form>>
+                {
+                    { "FileBackup", f => { Fill(f, "txtName", task); Fill(f, "txtFrom", source); Fill(f, "txtTo", backups); Press(f, "btnOK"); } }
+                }))
+                {
+                    Call(screen, "linklblFileBak_LinkClicked", null, null);
+                    Assert.Equal(new[] { "定时备份任务添加成功！" }, dialogs.Messages);
+                }
+            }
+            finally
+            {
+                tasks = TakeTasks(task);
+            }
+
+            // what Backup.BackupTiming reads for a folder backup: the folder and where it goes
+            TimingBackupInfo timed = tasks.Single();
+            Assert.Equal(new object[] { 10, source, backups }, new object[] { timed.DbType, timed.DBName, timed.Command });
+        }
+
+        [Fact]
+        public void LogAnalysisRunsKnightLogForTheSitesLogFolder()
+        {
+            Apache();
+            ucSiteManagerMain screen = Screen();
+            Select(screen, "Apache", "a.test");
+
+            // KnightLog.exe where the handler looks for it (the application folder) is a script
+            // that records its arguments; the analyser itself has its own tests.
+            string exe = AppDomain.CurrentDomain.BaseDirectory + "KnightLog.exe";
+            string record = Path.Combine(folder, "args.txt");
+            byte[] kept = File.Exists(exe) ? File.ReadAllBytes(exe) : null;
+            File.WriteAllText(exe, "#!/bin/sh\nprintf '%s\\n' \"$@\" > '" + record + ".tmp'\nmv '" + record + ".tmp' '" + record + "'\n");
+            try
+            {
+                Process.Start("chmod", "+x \"" + exe + "\"").WaitForExit();
+                MouseDown(screen, Root(screen, "Apache").Nodes[0], MouseButtons.Right);
+                Click(screen, "日志分析ToolStripMenuItem_Click");
+                WaitFor(() => File.Exists(record));
+            }
+            finally
+            {
+                if (kept != null) File.WriteAllBytes(exe, kept); else File.Delete(exe);
+            }
+            Assert.Equal(new[] { "-path", folder.Replace("/", "\\") + "\\logs" }, File.ReadAllLines(record));
         }
     }
 }
