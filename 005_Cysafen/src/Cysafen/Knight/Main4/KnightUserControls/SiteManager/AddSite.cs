@@ -107,12 +107,6 @@ namespace Cysafen.Knight.Main4.KnightUserControls.SiteManager
                     return;
                 }
             }
-            if (rs.SiteExist(SvrType, name))
-            {
-                MessageBox.Show("此站点已存在！");
-                return;
-            }
-
             WebSiteInfo site = new WebSiteInfo();
             site.Name = name;
             site.Domain = txtDomain.Text.Trim() == "" ? name : txtDomain.Text.Trim();
@@ -125,6 +119,11 @@ namespace Cysafen.Knight.Main4.KnightUserControls.SiteManager
 
             try
             {
+                if (rs.SiteExist(SvrType, name))
+                {
+                    MessageBox.Show("此站点已存在！");
+                    return;
+                }
                 if (!Directory.Exists(site.SiteDir))
                 {
                     Directory.CreateDirectory(site.SiteDir);
