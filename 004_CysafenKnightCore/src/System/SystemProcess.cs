@@ -60,14 +60,13 @@ namespace Cysafen.Knight.Core.System
         /// 结束进程
         /// </summary>
         /// <param name="pid">进程ID</param>
-        /// <returns>进程已结束返回true</returns>
+        /// <returns>结束成功返回true，没有该进程或无权结束时返回false</returns>
         public static bool Kill(int pid)
         {
             try
             {
-                Process p = Process.GetProcessById(pid);
-                p.Kill();
-                return p.WaitForExit(10000);
+                Process.GetProcessById(pid).Kill();
+                return true;
             }
             catch (Exception)
             {
