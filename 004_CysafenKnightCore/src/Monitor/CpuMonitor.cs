@@ -16,9 +16,8 @@ namespace Cysafen.Knight.Core.Monitor
 
         public CpuMonitor()
         {
-            // 计数器一直保留，比率计数器第二次读取起才有值
+            // 计数器一直保留：比率计数器第一次读取为0，以后为两次读取之间的值
             cpuCounter = new PerformanceCounter(CategoryName, "% Processor Time", "_Total");
-            cpuCounter.NextValue();
         }
 
         #region Singleton

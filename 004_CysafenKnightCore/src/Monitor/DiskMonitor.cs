@@ -18,10 +18,9 @@ namespace Cysafen.Knight.Core.Monitor
 
         public DiskMonitor()
         {
+            // 计数器一直保留：比率计数器第一次读取为0，以后为两次读取之间的值
             readCounter = new PerformanceCounter(CategoryName, "Disk Read Bytes/sec", InstanceName);
             writeCounter = new PerformanceCounter(CategoryName, "Disk Write Bytes/sec", InstanceName);
-            readCounter.NextValue();
-            writeCounter.NextValue();
         }
 
         #region Singleton
