@@ -2088,7 +2088,7 @@ namespace Cysafen.Knight.InnerService
         public bool MySqlLogin()
         {
             log4.Info("根据mysql配置信息进行登录");
-            return MySql.instance.MySqlLogin();
+            return Cysafen.Knight.Core.Database.MySql.instance.MySqlLogin();
         }
 
         /// <summary>
@@ -2113,7 +2113,7 @@ namespace Cysafen.Knight.InnerService
             confiInfo.Pwd = pwd;
             confiInfo.Port = port;
             confiInfo.NickName = nick;
-            confiInfo.DbType = DatabaseType.MySql;
+            confiInfo.DbType = DatabaseType.MySQL;
             confiInfo.DbName = "";
             return knightConfig.UpdateDb(confiInfo);
         }
