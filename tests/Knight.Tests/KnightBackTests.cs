@@ -8,6 +8,7 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using Cysafen.Knight.Core.Database;
 using Cysafen.Knight.Core.KnightConfig;
 using KnightBack;
 using Xunit;
@@ -202,6 +203,50 @@ namespace Knight.Tests
                 Assert.Null(ClickClosingDialog(Field<Button>(form, "btn_Delete"), "MessageBoxForm"));
                 Assert.DoesNotContain(list.Items.Cast<ListViewItem>(), i => i.Text == path);
                 Assert.Null(new KnightConfig().GetBackTabel(0, false)?.SingleOrDefault(b => b.Name == path));
+            }
+        }
+
+        [Fact]
+        public void MutualBackup_RunsOnceAndItsFileReachesTheServer()
+        {
+            // A .zip task is sent as it is (a folder is zipped first, and ZipApp logs that in an
+            // Access database: Jet is Windows only).
+            string site = Path.Combine(_Dir, "site" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".zip");
+            byte[] data = new byte[50000];
+            new Random(3).NextBytes(data);
+            File.WriteAllBytes(site, data);
+            using (BackupServerProcess server = new BackupServerProcess(Path.Combine(_Dir, "server")))
+            {
+                // The task runs in the minute of its ExecTime: don't start it at the end of one.
+                if (DateTime.Now.Second >= 55)
+                    Thread.Sleep(6000);
+                KnightConfig config = new KnightConfig();
+                Assert.True(config.InsertMutualBack(new MutualBackupInfo
+                {
+                    Name = site,
+                    BackupType = 0,
+                    BackupAIP = Dns.Resolve(Dns.GetHostName()).AddressList[0].ToString(),
+                    BackupBIP = "127.0.0.1",
+                    Port = server.Port,
+                    UserName = "backuser",
+                    Password = "backpwd",
+                    ExecTime = DateTime.Now.ToString("HH:mm"),
+                    State = 0
+                }));
+                MutualBackupInfo task = config.GetBackTabel(0, true).Single(b => b.Name == site);
+                try
+                {
+                    Backup.BackupFile();
+                    string stored = Path.Combine(server.Folder, Path.GetFileName(site));
+                    for (int i = 0; i < 150 && config.GetBackTabel(0, true)?.SingleOrDefault(b => b.Id == task.Id) != null; i++)
+                        Thread.Sleep(100);
+                    Assert.Null(config.GetBackTabel(0, true)?.SingleOrDefault(b => b.Id == task.Id));
+                    Assert.Equal(data, File.ReadAllBytes(stored));
+                }
+                finally
+                {
+                    config.DeleteMutualBackup(task.Id);
+                }
             }
         }
     }
