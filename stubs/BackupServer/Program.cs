@@ -57,8 +57,7 @@ namespace BackupServer
             Console.WriteLine("{0} {1}", request.HttpMethod, request.Url.AbsolutePath);
             if (page == "servermonitor.aspx")
             {
-                string ty = HttpUtility.ParseQueryString(ReadText(request))["ty"];
-                Write(context.Response, "text/xml", Encoding.UTF8.GetBytes(Monitor(!string.IsNullOrEmpty(ty))));
+                Write(context.Response, "text/xml", Encoding.UTF8.GetBytes(Monitor()));
             }
             else if (page == "mutualbackup2.aspx" && request.ContentType != null && request.ContentType.StartsWith("multipart/form-data"))
             {
@@ -86,32 +85,29 @@ namespace BackupServer
         /// /ServerMonitor/Status, then one SocketList/SocketInfo per local port holding a MonitorList
         /// (AIP, APort: this end; BIP, BPort: the other end) per connection.
         /// </summary>
-        static string Monitor(bool status)
+        static string Monitor()
         {
             XmlDocument doc = new XmlDocument();
             XmlElement root = doc.CreateElement("ServerMonitor");
             doc.AppendChild(root);
-            Add(root, "Status", status ? "true" : "false");
+            Add(root, "Status", "true");
             XmlElement socketList = Add(root, "SocketList", null);
-            if (status)
+            foreach (TcpConnectionInformation conn in IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpConnections())
             {
-                foreach (TcpConnectionInformation conn in IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpConnections())
+                if (conn.State == TcpState.Listen)
+                    continue;
+                string port = conn.LocalEndPoint.Port.ToString();
+                XmlElement socketInfo = (XmlElement)socketList.SelectSingleNode("SocketInfo[Port = '" + port + "']");
+                if (socketInfo == null)
                 {
-                    if (conn.State == TcpState.Listen)
-                        continue;
-                    string port = conn.LocalEndPoint.Port.ToString();
-                    XmlElement socketInfo = (XmlElement)socketList.SelectSingleNode("SocketInfo[Port = '" + port + "']");
-                    if (socketInfo == null)
-                    {
-                        socketInfo = Add(socketList, "SocketInfo", null);
-                        Add(socketInfo, "Port", port);
-                    }
-                    XmlElement item = Add(socketInfo, "MonitorList", null);
-                    Add(item, "AIP", conn.LocalEndPoint.Address.ToString());
-                    Add(item, "APort", port);
-                    Add(item, "BIP", conn.RemoteEndPoint.Address.ToString());
-                    Add(item, "BPort", conn.RemoteEndPoint.Port.ToString());
+                    socketInfo = Add(socketList, "SocketInfo", null);
+                    Add(socketInfo, "Port", port);
                 }
+                XmlElement item = Add(socketInfo, "MonitorList", null);
+                Add(item, "AIP", conn.LocalEndPoint.Address.ToString());
+                Add(item, "APort", port);
+                Add(item, "BIP", conn.RemoteEndPoint.Address.ToString());
+                Add(item, "BPort", conn.RemoteEndPoint.Port.ToString());
             }
             return doc.OuterXml;
         }
