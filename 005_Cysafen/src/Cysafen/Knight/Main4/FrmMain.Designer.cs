@@ -49,7 +49,7 @@ namespace Cysafen.Knight.Main4
             this.tabMain.Location = new System.Drawing.Point(0, 0);
             this.tabMain.Name = "tabMain";
             this.tabMain.SelectedIndex = 0;
-            this.tabMain.Size = new System.Drawing.Size(800, 540);
+            this.tabMain.Size = new System.Drawing.Size(792, 540);
             this.tabMain.TabIndex = 0;
             this.tabMain.SelectedIndexChanged += new System.EventHandler(this.tabMain_SelectedIndexChanged);
             // 
@@ -123,7 +123,9 @@ namespace Cysafen.Knight.Main4
             // 
             // FrmMain
             // 
-            this.ClientSize = new System.Drawing.Size(800, 540);
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(792, 540);
             this.Controls.Add(this.tabMain);
             this.Name = "FrmMain";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;

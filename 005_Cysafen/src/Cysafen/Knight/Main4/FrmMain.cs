@@ -78,7 +78,19 @@ namespace Cysafen.Knight.Main4
         private void AddPanel(Control parent, Control panel)
         {
             panel.Dock = DockStyle.Fill;
+            // 面板的后台线程经 InvokeRequired 把界面操作交回界面线程：先在界面线程创建全部子控件的句柄
+            // （Mono 下尚未创建句柄的控件 InvokeRequired 为 false，其句柄会建在后台线程上而无法绘制）
+            CreateHandles(panel);
             parent.Controls.Add(panel);
+        }
+
+        private static void CreateHandles(Control control)
+        {
+            IntPtr handle = control.Handle;
+            foreach (Control child in control.Controls)
+            {
+                CreateHandles(child);
+            }
         }
 
         /// <summary>
