@@ -183,7 +183,7 @@ namespace Cysafen.Knight.Core.WebComponent
 
         public static bool ApacheGzip()
         {
-           ApacheManager a = new ApacheManager();
+            ApacheManager a = ApacheManager.GetInstance(Instance.GetRootPath());
             return a.ApacheGzip();
         }
 
