@@ -114,7 +114,8 @@ namespace Knight.Tests
                 tab.SelectedIndex = 4;
                 Screen<SecurityStrategyUI>(tab.TabPages[4]);
 
-                // the site list of the first screen has come in before the window closes
+                // back on the first screen, its site list has come in before the window closes
+                tab.SelectedIndex = 0;
                 WaitFor(() => Find<GroupBox>(site, "SiteListGroupBox").Visible);
                 form.Close();
             }
