@@ -29,7 +29,6 @@ using Cysafen.Knight.Core.Common.Utility.IPsec;
 using Cysafen.Knight.Entity.IISWebsite;
 using Cysafen.Knight.InnerService.SoapHandler;
 using log4net;
-using Cysafen.Knight.Core.Common.Command;
 using System.Drawing.Drawing2D;
 using Cysafen.Knight.Core.KnightConfig;
 using System.Xml;
@@ -52,7 +51,7 @@ namespace Cysafen.Knight.InnerService
         /// <summary>
         /// Log日志对象
         /// </summary>
-        log4net.ILog log4 = Log.GetInstance(MethodBase.GetCurrentMethod().DeclaringType);
+        log4net.ILog log4 = Core.Log.GetInstance(MethodBase.GetCurrentMethod().DeclaringType);
         IISWebSiteManagement iismgmt = new IISWebSiteManagement();
         private Common _Common;
 
@@ -427,7 +426,7 @@ namespace Cysafen.Knight.InnerService
         [WebMethod(Description = "服务器进程列表")]
         [SoapHeader("_Uh", Direction = SoapHeaderDirection.In)]
         [KnightSoapExtensionAttribute()]
-        [System.Xml.Serialization.XmlInclude(typeof(ProcessInfo))]
+        [System.Xml.Serialization.XmlInclude(typeof(Cysafen.Knight.Core.System.ProcessInfo))]
         public ArrayList ProcList()
         {
             log4.Info("服务器进程列表");
@@ -822,10 +821,10 @@ namespace Cysafen.Knight.InnerService
         [WebMethod(Description = "获取ftp列表")]
         [SoapHeader("_Uh", Direction = SoapHeaderDirection.In)]
         [KnightSoapExtensionAttribute()]
-        public IList<FtpUser> GetFtpList()
+        public List<FtpUser> GetFtpList()
         {
             log4.Info("获取ftp列表");
-            return Cysafen.Knight.Core.Ftp.FtpManager.Instance.GetUser();
+            return Cysafen.Knight.Core.Ftp.FtpManager.Instance.GetUser() as List<FtpUser>;
         }
 
         /// <summary>
@@ -907,10 +906,10 @@ namespace Cysafen.Knight.InnerService
         [WebMethod(Description = "获取Ftp用户列表")]
         [SoapHeader("_Uh", Direction = SoapHeaderDirection.In)]
         [KnightSoapExtensionAttribute()]
-        public IList<FtpUser> GetUser()
+        public List<FtpUser> GetUser()
         {
             log4.Info("获取Ftp用户列表");
-            return Cysafen.Knight.Core.Ftp.FtpManager.Instance.GetUser();
+            return Cysafen.Knight.Core.Ftp.FtpManager.Instance.GetUser() as List<FtpUser>;
         }
 
         /// <summary>
