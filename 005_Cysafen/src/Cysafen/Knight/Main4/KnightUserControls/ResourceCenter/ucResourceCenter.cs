@@ -8,6 +8,8 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Cysafen.Knight.WebServicesHelp;
 using Cysafen.Knight.Collect;
+using Cysafen.Knight.Core;
+using Cysafen.Knight.Core.ResourcesCenter;
 
 
 namespace Cysafen.Knight.Main4.KnightUserControls.ResourceCenter
@@ -36,9 +38,9 @@ namespace Cysafen.Knight.Main4.KnightUserControls.ResourceCenter
         private void backgroundWorker1_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
             InitTabcontrol();
-            if (string.IsNullOrEmpty(DownloadSet.ReadXML("savepath")))
+            if (string.IsNullOrEmpty(DownloadConfigSet.GetDefaultPath()))
             {
-                DownloadSet.InitXML();
+                DownloadConfigSet.SetDefaultPath(AppDomain.CurrentDomain.BaseDirectory + "SoftDownloads");
             }
             _existsState = GetDownloadStateFromIni();
         }
@@ -113,7 +115,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.ResourceCenter
             {
                 return state;
             }
-            string savePath = DownloadSet.ReadXML("savepath");
+            string savePath = DownloadConfigSet.GetDefaultPath();
             if (!savePath.EndsWith("\\")) savePath += "\\";
             StreamReader sr = new StreamReader(iniPath, System.Text.Encoding.Default);
             string x = sr.ReadToEnd();
@@ -127,7 +129,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.ResourceCenter
                 if (!File.Exists(savePath + fileName))
                 {
                     IniFiles ini = new IniFiles(iniPath);
-                    ini.IniWritevalue("Download", key, fileName + "|0");
+                    ini.WriteValue("Download", key, fileName + "|0");
                     continue;
                 }
                 string success = match.Value.Substring(match.Value.IndexOf("|") + 1).Trim();
@@ -177,9 +179,9 @@ namespace Cysafen.Knight.Main4.KnightUserControls.ResourceCenter
 
         public void DoInstall(string ID, string Obj)
         {
-            INIFile inif = new INIFile(string.Format(@"{0}\download.ini", Environment.CurrentDirectory));
-            string savePath = DownloadSet.ReadXML("savepath") != null ? DownloadSet.ReadXML("savepath") : @"C:\Download";
-            string str = inif.IniReadValue("Download", ID);
+            IniFiles inif = new IniFiles(string.Format(@"{0}\download.ini", Environment.CurrentDirectory));
+            string savePath = DownloadConfigSet.GetDefaultPath() != null ? DownloadConfigSet.GetDefaultPath() : @"C:\Download";
+            string str = inif.ReadValue("Download", ID);
             string fileName = string.Empty;
             string path = string.Empty;
             if (!string.IsNullOrEmpty(str))
