@@ -1,11 +1,10 @@
 using System;
 using System.Diagnostics;
-using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using Cysafen.Knight.Core;
-using Cysafen.Knight.Core.KnightConfig;
+using Cysafen.Knight.Core.Database;
 using Cysafen.Knight.Main4;
 using Cysafen.Knight.Main4.KnightUserControls.DataManager;
 using Cysafen.Knight.Main4.KnightUserControls.EnvironmentConfig;
@@ -17,32 +16,18 @@ using Xunit;
 
 namespace Knight.Tests
 {
-    // The client's screens share the registry's service keys and Knight.cdb with other tests:
-    // they run apart from the other collections.
+    // The client's screens read the registry's service keys that other tests write: they run apart
+    // from the other collections.
     [CollectionDefinition("Client", DisableParallelization = true)]
     public class ClientCollection { }
 
     /// <summary>
-    /// The client's main window and its screens under Xvfb, on config files and a MariaDB database
-    /// made for each test.
+    /// The client's main window and its screens under Xvfb.
     /// </summary>
     [Collection("Client")]
-    public class ClientTests : IDisposable
+    public class ClientTests
     {
-        private const string ServicesKey = @"SYSTEM\CurrentControlSet\Services\";
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "knightclient-" + Guid.NewGuid().ToString("N"));
-
-        public ClientTests()
-        {
-            Directory.CreateDirectory(folder);
-        }
-
-        public void Dispose()
-        {
-            Registry.LocalMachine.DeleteSubKeyTree(ServicesKey + "Apache2.2", false);
-            Registry.LocalMachine.DeleteSubKeyTree(ServicesKey + "nginx", false);
-            Directory.Delete(folder, true);
-        }
+        private const string MySqlServiceKey = @"SYSTEM\CurrentControlSet\Services\MySQL";
 
         /// <summary>
         /// Pumps the window's messages until done (the screens load on BackgroundWorkers).
@@ -66,21 +51,6 @@ namespace Knight.Tests
         private static T Screen<T>(TabPage page) where T : Control
         {
             return page.Controls.OfType<T>().Single();
-        }
-
-        private void WriteConfig(string relativePath, params string[] lines)
-        {
-            string path = Path.Combine(folder, relativePath);
-            Directory.CreateDirectory(Path.GetDirectoryName(path));
-            File.WriteAllText(path, string.Join("\r\n", lines) + "\r\n");
-        }
-
-        private static void SetImagePath(string service, string imagePath)
-        {
-            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(ServicesKey + service))
-            {
-                key.SetValue("ImagePath", imagePath, RegistryValueKind.ExpandString);
-            }
         }
 
         [Fact]
@@ -118,6 +88,41 @@ namespace Knight.Tests
                 tab.SelectedIndex = 0;
                 WaitFor(() => Find<GroupBox>(site, "SiteListGroupBox").Visible);
                 form.Close();
+            }
+        }
+
+        [Fact]
+        public void DataManagerListsTheDatabasesOfMariaDb()
+        {
+            // MariaDB of stubs/mariadb/start.sh at the connection Knight.cdb holds; the service
+            // "exists" when its key is under Services (Core's check on Mono)
+            Database db = DataBaseController.GetInstance(DatabaseType.MySQL);
+            string name = "knight_client_" + Guid.NewGuid().ToString("N").Substring(0, 12);
+            bool ownKey = Registry.LocalMachine.OpenSubKey(MySqlServiceKey) == null;
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(MySqlServiceKey))
+            {
+                key.SetValue("ImagePath", "\"C:\\MySQL\\bin\\mysqld\" MySQL", RegistryValueKind.ExpandString);
+            }
+            db.ExecQuery("CREATE DATABASE `" + name + "`");
+            try
+            {
+                using (FrmMain form = new FrmMain())
+                {
+                    form.Show();
+                    Find<TabControl>(form, "tabMain").SelectedIndex = 1;
+                    TreeView list = Find<TreeView>(form, "MySqlList");
+                    WaitFor(() => Find<ComboBox>(form, "cbSelectDB").Enabled && list.Visible);
+                    string[] names = list.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
+                    Assert.Contains(name, names);
+                    Assert.DoesNotContain("mysql", names);
+                    form.Close();
+                }
+            }
+            finally
+            {
+                db.ExecQuery("DROP DATABASE IF EXISTS `" + name + "`");
+                if (ownKey)
+                    Registry.LocalMachine.DeleteSubKeyTree(MySqlServiceKey, false);
             }
         }
     }

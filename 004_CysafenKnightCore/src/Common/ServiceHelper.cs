@@ -216,7 +216,8 @@ namespace Cysafen.Knight.Core.Common
             }
             finally
             {
-                serviceController.Close();
+                // Dispose is what Close does; Mono implements only Dispose.
+                serviceController.Dispose();
             }
             return intRet;
         }
