@@ -12,6 +12,7 @@ using Cysafen.Knight.Core.Database;
 using Cysafen.Knight.Core.KnightConfig;
 using Cysafen.Knight.Core.WebComponent;
 using Cysafen.Knight.Entity;
+using Cysafen.Knight.Main4;
 using Cysafen.Knight.Main4.KnightUserControls.SiteManager;
 using Microsoft.Win32;
 using Xunit;
@@ -177,17 +178,13 @@ namespace Knight.Tests
         }
 
         /// <summary>
-        /// The Site manager as the main window shows it, after its load has filled the tree.
+        /// The Site manager in the main window (its first page), after its load has filled the tree.
         /// </summary>
         private ucSiteManagerMain Screen()
         {
-            host = new Form();
-            ucSiteManagerMain screen = new ucSiteManagerMain();
-            screen.Dock = DockStyle.Fill;
-            // as the main window adds its screens: every child's handle made on the UI thread first
-            CreateHandles(screen);
-            host.Controls.Add(screen);
+            host = new FrmMain();
             host.Show();
+            ucSiteManagerMain screen = Find<TabControl>(host, "tabMain").TabPages[0].Controls.OfType<ucSiteManagerMain>().Single();
             WaitUntilLoaded(screen);
             return screen;
         }
@@ -200,15 +197,6 @@ namespace Knight.Tests
         {
             BackgroundWorker worker = (BackgroundWorker)typeof(ucSiteManagerMain).GetField("backgroundWorker2", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(screen);
             WaitFor(() => !worker.IsBusy && Find<GroupBox>(screen, "SiteListGroupBox").Visible && Find<TreeView>(screen, "SiteListTreeView").Nodes.Count == 3);
-        }
-
-        private static void CreateHandles(Control control)
-        {
-            IntPtr handle = control.Handle;
-            foreach (Control child in control.Controls)
-            {
-                CreateHandles(child);
-            }
         }
 
         private static TreeNode Root(ucSiteManagerMain screen, string server)
