@@ -25,16 +25,24 @@ namespace Cysafen.Knight.Main4.KnightUserControls.SiteManager
                 labCount.Text = "站点目录不存在！";
                 return;
             }
-            foreach (string file in Directory.GetFiles(_SitePath, "*", SearchOption.AllDirectories))
+            try
             {
-                DateTime time = File.GetLastWriteTime(file);
-                if (time.Date == DateTime.Today)
+                foreach (string file in Directory.GetFiles(_SitePath, "*", SearchOption.AllDirectories))
                 {
-                    ListViewItem item = new ListViewItem(new string[] { file, time.ToString("yyyy-MM-dd HH:mm:ss") });
-                    lstFiles.Items.Add(item);
+                    DateTime time = File.GetLastWriteTime(file);
+                    if (time.Date == DateTime.Today)
+                    {
+                        ListViewItem item = new ListViewItem(new string[] { file, time.ToString("yyyy-MM-dd HH:mm:ss") });
+                        lstFiles.Items.Add(item);
+                    }
                 }
+                labCount.Text = "当天修改的文件：" + lstFiles.Items.Count + "个";
             }
-            labCount.Text = "当天修改的文件：" + lstFiles.Items.Count + "个";
+            catch (Exception ex)
+            {
+                // 例如没有权限读取的子目录
+                labCount.Text = "查询失败：" + ex.Message;
+            }
         }
 
         private void btnClose_Click(object sender, EventArgs e)
