@@ -29,6 +29,7 @@ namespace Knight.Tests
         private const string ServicesKey = @"SYSTEM\CurrentControlSet\Services\";
         private readonly string folder = Path.Combine(Path.GetTempPath(), "knightsite-" + Guid.NewGuid().ToString("N"));
         private Form host;
+        private readonly SynchronizationContext context = SynchronizationContext.Current;
 
         public SiteManagerTests()
         {
@@ -38,6 +39,7 @@ namespace Knight.Tests
         public void Dispose()
         {
             if (host != null) host.Dispose();
+            SynchronizationContext.SetSynchronizationContext(context);
             Registry.LocalMachine.DeleteSubKeyTree(ServicesKey + "Apache2.2", false);
             Registry.LocalMachine.DeleteSubKeyTree(ServicesKey + "nginx", false);
             Registry.LocalMachine.DeleteSubKeyTree(ServicesKey + "Serv-U", false);
@@ -182,6 +184,9 @@ namespace Knight.Tests
         /// </summary>
         private ucSiteManagerMain Screen()
         {
+            // as on the program's UI thread (xunit's own context is current here otherwise): the
+            // screen's BackgroundWorkers report back to this thread
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             host = new FrmMain();
             host.Show();
             ucSiteManagerMain screen = Find<TabControl>(host, "tabMain").TabPages[0].Controls.OfType<ucSiteManagerMain>().Single();
