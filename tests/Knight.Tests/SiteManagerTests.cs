@@ -121,9 +121,9 @@ namespace Knight.Tests
 
         /// <summary>
         /// Serv-U's folder. Core's FtpManager reads its ImagePath once a process, so the folder's
-        /// name is the same in every test.
+        /// name is the same in every test of this process.
         /// </summary>
-        private static readonly string ServU = Path.Combine(Path.GetTempPath(), "knightsite-servu");
+        private static readonly string ServU = Path.Combine(Path.GetTempPath(), "knightsite-servu-" + Process.GetCurrentProcess().Id);
 
         /// <summary>
         /// ServUDaemon.ini with the user u1, and ServUDaemon.exe (any file with a version) in the
@@ -185,7 +185,12 @@ namespace Knight.Tests
         private ucSiteManagerMain Screen()
         {
             // as on the program's UI thread (xunit's own context is current here otherwise): the
-            // screen's BackgroundWorkers report back to this thread
+            // screen's BackgroundWorkers report back to this thread. Mono's context posts through
+            // one static control, made on the thread that first used WinForms in this process
+            // (another test class's); it is made again on this one.
+            Control invoke = new Control();
+            invoke.CreateControl();
+            typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, invoke);
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             host = new FrmMain();
             host.Show();
