@@ -340,14 +340,25 @@ namespace Knight.Tests
             ucSiteManagerMain screen = Screen();
             string www = Path.Combine(folder, "nwww");
 
+            // the new site is also noted in the application's Config\SiteManger.xml
+            string noted = XMlManager.SiteManagerPath;
+            string kept = File.Exists(noted) ? File.ReadAllText(noted) : null;
             MouseDown(screen, Root(screen, "Nginx"), MouseButtons.Right);
-            using (Dialogs dialogs = new Dialogs(new Dictionary<string, Action<Form>>
+            try
             {
-                { "AddSite", f => { Fill(f, "txtName", "n.test"); Fill(f, "txtDomain", "www.n.test n.test"); Fill(f, "txtSiteDir", www); Fill(f, "txtPort", "8081"); Fill(f, "txtDefDoc", "index.php"); Press(f, "btnOK"); } }
-            }))
+                using (Dialogs dialogs = new Dialogs(new Dictionary<string, Action<Form>>
+                {
+                    { "AddSite", f => { Fill(f, "txtName", "n.test"); Fill(f, "txtDomain", "www.n.test n.test"); Fill(f, "txtSiteDir", www); Fill(f, "txtPort", "8081"); Fill(f, "txtDefDoc", "index.php"); Press(f, "btnOK"); } }
+                }))
+                {
+                    Click(screen, "toolStripMenuItem1_Click");
+                    Assert.Equal(new[] { "站点创建成功！" }, dialogs.Messages);
+                }
+                Assert.Contains("SiteName=\"n.test\" SiteUrl=\"http://www.n.test:8081\"", File.ReadAllText(noted));
+            }
+            finally
             {
-                Click(screen, "toolStripMenuItem1_Click");
-                Assert.Equal(new[] { "站点创建成功！" }, dialogs.Messages);
+                if (kept != null) File.WriteAllText(noted, kept); else File.Delete(noted);
             }
             WaitUntilLoaded(screen);
 
