@@ -47,7 +47,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.DataManager
         private void frmChangePwd_Load(object sender, EventArgs e)
         {
             DB service = new DB();
-            if (_DBType == DatabaseType.DBMC)
+            if (_DBType == DatabaseType.MySQL)
             {
                 ArrayList Alist = service.GetDbUser(_DBName);
                 if (Alist != null)
