@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Cysafen.Knight.Core;
@@ -13,6 +14,9 @@ using Cysafen.Knight.Main4.KnightUserControls.SecurityStrategy;
 using Cysafen.Knight.Main4.KnightUserControls.SiteManager;
 using Microsoft.Win32;
 using Xunit;
+using Xunit.Sdk;
+
+[assembly: Knight.Tests.ClientThreadAttribute]
 
 namespace Knight.Tests
 {
@@ -20,6 +24,29 @@ namespace Knight.Tests
     // from the other collections.
     [CollectionDefinition("Client", DisableParallelization = true)]
     public class ClientCollection { }
+
+    /// <summary>
+    /// Mono's WindowsFormsSynchronizationContext posts every BackgroundWorker completion to one
+    /// control, made on the first thread that made a control in the process. A test of the Client
+    /// collection makes and pumps its windows on its own thread: before it, that control is made
+    /// anew on this thread.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Assembly)]
+    public class ClientThreadAttribute : BeforeAfterTestAttribute
+    {
+        public override void Before(MethodInfo methodUnderTest)
+        {
+            bool client = methodUnderTest.DeclaringType.GetCustomAttributesData().Any(a =>
+                a.AttributeType == typeof(CollectionAttribute) && "Client".Equals(a.ConstructorArguments[0].Value));
+            FieldInfo field = typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.NonPublic | BindingFlags.Static);
+            if (client && field != null)
+            {
+                Control control = new Control();
+                control.CreateControl();
+                field.SetValue(null, control);
+            }
+        }
+    }
 
     /// <summary>
     /// The client's main window and its screens under Xvfb.
