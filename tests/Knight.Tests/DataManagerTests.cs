@@ -13,6 +13,7 @@ using Cysafen.Knight.Core.Database;
 using Cysafen.Knight.Core.KnightConfig;
 using Cysafen.Knight.Main4;
 using Cysafen.Knight.Main4.KnightUserControls.DataManager;
+using Microsoft.Win32;
 using MySql.Data.MySqlClient;
 using Xunit;
 
@@ -20,13 +21,16 @@ namespace Knight.Tests
 {
     /// <summary>
     /// The Data manager's MySQL jobs, opened from the main window and run through the screen's own
-    /// handlers on a throwaway MariaDB database. Message boxes are answered with their first button
+    /// handlers on a throwaway MariaDB database (the MySQL service "exists" when its key is under
+    /// Services: Core's check on Mono). Message boxes are answered with their first button
     /// (OK / Yes), file and folder dialogs with the next path the test queued, the screen's own
     /// dialogs by the next action the test queued.
     /// </summary>
     [Collection("Client")]
     public class DataManagerTests : IDisposable
     {
+        private const string MySqlServiceKey = @"SYSTEM\CurrentControlSet\Services\MySQL";
+        private readonly bool _OwnKey = Registry.LocalMachine.OpenSubKey(MySqlServiceKey) == null;
         private readonly string _Dir = Path.Combine(Path.GetTempPath(), "knight-dm-" + Guid.NewGuid().ToString("N"));
         private readonly string _DbName = "knight_dm_" + Guid.NewGuid().ToString("N").Substring(0, 12);
         private readonly Database _Db = DataBaseController.GetInstance(DatabaseType.MySQL);
@@ -43,6 +47,10 @@ namespace Knight.Tests
         public DataManagerTests()
         {
             Directory.CreateDirectory(_Dir);
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(MySqlServiceKey))
+            {
+                key.SetValue("ImagePath", "\"C:\\MySQL\\bin\\mysqld\" MySQL", RegistryValueKind.ExpandString);
+            }
             _Timer.Tick += delegate { Answer(); };
             _Timer.Start();
         }
@@ -61,6 +69,10 @@ namespace Knight.Tests
                 _Db.ExecQuery("DROP USER IF EXISTS '" + user + "'@'localhost'");
             }
             Directory.Delete(_Dir, true);
+            if (_OwnKey)
+            {
+                Registry.LocalMachine.DeleteSubKeyTree(MySqlServiceKey, false);
+            }
         }
 
         /// <summary>
@@ -171,17 +183,19 @@ namespace Knight.Tests
             WaitFor(() => !load.IsBusy);
         }
 
+        private string[] Listed()
+        {
+            return Find<TreeView>(_Screen, "MySqlList").Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
+        }
+
         /// <summary>
-        /// Picks the test database in the MySQL tree and waits for its details. The tree's own fill
-        /// stops here at MySQLExist (ServiceController, not implemented on Mono), so the node is
-        /// added as the fill would add it.
+        /// Picks the test database in the MySQL tree and waits for its details.
         /// </summary>
         private void OpenDatabase()
         {
             Open();
             TreeView tree = Find<TreeView>(_Screen, "MySqlList");
-            TreeNode node = tree.Nodes.Add(_DbName);
-            Raise(_Screen, "MySqlList_AfterSelect", new TreeViewEventArgs(node, TreeViewAction.ByMouse));
+            tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == _DbName);
             WaitFor(() => tree.Enabled);
         }
 
@@ -232,16 +246,10 @@ namespace Knight.Tests
                 Find<TextBox>(f, "txtDbPwd").Text = "first'pw";
                 Find<Button>(f, "btnMysqlCrt").PerformClick();
             });
-            try
-            {
-                Raise("btnCrtMysql_Click");
-            }
-            catch (TargetInvocationException e) when (e.InnerException is NotImplementedException)
-            {
-                // the tree's reload after the create stops here at MySQLExist (ServiceController)
-            }
+            Raise("btnCrtMysql_Click");
 
             Assert.Equal(new[] { "创建成功" }, _Messages);
+            Assert.Contains(_DbName, Listed());
             Assert.True(_Db.DataBaseExists(_DbName));
             using (MySqlConnection conn = new MySqlConnection("Server=127.0.0.1;Port=3306;Database=" + _DbName + ";User ID=" + user + ";Password=first'pw"))
             {
