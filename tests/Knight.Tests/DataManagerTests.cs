@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
@@ -387,7 +386,10 @@ namespace Knight.Tests
             Raise("btnChangePwd_Click");
 
             Assert.Equal(new[] { "修改成功" }, _Messages);
-            new MySqlConnection("Server=127.0.0.1;Port=3306;User ID=" + user + ";Password=second'pw").Open();
+            using (MySqlConnection conn = new MySqlConnection("Server=127.0.0.1;Port=3306;User ID=" + user + ";Password=second'pw"))
+            {
+                conn.Open();
+            }
         }
 
         [Fact]
