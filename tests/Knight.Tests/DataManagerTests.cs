@@ -489,20 +489,42 @@ namespace Knight.Tests
         }
 
         [Fact]
-        public void ConnectionSettingsShowTheStoredMySqlConnection()
+        public void ConnectionSettingsShowAndSaveTheMySqlConnection()
         {
             Open();
-            DbConfigInfo stored = new KnightConfig().GetDbConfigInfo(DatabaseType.MySQL);
+            KnightConfig config = new KnightConfig();
+            DbConfigInfo stored = config.GetDbConfigInfo(DatabaseType.MySQL);
             string[] shown = null;
+            bool endedAtServiceStart = false;
             _Dialogs.Enqueue(f =>
             {
                 Find<ComboBox>(f, "comboBox1").SelectedItem = "mysql";
                 shown = new[] { Find<TextBox>(f, "txtServer").Text, Find<TextBox>(f, "txtport").Text, Find<TextBox>(f, "txtUser").Text, Find<TextBox>(f, "txtPsw").Text };
+                try
+                {
+                    Find<Button>(f, "btnOK").PerformClick();
+                }
+                catch (NotImplementedException)
+                {
+                    // the settings are saved, then the MySQL service is started through
+                    // ServiceController, which ends at the host here
+                    endedAtServiceStart = true;
+                }
                 f.Close();
             });
-            Raise(_Screen, "linklblConnMysql_LinkClicked", new LinkLabelLinkClickedEventArgs(null));
+            try
+            {
+                Raise(_Screen, "linklblConnMysql_LinkClicked", new LinkLabelLinkClickedEventArgs(null));
 
-            Assert.Equal(new[] { stored.Server, stored.Port.ToString(), stored.User, stored.Pwd }, shown);
+                Assert.Equal(new[] { stored.Server, stored.Port.ToString(), stored.User, stored.Pwd }, shown);
+                Assert.True(endedAtServiceStart);
+                DbConfigInfo saved = config.GetDbConfigInfo(DatabaseType.MySQL);
+                Assert.Equal(shown, new[] { saved.Server, saved.Port.ToString(), saved.User, saved.Pwd });
+            }
+            finally
+            {
+                config.UpdateDb(stored);
+            }
         }
     }
 }
