@@ -1,6 +1,7 @@
 using System;
 using System.Threading;
 using System.Windows.Forms;
+using Cysafen.Knight.WebServicesHelp;
 
 namespace Cysafen.Knight.Main4
 {
@@ -18,6 +19,8 @@ namespace Cysafen.Knight.Main4
             Application.ThreadException += new ThreadExceptionEventHandler(Application_ThreadException);
             // 报告MAC地址以及机器名到服务端
             ThreadPool.QueueUserWorkItem(delegate { WebServer.Report(); });
+            // 开启定时备份和双机备份
+            new DB().StartBackup();
             Application.Run(new FrmMain());
         }
 
