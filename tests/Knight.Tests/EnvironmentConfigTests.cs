@@ -4,6 +4,9 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Data.SQLite;
+using System.Diagnostics;
+using System.Threading;
+using Cysafen.Knight.Main4;
 using Cysafen.Knight.Core.KnightConfig;
 using Cysafen.Knight.Main4.KnightUserControls.EnvironmentConfig;
 using Microsoft.Win32;
@@ -30,6 +33,7 @@ namespace Knight.Tests
         {
             Registry.LocalMachine.DeleteSubKeyTree(ServicesKey + "Apache2.2", false);
             Registry.LocalMachine.DeleteSubKeyTree(ServicesKey + "nginx", false);
+            Registry.LocalMachine.DeleteSubKeyTree(ServicesKey + "Serv-U", false);
             Directory.Delete(folder, true);
         }
 
@@ -270,6 +274,60 @@ namespace Knight.Tests
                 picked = screen.GetPHPPattern();
                 timer.Dispose();
                 Assert.Equal("ZendServerCE", picked);
+            }
+        }
+
+        [Fact]
+        public void ApacheScanFromTheMainWindowListsEachComponentWithItsVersionAndState()
+        {
+            // the programs' version resources: assemblies of the test output stand in for them
+            string conf = Apache();
+            WriteConfig("bin/httpd.exe");
+            File.Copy(typeof(ZedGraph.ZedGraphControl).Assembly.Location, Path.Combine(folder, "bin", "httpd.exe"), true);
+            WriteConfig("ServUDaemon.exe");
+            File.Copy(typeof(SQLiteConnection).Assembly.Location, Path.Combine(folder, "ServUDaemon.exe"), true);
+            SetImagePath("Serv-U", folder + "\\ServUDaemon.exe");
+            // MySQL's version is what "bin\mysqld --version" prints
+            string mysqld = Path.Combine(folder, "bin", "mysqld");
+            File.WriteAllText(mysqld, "#!/bin/sh\necho 'mysqld  Ver 5.5.62 for Win32 on ia32'\n");
+            Process.Start("chmod", "+x " + mysqld).WaitForExit();
+            WriteConfig("phpMyAdmin/index.php");
+            File.AppendAllText(conf, "Alias /phpadmin \"" + folder + "/phpMyAdmin\"\r\n");
+            object oldMySql;
+            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(ServicesKey + "MySQL"))
+            {
+                oldMySql = key == null ? null : key.GetValue("ImagePath");
+            }
+            SetImagePath("MySQL", "\"" + folder + "\\bin\\mysqld\" MySQL");
+            try
+            {
+                using (FrmMain form = new FrmMain())
+                {
+                    form.Show();
+                    ((TabControl)form.Controls.Find("tabMain", true).Single()).SelectedIndex = 2;
+                    ((ComboBox)form.Controls.Find("cboWebServer", true).Single()).SelectedIndex = 1;
+                    ucApacheEnvironmentConfig screen = form.Controls.Find("pnlEnvironmentConfig", true).Single().Controls.OfType<ucApacheEnvironmentConfig>().Single();
+                    Field<Button>(screen, "btnCheckConfig").PerformClick();
+                    Stopwatch watch = Stopwatch.StartNew();
+                    while (Field<System.ComponentModel.BackgroundWorker>(screen, "bgwCheckConfig").IsBusy || !Field<Button>(screen, "btnReCkeckConfig").Visible)
+                    {
+                        Assert.True(watch.Elapsed < TimeSpan.FromSeconds(60), "timed out");
+                        Application.DoEvents();
+                        Thread.Sleep(20);
+                    }
+                    string[] rows = Field<Panel>(screen, "pnlCheckResult").Controls.OfType<ucCheckConfigItem>()
+                        .Select(r => r.Controls.Find("chkSoft", true)[0].Text + " " + r.GetSoftVersion + " " + r.Controls.Find("labStatus", true)[0].Text).ToArray();
+                    // PHP's LoadModule path is read with a leading blank, which Windows' File.Exists passes over and Mono's does not
+                    Assert.Equal(new[] { "Apache 5.2.1 已安装", "PHP 5.2.17 未安装", "MySql 5.5.62 已安装", "Serv-U 2.0.4 已安装", "PHPMyAdmin 3.3.10 已安装" }, rows);
+                    form.Close();
+                }
+            }
+            finally
+            {
+                if (oldMySql == null)
+                    Registry.LocalMachine.DeleteSubKeyTree(ServicesKey + "MySQL", false);
+                else
+                    SetImagePath("MySQL", (string)oldMySql);
             }
         }
     }
