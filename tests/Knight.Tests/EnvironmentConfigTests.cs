@@ -4,10 +4,16 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Data.SQLite;
+using System.Collections;
 using System.Diagnostics;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using Cysafen.Knight.Main4;
+using Cysafen.Knight.Core;
+using Cysafen.Knight.Core.Common;
 using Cysafen.Knight.Core.KnightConfig;
+using Cysafen.Knight.Entity;
 using Cysafen.Knight.Main4.KnightUserControls.EnvironmentConfig;
 using Microsoft.Win32;
 using Xunit;
@@ -328,6 +334,61 @@ namespace Knight.Tests
                     Registry.LocalMachine.DeleteSubKeyTree(ServicesKey + "MySQL", false);
                 else
                     SetImagePath("MySQL", (string)oldMySql);
+            }
+        }
+
+        [Fact]
+        public void ApachePhpMyAdminIsDownloadedFromItsRowAndUnpackedIntoTheInstallFolder()
+        {
+            Apache();
+            // the package: index.php packed with 7z, handed out by a loopback server
+            string content = Path.Combine(folder, "package");
+            WriteConfig("package/index.php", "<?php");
+            ProcessStartInfo pack = new ProcessStartInfo("7z", "a -t7z ../phpMyAdmin.7z *") { WorkingDirectory = content, UseShellExecute = false, RedirectStandardOutput = true };
+            using (Process p = Process.Start(pack)) { p.StandardOutput.ReadToEnd(); p.WaitForExit(); }
+            byte[] archive = File.ReadAllBytes(Path.Combine(folder, "phpMyAdmin.7z"));
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            HttpListener server = new HttpListener();
+            server.Prefixes.Add(string.Format("http://127.0.0.1:{0}/", port));
+            server.Start();
+            Thread serving = new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                    {
+                        HttpListenerContext context = server.GetContext();
+                        context.Response.ContentLength64 = archive.Length;
+                        context.Response.OutputStream.Write(archive, 0, archive.Length);
+                        context.Response.Close();
+                    }
+                }
+                catch (Exception) { }
+            }) { IsBackground = true };
+            serving.Start();
+
+            // the PhpMyAdmin row of the version the scan lists points at it
+            EnvironmentSoftListInfo row = new KnightConfig().GetEnvironmentSoft("PhpMyAdmin", "3.3.10");
+            SqliteHelper.ExecSql("UPDATE EnvironmentSoftList SET SoftUrl=@u WHERE Id=@id",
+                new SQLiteParameter("@u", string.Format("http://127.0.0.1:{0}/Knigth3/phpMyAdmin.7z", port)), new SQLiteParameter("@id", row.Id));
+            string cache = Path.Combine(StringUtility.GetAppRoot(), "DownloadTemp\\PhpMyAdmin");
+            string installPath = Path.Combine(folder, "soft");
+            try
+            {
+                if (Directory.Exists(cache)) Directory.Delete(cache, true);
+                // as the screen's bgwInstallSoft calls it; after the unpacking, Apache's CanUse test
+                // starts the service through ServiceController, which ends at the host here
+                Assert.Throws<NotImplementedException>(() => new Cysafen.Knight.WebServicesHelp.IS().SoftsInstall(WebSvrType.Apache, new ArrayList { "PhpMyAdmin" }, installPath, 81, new string[] { "3.3.10" }));
+                Assert.Equal("<?php\r\n", File.ReadAllText(Path.Combine(installPath, "PhpMyAdmin", "index.php")));
+            }
+            finally
+            {
+                SqliteHelper.ExecSql("UPDATE EnvironmentSoftList SET SoftUrl=@u WHERE Id=@id", new SQLiteParameter("@u", row.SoftUrl), new SQLiteParameter("@id", row.Id));
+                server.Stop();
+                if (Directory.Exists(cache)) Directory.Delete(cache, true);
             }
         }
     }
