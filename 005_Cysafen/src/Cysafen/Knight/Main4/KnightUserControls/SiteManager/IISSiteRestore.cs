@@ -15,7 +15,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.SiteManager
     {
         private IS rs = new IS();
 
-        private WebSvrType _Type = WebSvrType.IIS;
+        protected WebSvrType _Type = WebSvrType.IIS;
 
         public IISSiteRestore()
         {
@@ -79,10 +79,13 @@ namespace Cysafen.Knight.Main4.KnightUserControls.SiteManager
                 site.Port = Convert.ToInt32(dr["Port"]);
                 site.SiteStatus = Convert.ToBoolean(dr["SiteStatus"]);
                 site.DefDoc = dr["DefDoc"].ToString();
-                site.BandLimit = Convert.ToInt64(dr["BandLimit"]);
-                site.ConnLimit = Convert.ToInt64(dr["ConnLimit"]);
-                site.IsSingleAppPool = Convert.ToBoolean(dr["IsSingleAppPool"]);
-                site.NetVer = dr["NetVer"].ToString();
+                if (_Type == WebSvrType.IIS)
+                {
+                    site.BandLimit = Convert.ToInt64(dr["BandLimit"]);
+                    site.ConnLimit = Convert.ToInt64(dr["ConnLimit"]);
+                    site.IsSingleAppPool = Convert.ToBoolean(dr["IsSingleAppPool"]);
+                    site.NetVer = dr["NetVer"].ToString();
+                }
                 try
                 {
                     // 已存在的站点不覆盖
