@@ -184,6 +184,15 @@ namespace Knight.Tests
         }
 
         [Fact]
+        public void SecurityLogIsKeptInTheConfigDatabase()
+        {
+            // Knight.cdb through SqliteHelper: the host must find libe_sqlite3.so beside System.Data.SQLite
+            string entry = "test-" + Guid.NewGuid().ToString("N");
+            Call("SecService", "AppendLog", Password, "str", entry);
+            Assert.Contains(entry, Call("SecService", "GetLogs", Password).InnerText);
+        }
+
+        [Fact]
         public void MessagesOfADownloadThreadAreReadAndCleared()
         {
             // The download server can't be reached here: the thread ends with "error"
