@@ -45,7 +45,11 @@ namespace Cysafen.Knight.Core
                 }
                 else if (inSection && key.Equals(KeyName(line), StringComparison.OrdinalIgnoreCase))
                 {
-                    return line.Substring(line.IndexOf('=') + 1).Trim();
+                    string value = line.Substring(line.IndexOf('=') + 1).Trim();
+                    // 同GetPrivateProfileString：去掉包住整个值的一对双引号
+                    if (value.Length > 1 && value[0] == '"' && value[value.Length - 1] == '"')
+                        value = value.Substring(1, value.Length - 2);
+                    return value;
                 }
             }
             return defaultValue;

@@ -73,7 +73,7 @@ namespace Knight.Tests
             ini.WriteValue("Session", "save_path", "/tmp");
             Assert.Equal("On", ini.ReadValue("PHP", "file_uploads"));
             Assert.Equal("3306", ini.ReadValue("PHP", "mysql.default_port"));
-            Assert.Equal("\"C:\\Zend\\x.dll\"", ini.ReadValue("Zend", "zend_extension_ts"));
+            Assert.Equal("C:\\Zend\\x.dll", ini.ReadValue("Zend", "zend_extension_ts"));
 
             ini.WriteValue("PHP", "file_uploads", null);
             ini.WriteValue("Zend", null, null);

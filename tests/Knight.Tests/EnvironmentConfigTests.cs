@@ -180,6 +180,7 @@ namespace Knight.Tests
                     Field<TextBox>(dialog, "txtPort").Text = "8089";
                     Field<TextBox>(dialog, "txtDefDoc").Text = "index.php";
                     Field<CheckBox>(dialog, "chkFileUpload").Checked = false;
+                    Field<TextBox>(dialog, "txtUploadSize").Text = "64";
                     Assert.Contains("设置成功", AnsweringMessageBox(() => Field<Button>(dialog, "btnOK").PerformClick()));
                 }
             }
@@ -196,6 +197,7 @@ namespace Knight.Tests
             Assert.Contains("index  index.php;", nginx);
             string php = File.ReadAllText(ini);
             Assert.Contains("file_uploads=Off", php.Replace(" ", ""));
+            Assert.Contains("\nupload_max_filesize=64M\r", php);
             Assert.Contains("\nextension=php_mysql.dll", php);
         }
 
@@ -299,6 +301,9 @@ namespace Knight.Tests
             Process.Start("chmod", "+x " + mysqld).WaitForExit();
             WriteConfig("phpMyAdmin/index.php");
             File.AppendAllText(conf, "Alias /phpadmin \"" + folder + "/phpMyAdmin\"\r\n");
+            WriteConfig("php/php5apache2_2.dll");
+            File.Copy(typeof(SQLiteConnection).Assembly.Location, Path.Combine(folder, "php", "php5apache2_2.dll"), true);
+            File.AppendAllText(conf, "LoadModule php5_module \"" + folder + "/php/php5apache2_2.dll\"\r\n");
             object oldMySql;
             using (RegistryKey key = Registry.LocalMachine.OpenSubKey(ServicesKey + "MySQL"))
             {
@@ -323,8 +328,7 @@ namespace Knight.Tests
                     }
                     string[] rows = Field<Panel>(screen, "pnlCheckResult").Controls.OfType<ucCheckConfigItem>()
                         .Select(r => r.Controls.Find("chkSoft", true)[0].Text + " " + r.GetSoftVersion + " " + r.Controls.Find("labStatus", true)[0].Text).ToArray();
-                    // PHP's LoadModule path is read with a leading blank, which Windows' File.Exists passes over and Mono's does not
-                    Assert.Equal(new[] { "Apache 5.2.1 已安装", "PHP 5.2.17 未安装", "MySql 5.5.62 已安装", "Serv-U 2.0.4 已安装", "PHPMyAdmin 3.3.10 已安装" }, rows);
+                    Assert.Equal(new[] { "Apache 5.2.1 已安装", "PHP 2.0.4 已安装", "MySql 5.5.62 已安装", "Serv-U 2.0.4 已安装", "PHPMyAdmin 3.3.10 已安装" }, rows);
                     form.Close();
                 }
             }

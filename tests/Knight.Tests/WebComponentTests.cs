@@ -120,6 +120,9 @@ namespace Knight.Tests
             info.DefDoc = "index.php";
             Assert.True(sites.WebSiteEdt(info, "a.test"));
             Assert.Equal("index.php", sites.SiteInfo("a.test").DefDoc);
+            // the edit passes back the error log file SiteInfo read: access lines keep their own file
+            string vhosts = File.ReadAllText(Path.Combine(folder, "conf/extra/httpd-vhosts.conf"));
+            Assert.Contains("CustomLog \"" + folder + "/logs/a.test-access.log\" common", vhosts);
 
             Assert.True(sites.WebSiteStatus("a.test", false));
             Assert.False(sites.SiteInfo("a.test").SiteStatus);
@@ -144,6 +147,22 @@ namespace Knight.Tests
         }
 
         [Fact]
+        public void ApacheRewriteModuleIsFoundAndSwitchedInHttpdConf()
+        {
+            Apache();
+            WebSvr apache = new WebSvrController(WebSvrType.Apache).WebServer;
+            string conf = Path.Combine(folder, "conf/httpd.conf");
+
+            Assert.True(apache.RewriteExist());
+            Assert.True(apache.DisabledRewrite());
+            Assert.Contains("\n#LoadModule rewrite_module modules/mod_rewrite.so\r\n", File.ReadAllText(conf));
+            Assert.False(apache.RewriteExist());
+            Assert.True(apache.RewriteEnable());
+            Assert.Contains("\nLoadModule rewrite_module modules/mod_rewrite.so\r\n", File.ReadAllText(conf));
+            Assert.True(apache.RewriteExist());
+        }
+
+        [Fact]
         public void NginxSiteIsCreatedListedEditedStoppedAndDeletedInVhosts()
         {
             WebSvrSites sites = Nginx();
@@ -156,6 +175,8 @@ namespace Knight.Tests
             Assert.Equal("www.n.test", info.Domain);
             Assert.Equal(folder + "/www", info.SiteDir);
             Assert.Equal("index.html", info.DefDoc);
+            // the temp folder's name holds a '-'
+            Assert.Equal(folder + "/logs/n.test.log", info.SiteLogDir);
             Assert.True(info.SiteStatus);
 
             WebSiteInfo edited = Site("m.test");
@@ -166,10 +187,16 @@ namespace Knight.Tests
             Assert.Equal(8081, sites.SiteInfo("m.test").Port);
             Assert.Equal("index.php", sites.SiteInfo("m.test").DefDoc);
 
+            // pausing twice, then one start; a start of a running site leaves its conf as it is
+            string conf = Path.Combine(folder, "conf", "vhosts", "m.test.conf");
+            string running = File.ReadAllText(conf);
+            Assert.True(sites.WebSiteStatus("m.test", false));
             Assert.True(sites.WebSiteStatus("m.test", false));
             Assert.False(sites.SiteInfo("m.test").SiteStatus);
             Assert.True(sites.WebSiteStatus("m.test", true));
             Assert.True(sites.SiteInfo("m.test").SiteStatus);
+            Assert.True(sites.WebSiteStatus("m.test", true));
+            Assert.Equal(running, File.ReadAllText(conf));
             Assert.Equal(8081, sites.SiteInfo("m.test").Port);
 
             Assert.True(sites.WebSiteDel("m.test"));
@@ -204,6 +231,17 @@ namespace Knight.Tests
             Assert.True(php.PhpExtendSetting(PhpExtend.MutilStr, false));
             Assert.False(php.PhpExtendSetting(PhpExtend.Zip, true));
             Assert.Equal("[PHP]\r\nextension=php_mysql.dll\r\n;extension=php_mbstring.dll\r\nfile_uploads = On\r\n", File.ReadAllText(ini));
+        }
+
+        [Fact]
+        public void ZendOptimizerIsFoundFromItsQuotedPathInPhpIni()
+        {
+            Directory.CreateDirectory(Path.Combine(folder, "Zend", "lib", "Optimizer-3.3.0"));
+            WriteConfig("php/php.ini", "[PHP]", "[Zend]", "zend_extension_manager.optimizer_ts=\"" + folder + "\\Zend\\lib\\Optimizer-3.3.0\"");
+            PhpManager php = new PhpManager(Path.Combine(folder, "php"));
+
+            Assert.Equal("3.3.0", php.ZendVersion());
+            Assert.Equal(folder + "\\Zend", php.ZendPath());
         }
 
         [Fact]

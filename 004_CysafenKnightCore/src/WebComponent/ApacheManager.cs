@@ -553,7 +553,7 @@ namespace Cysafen.Knight.Core.WebComponent
 			if (mc.Success)
 			{
 				phpBinPath = GetConfigurationValueByNodeName(mc, "LoadModule");
-				phpBinPath = ChangeSitePathToUsable(phpBinPath.Replace("php5_module", ""), false);
+				phpBinPath = ChangeSitePathToUsable(phpBinPath.Replace("php5_module", ""), false).Trim();
 				if (File.Exists(phpBinPath))
 				{
 					PhpPath = phpBinPath.Trim();
@@ -731,9 +731,7 @@ namespace Cysafen.Knight.Core.WebComponent
 			FileOpt fc = FileOpt.GetInstance(_installDir + _apacheConf);
 			string tmp = fc.ReadAll();
 
-			// Without RegexOptions.Multiline, '^' and '$' anchor only to the whole text, so this
-			// matches only when the file is exactly that one line.
-			string RewritePattern = @"^\n#?LoadModule rewrite_module.*\r$";
+			string RewritePattern = @"\n#?LoadModule rewrite_module.*\r";
 
 
 			Match mc = Regex.Match(tmp, RewritePattern, RegexOptions.Compiled | RegexOptions.IgnoreCase);
@@ -843,7 +841,7 @@ namespace Cysafen.Knight.Core.WebComponent
 			FileOpt fc = FileOpt.GetInstance(_installDir + _apacheConf);
 			string tmp = fc.ReadAll();
 
-			string RewritePattern = @"^\n#?LoadModule rewrite_module.*\r$";
+			string RewritePattern = @"\n#?LoadModule rewrite_module.*\r";
 
 			Match mc = Regex.Match(tmp, RewritePattern, RegexOptions.Compiled | RegexOptions.IgnoreCase);
 			//是否安装了Rewrite模块
@@ -1144,8 +1142,8 @@ namespace Cysafen.Knight.Core.WebComponent
 				site.SiteLogDir += @"\";
 			}
 
-			// A value already ending in "-error.log" is used as the full file for both ErrorLog
-			// and CustomLog.
+			// A value already ending in "-error.log" is the full ErrorLog file; CustomLog is the
+			// "-access.log" file beside it.
 			if (!site.SiteLogDir.EndsWith("-error.log"))
 			{
 				sb.Append(String.Format("  ErrorLog \"{0}{1}-error.log\"\r\n", site.SiteLogDir, site.Name));
@@ -1154,7 +1152,7 @@ namespace Cysafen.Knight.Core.WebComponent
 			else
 			{
 				sb.Append(String.Format("  ErrorLog \"{0}\"\r\n", site.SiteLogDir));
-				sb.Append(String.Format("  CustomLog \"{0}\" common\r\n", site.SiteLogDir));
+				sb.Append(String.Format("  CustomLog \"{0}-access.log\" common\r\n", site.SiteLogDir.Substring(0, site.SiteLogDir.Length - "-error.log".Length)));
 			}
 
 			sb.Append("</VirtualHost>");

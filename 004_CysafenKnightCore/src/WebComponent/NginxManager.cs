@@ -61,10 +61,10 @@ namespace Cysafen.Knight.Core.WebComponent
         private static readonly string _nginxSiteDomain = @"\n#?[\s]+server_name[\s]+[\.\w- ]+;\r";
         /// <summary>       
         /// 匹配站点日志目录    
-        /// Regex：\n#?[\s]+access_log[\s]+[\.\w/\\: ]+;\r      
+        /// Regex：\n#?[\s]+access_log[\s]+[\.\w/\\: -]+;\r      
         /// eg：access_log      d:/wwwroot/logs/access.log   
         /// </summary>    
-        private static readonly string _nginxSiteLog = @"\n#?[\s]+access_log[\s]+[\.\w/\\: ]+;\r";
+        private static readonly string _nginxSiteLog = @"\n#?[\s]+access_log[\s]+[\.\w/\\: -]+;\r";
 
 
         [Obsolete]
@@ -449,15 +449,11 @@ namespace Cysafen.Knight.Core.WebComponent
                 string tmp = hostFile.ReadAll();
                 if (isRun)
                 {
-                    // Substring(1) always removes the first character, so enabling a site that is
-                    // already enabled deletes its first real character.
-                    tmp = tmp.Replace("\n#", "\n").Substring(1);
+                    if (tmp.StartsWith("#")) tmp = tmp.Replace("\n#", "\n").Substring(1);
                 }
                 else
                 {
-                    // Disabling twice doubles the '#' marks, and each enable removes only one
-                    // layer.
-                    tmp = "#" + tmp.Replace("\n", "\n#");
+                    if (!tmp.StartsWith("#")) tmp = "#" + tmp.Replace("\n", "\n#");
                 }
                 hostFile.WriteFile(tmp);
                 return true;

@@ -350,8 +350,7 @@ namespace Cysafen.Knight.Core.WebComponent
         /// <param name="size">允许上传的文件的大小</param>
         public void SetMaxUploadFileSize(int size)
         {
-            // The number is written with no unit suffix.
-            iniFile.WriteValue("PHP", "upload_max_filesize", size);
+            iniFile.WriteValue("PHP", "upload_max_filesize", size + "M");
         }
 
         /// <summary>
