@@ -103,6 +103,8 @@ namespace Knight.Tests
             {
                 Thread.Sleep((61 - DateTime.Now.Second) * 1000);
             }
+            // a timer tick with no timed task yet (GetBackUpList gives null) must not stop later ticks
+            Backup.time_Elapsed(null, null);
             string name = "timed-" + _DbName;
             Assert.True(new Backup().InsertBackup(new TimingBackupInfo { Name = name, DBName = _DbName, ExecTime = DateTime.Now.ToString("HH:mm"), State = 0, IsBackUp = 0, BackUpType = 0, DbType = 0, Command = _Dir + Path.DirectorySeparatorChar, LocalBackup = 1 }));
 
@@ -118,7 +120,8 @@ namespace Knight.Tests
             {
                 Assert.Equal(2, task.IsBackUp);
                 string file = Directory.GetFiles(_Dir, "MYSQL_" + _DbName + "_*.sql").Single();
-                Assert.Equal(file, task.Command);
+                // Command stays the destination folder for the next run
+                Assert.Equal(_Dir + Path.DirectorySeparatorChar, task.Command);
                 Assert.Contains("CREATE TABLE `orders`", File.ReadAllText(file));
             }
             finally

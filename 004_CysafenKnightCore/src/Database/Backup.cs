@@ -130,7 +130,7 @@ namespace Cysafen.Knight.Core.Database
                      break;
              }
              siteBackupInfo.IsBackUp = 2;
-             config.UpdateBackupInfo(siteBackupInfo);
+             config.UpdateBackupIsBakup(siteBackupInfo.Id);
          }
 
          /// <summary>  
@@ -148,6 +148,7 @@ namespace Cysafen.Knight.Core.Database
                      KnightConfig.KnightConfig config = new Cysafen.Knight.Core.KnightConfig.KnightConfig();
                      IList<Cysafen.Knight.Core.KnightConfig.TimingBackupInfo> backupInfoList = config.GetBackUpList();
                      DateTime now = DateTime.Now;
+                     if (backupInfoList != null)
                      foreach (Cysafen.Knight.Core.KnightConfig.TimingBackupInfo backupInfo in backupInfoList)
                      {
                          if (backupInfo.State == 0)
@@ -216,7 +217,7 @@ namespace Cysafen.Knight.Core.Database
 
          public static void BackupFile()
          {
-             IList<MutualBackupInfo> backupInfoList = new KnightConfig.KnightConfig().GetBackTabel(0, true);
+             IList<MutualBackupInfo> backupInfoList = new KnightConfig.KnightConfig().GetBackTabel(0, false);
              if (backupInfoList == null || backupInfoList.Count == 0) {
                  return;
              }
@@ -262,10 +263,10 @@ namespace Cysafen.Knight.Core.Database
                              }
                              break;
                      }
+                 }
 
-                     if (now.Hour == 0 && now.Minute == 0) {
-                         new KnightConfig.KnightConfig().UpdateState(mutualback.Id, 0);
-                     }
+                 if (now.Hour == 0 && now.Minute == 0) {
+                     new KnightConfig.KnightConfig().UpdateState(mutualback.Id, 0);
                  }
              }
              
@@ -292,7 +293,7 @@ namespace Cysafen.Knight.Core.Database
                              config.UpdateState(info.Id, 1);
                              config.UpdateUploadTime(info.Id, DateTime.Now.ToString());
                          }
-                         File.Delete(bakpath);
+                         File.Delete(bakpath2);
                          return;
                      }
                  }
