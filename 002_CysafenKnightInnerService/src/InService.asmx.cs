@@ -2129,7 +2129,7 @@ namespace Cysafen.Knight.InnerService
         {
             log4.Info("检测MySql的配置是否存在");
             Cysafen.Knight.Core.KnightConfig.KnightConfig knightConfig = new Cysafen.Knight.Core.KnightConfig.KnightConfig();
-            return string.IsNullOrEmpty(knightConfig.GetDBStr());
+            return !string.IsNullOrEmpty(knightConfig.GetDBStr());
         }
 
         /// <summary>
@@ -2798,7 +2798,10 @@ namespace Cysafen.Knight.InnerService
         [KnightSoapExtensionAttribute()]
         public bool SetSiteDefaultPath(WebSvrType type, string path)
         {
-            return new Cysafen.Knight.Core.KnightConfig.KnightConfig().InsertEnvironmentConfig(type.ToString(), "SiteDefaultPath", path);
+            Cysafen.Knight.Core.KnightConfig.KnightConfig config = new Cysafen.Knight.Core.KnightConfig.KnightConfig();
+            if (config.GetEnvironmentConfig(type.ToString(), "SiteDefaultPath") == null)
+                return config.InsertEnvironmentConfig(type.ToString(), "SiteDefaultPath", path);
+            return config.EditEnvironmentConfig(type.ToString(), "SiteDefaultPath", path);
         }
         /// <summary>
         /// 获取站点的默认创建路径

@@ -1,4 +1,5 @@
 using System;
+using System.Data.SQLite;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
@@ -7,6 +8,7 @@ using System.Security;
 using System.Text;
 using System.Threading;
 using System.Xml;
+using Cysafen.Knight.Core.KnightConfig;
 using Xunit;
 
 namespace Knight.Tests
@@ -190,6 +192,37 @@ namespace Knight.Tests
             string entry = "test-" + Guid.NewGuid().ToString("N");
             Call("SecService", "AppendLog", Password, "str", entry);
             Assert.Contains(entry, Call("SecService", "GetLogs", Password).InnerText);
+        }
+
+        [Fact]
+        public void SettingsOfTheConfigDatabaseAreReadBackAsSet()
+        {
+            // Knight.cdb holds the MySQL connection
+            Assert.Equal("true", Call("InService", "MySQLConfigureExist", Password).InnerText);
+
+            XmlElement old = Call("InService", "GetSiteDefaultPath", Password, "type", "IIS");
+            try
+            {
+                Call("InService", "SetSiteDefaultPath", Password, "type", "IIS", "path", @"D:\sites1");
+                Call("InService", "SetSiteDefaultPath", Password, "type", "IIS", "path", @"D:\sites2");
+                Assert.Equal(@"D:\sites2", Call("InService", "GetSiteDefaultPath", Password, "type", "IIS").InnerText);
+            }
+            finally
+            {
+                if (old == null)
+                    SqliteHelper.ExecSql("DELETE FROM EnvironmentConfig WHERE Type=@t AND Key=@k", new SQLiteParameter("@t", "IIS"), new SQLiteParameter("@k", "SiteDefaultPath"));
+                else
+                    Call("InService", "SetSiteDefaultPath", Password, "type", "IIS", "path", old.InnerText);
+            }
+        }
+
+        [Fact]
+        public void SiteDatabaseNoteKeepsItsTypeAndASiteWithoutOneHasNone()
+        {
+            // Site.xml in the host's working folder, its web root
+            Assert.Equal("true", Call("DbService", "CreXmlDoc", Password, "type", "MySQL", "dbName", "shop", "dbUser", "shopuser", "dbPwd", "pw").InnerText);
+            Assert.Contains("DbType=\"MySQL\"", File.ReadAllText(Path.Combine(_Host.Dir, "web", "Site.xml")));
+            Assert.Equal("false", Call("DbService", "GetDbInfo", Password, "type", "MySQL", "SiteName", "nosite.example").InnerText);
         }
 
         [Fact]

@@ -707,9 +707,9 @@ namespace Cysafen.Knight.Core.Database
                         dbName = XmlTest.Attributes["DbName"].Value;
                         dbUser = XmlTest.Attributes["DbUser"].Value;
                         dbPwd = XmlTest.Attributes["DbPwd"].Value;
+                        isSuccess = true;
                     }
                 }
-                isSuccess = true;
             }
             catch
             {

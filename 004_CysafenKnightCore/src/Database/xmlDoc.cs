@@ -31,8 +31,7 @@ namespace Cysafen.Knight.Core.Database
 
             XmlElement siteDbElement = doc.CreateElement("SiteDatabase");
             siteDbElement.SetAttribute("SiteName", info.Name);
-            // DbType is always written as MsSQL, whatever the type argument is.
-            siteDbElement.SetAttribute("DbType", DatabaseType.MsSQL.ToString());
+            siteDbElement.SetAttribute("DbType", type.ToString());
             siteDbElement.SetAttribute("DbName", dbName);
             siteDbElement.SetAttribute("DbUser", dbUser);
             siteDbElement.SetAttribute("DbPwd", dbPwd);          
