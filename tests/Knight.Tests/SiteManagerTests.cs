@@ -468,6 +468,7 @@ namespace Knight.Tests
         {
             string ini = ServUDaemon();
             string home = Directory.CreateDirectory(Path.Combine(folder, "ftp2")).FullName;
+            string home3 = Directory.CreateDirectory(Path.Combine(folder, "ftp3")).FullName;
             ucSiteManagerMain screen = Screen();
             List<string> listed = new List<string>();
 
@@ -486,7 +487,7 @@ namespace Knight.Tests
                         f.Close();
                     } },
                 { "FtpAdd", f => { Fill(f, "txtUser", "u2"); Fill(f, "txtPwd", "p2"); Fill(f, "txtQuota", "50"); Fill(f, "txtDir", home); Press(f, "btnOK"); } },
-                { "FtpUpdate", f => { Fill(f, "txtUser", "u3"); Fill(f, "txtPwd", "p3"); Fill(f, "txtQuota", "200"); Press(f, "btnOK"); } }
+                { "FtpUpdate", f => { Fill(f, "txtUser", "u3"); Fill(f, "txtPwd", "p3"); Fill(f, "txtQuota", "200"); Fill(f, "txtDir", home3); Press(f, "btnOK"); } }
             }))
             {
                 Call(screen, "linklblFtpList_LinkClicked", null, null);
@@ -496,7 +497,9 @@ namespace Knight.Tests
             Assert.Equal(new[] { "u1", "u2", "u3 200" }, listed);
             string text = File.ReadAllText(ini);
             Assert.Contains("[USER=u3|1]", text);
-            Assert.Contains("HomeDir=" + home.Replace("/", "\\"), text);
+            // the user's rights go with the new home folder
+            Assert.Contains("HomeDir=" + home3 + "\r", text);
+            Assert.Contains("Access1=" + home3 + "|RWAMLCDP\r", text);
             Assert.Contains("DiskQuota=1|209715200|0", text);
             Assert.DoesNotContain("u1", text);
         }

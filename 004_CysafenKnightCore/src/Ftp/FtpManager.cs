@@ -306,7 +306,7 @@ namespace Cysafen.Knight.Core.Ftp
             ff.WriteValue(newUserName, "RelPaths", oldUser.RelPaths);
             ff.WriteValue(newUserName, "Password", newPassword);
             ff.WriteValue(newUserName, "TimeOut", oldUser.TimeOut);
-            ff.WriteValue(newUserName, "Access1", oldUser.Access1);
+            ff.WriteValue(newUserName, "Access1", newDir + oldUser.Access1.Substring(oldUser.Access1.IndexOf('|')));
 
             //磁盘配额1048576k = 1G
             ff.WriteValue(newUserName, "DiskQuota", string.Format("1|{0}|0", GetDiskQuota(DiskQuota)));
