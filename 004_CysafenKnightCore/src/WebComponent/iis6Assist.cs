@@ -57,7 +57,6 @@ namespace Cysafen.Knight.Core.WebComponent
             {
                 site = Entry(string.Format("{0}/{1}", entryPath, WebSiteID));
             }
-            DotNetAssist.SetSiteAspNetVersion(WebSiteID, siteInfo.NetVer);
 
             EntryInvoke(site, "Put", "ServerComment", siteInfo.Name);
             EntryInvoke(site, "Put", "KeyType", "IIsWebServer");
@@ -163,6 +162,7 @@ namespace Cysafen.Knight.Core.WebComponent
 
             Dispose(root);
             Dispose(site);
+            DotNetAssist.SetSiteAspNetVersion(WebSiteID, siteInfo.NetVer);
 
             return true;
         }

@@ -729,7 +729,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.EnvironmentConfig
             {
                 ArrayList dispNames = new ArrayList();
                 dispNames.Add(SoftName);
-                _Ins.SoftsUnInstall(WebSvrType.IIS, dispNames, true);
+                _Ins.SoftsUnInstall(WebSvrType.IIS, dispNames, false);
             }
             catch
             {

@@ -93,9 +93,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.SecurityStrategy
                     this.lvwWhite.Items.Add(item);
                 }
             }
-            // This call passes true while the filter load above passes false. The list being
-            // filled and the caption must keep agreeing with the argument each call takes.
-            if (service.PolicyIsActivated(true))
+            if (service.PolicyIsActivated(false))
             {
                 this.rdoAppointWhite.Enabled = false;
                 this.grpWhite.Text = "白名单--(已指派)";
@@ -123,8 +121,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.SecurityStrategy
                     this.lvwBlack.Items.Add(item);
                 }
             }
-            // This call passes false here while ReloadFilterList above passed true.
-            if (this.service.PolicyIsActivated(false))
+            if (this.service.PolicyIsActivated(true))
             {
                 this.rdoAppointBlack.Enabled = false;
                 this.grpBlack.Text = "黑名单--(已指派)";
