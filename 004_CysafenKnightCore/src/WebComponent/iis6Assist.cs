@@ -48,8 +48,8 @@ namespace Cysafen.Knight.Core.WebComponent
             if (!isModify)
             {
                 // When a site is created, the passed WebSiteID is ignored and replaced by a
-                // freshly allocated ID. The ID is then used for the ASP.NET version and for
-                // AppRoot further down.
+                // freshly allocated ID. The ID is then used for AppRoot and, once the site and its
+                // root are committed, for the ASP.NET version further down.
                 WebSiteID = SetNewSiteID();
                 site = (DirectoryEntry)EntryInvoke("Create", "IIsWebServer", WebSiteID);
             }
