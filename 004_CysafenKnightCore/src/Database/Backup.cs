@@ -280,8 +280,6 @@ namespace Cysafen.Knight.Core.Database
                  if (!info.Name.EndsWith(".zip")) {
                      if (Directory.Exists(info.Name))
                      {
-                         string foler = Path.GetFileName(info.Name);
-                         string bakpath = info.Name+"\\"+foler+".zip";
                          string bakpath2 = info.Name +".zip";
                          if (ZipApp.Zip(info.Name, bakpath2, "") && info.BackupAIP == address.ToString())
                          {
