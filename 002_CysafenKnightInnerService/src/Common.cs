@@ -87,17 +87,15 @@ namespace Cysafen.Knight.InnerService
                     text = reader.ReadToEnd();
                     reader.Close();
                     fs.Close();
-                    System.IO.File.WriteAllText(_Path + "log-file.txt", "", Encoding.Default);
 
 
 
                     text = text.Replace("\r\n", "<br />");
-                    System.IO.File.WriteAllText("log-file.txt", "", Encoding.Default);
                 }
 
                 text += "<br />操作系统:" + getOSVersion();
 
-                string postdata = string.Format("act=LogStatistics&mac={0}&text={1}", getMacAddr(), text);
+                string postdata = string.Format("act=LogStatistics&mac={0}&text={1}", getMacAddr(), WebUtility.UrlEncode(text));
 
                 byte[] databyte = Encoding.UTF8.GetBytes(postdata);
                 request.ContentLength = databyte.Length;
@@ -116,6 +114,9 @@ namespace Cysafen.Knight.InnerService
                 sr.Close();
                 stream.Close();
                 response.Close();
+
+                if (System.IO.File.Exists(_Path + "log-file.txt"))
+                    System.IO.File.WriteAllText(_Path + "log-file.txt", "", Encoding.Default);
 
                 return true;
             }
