@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Security.AccessControl;
@@ -514,11 +515,11 @@ namespace Cysafen.Knight.InnerService
             for (int i = 0; i < driveInfo.Length; i++)
             {
                 sb.Append("{");
-                sb.AppendFormat("'DriveFormat':'{0}',", driveInfo[i].DriveFormat);
+                sb.AppendFormat("'DriveFormat':'{0}',", driveInfo[i].IsReady ? driveInfo[i].DriveFormat : "");
                 sb.AppendFormat("'Name':'{0}',", driveInfo[i].Name.TrimEnd('\\'));
-                sb.AppendFormat("'TotalFreeSpace':{0},", (driveInfo[i].TotalFreeSpace / 1073741824.00000000).ToString("n"));
-                sb.AppendFormat("'TotalSize':{0},", (driveInfo[i].TotalSize / 1073741824.00000000).ToString("n"));
-                sb.AppendFormat("'VolumeLabel':'{0}'", driveInfo[i].VolumeLabel == "" ? "系统磁盘" : driveInfo[i].VolumeLabel);
+                sb.AppendFormat("'TotalFreeSpace':{0},", (driveInfo[i].IsReady ? driveInfo[i].TotalFreeSpace / 1073741824.00000000 : 0).ToString("0.00", CultureInfo.InvariantCulture));
+                sb.AppendFormat("'TotalSize':{0},", (driveInfo[i].IsReady ? driveInfo[i].TotalSize / 1073741824.00000000 : 0).ToString("0.00", CultureInfo.InvariantCulture));
+                sb.AppendFormat("'VolumeLabel':'{0}'", !driveInfo[i].IsReady || driveInfo[i].VolumeLabel == "" ? "系统磁盘" : driveInfo[i].VolumeLabel);
                 sb.Append("}");
                 if (i < driveInfo.Length - 1)
                 {
@@ -748,7 +749,7 @@ namespace Cysafen.Knight.InnerService
         {
             log4.Info("获取IIS上默认DotNet");
             Dictionary<string, string> dic = DotNetAssist.GetSitesAspNetVersion();
-            if (dic["1"] != null)
+            if (dic.ContainsKey("1") && dic["1"] != null)
             {
                 return dic["1"];
             }
