@@ -226,13 +226,19 @@ namespace Cysafen.Knight.ServiceManager
             try
             {
                 // Start throws on a service that is already running, so it is only called when
-                // needed. Exceptions from Start and WaitForStatus reach the caller; the finally
+                // needed. Exceptions from Start reach the caller; the finally
                 // only closes the handle.
                 if (sc.Status != ServiceControllerStatus.Running)
                 {
                     sc.Start();
-                    // There is no timeout, so this blocks until the service reports Running.
-                    sc.WaitForStatus(ServiceControllerStatus.Running);
+                    // Polls until the service leaves StartPending, so a failed start that ends in
+                    // Stopped returns false.
+                    sc.Refresh();
+                    while (sc.Status == ServiceControllerStatus.StartPending)
+                    {
+                        System.Threading.Thread.Sleep(250);
+                        sc.Refresh();
+                    }
                 }
                 if (sc.Status == ServiceControllerStatus.Running)
                 {
