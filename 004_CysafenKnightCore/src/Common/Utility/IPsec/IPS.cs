@@ -184,7 +184,7 @@ namespace Cysafen.Knight.Core.Common.Utility.IPsec
             if (isblackPolicy)
             {
                 var ret = RunNetsh("ipsec static show policy name=myBlackPolicy");
-                var r = @"ERR IPSec\[05060\]\s*:\s没有名为.*";
+                var r = @"ERR IPSec\[05060\]\s*:\s*没有名为.*";
                 var z = new Regex(r);
                 if (z.Match(ret).Success)
                 {
@@ -198,7 +198,7 @@ namespace Cysafen.Knight.Core.Common.Utility.IPsec
             else
             {
                 var ret = RunNetsh("ipsec static show policy name=myWhitePolicy");
-                var r = @"ERR IPSec\[05060\]\s*:\s没有名为.*"; //ERR IPSec[05060]   :   没有名为myBlackPolicy的文件。
+                var r = @"ERR IPSec\[05060\]\s*:\s*没有名为.*"; //ERR IPSec[05060]   :   没有名为myBlackPolicy的文件。
 
                 var z = new Regex(r);
                 if (z.Match(ret).Success)
@@ -249,7 +249,7 @@ namespace Cysafen.Knight.Core.Common.Utility.IPsec
         public static bool RuleExists(bool isDenyAction)
         {
             var flag = false;
-            var r = @"ERR IPSec\[05053\]\s:\s没有名为.*";
+            var r = @"ERR IPSec\[05053\]\s*:\s*没有名为.*";
             var z = new Regex(r);
             if (isDenyAction)
             {
@@ -287,7 +287,7 @@ namespace Cysafen.Knight.Core.Common.Utility.IPsec
                 else
                 {
                     RunNetsh(
-                        @"ipsec static add rule name=网络黑名单 policy=blackFilterList filterlist=blackFilterList description=网络黑名单策略-小骑士添加 filteraction=DenyAction-knight");
+                        @"ipsec static add rule name=网络黑名单 policy=myBlackPolicy filterlist=blackFilterList description=网络黑名单策略-小骑士添加 filteraction=DenyAction-knight");
                 }
             }
             else
@@ -300,7 +300,7 @@ namespace Cysafen.Knight.Core.Common.Utility.IPsec
                 else
                 {
                     RunNetsh(
-                        @"ipsec static add rule name=网络黑名单 policy=whiteFilterList filterlist=blackFilterList description=网络白名单策略-小骑士添加 filteraction=AllowAction-knight");
+                        @"ipsec static add rule name=网络黑名单 policy=myWhitePolicy filterlist=whiteFilterList description=网络白名单策略-小骑士添加 filteraction=AllowAction-knight");
                 }
             }
         }
@@ -339,7 +339,7 @@ namespace Cysafen.Knight.Core.Common.Utility.IPsec
             if (isDeny) //黑名单,拒绝
             {
                 var rel = RunNetsh(
-                    @"ipsec static add rule name=新建拒绝规则-knight filterlist=blackFilterList filteraction=DenyAction-knight activate=yes description= 小骑士添加 kerberos=yes policy=myBlackPolicy");
+                    @"ipsec static add rule name=新建拒绝规则-knight filterlist=blackFilterList filteraction=DenyAction-knight activate=yes description=小骑士添加 kerberos=yes policy=myBlackPolicy");
                 if (rel == "\r\n")
                 {
                     flag = true;
@@ -348,7 +348,7 @@ namespace Cysafen.Knight.Core.Common.Utility.IPsec
             else //白名单，允许
             {
                 var rel = RunNetsh(
-                    @"ipsec static add rule name=新建策略规则-knight filterlist=whiteFilterList filteraction=AllowAction-knight activate=yes description= 小骑士添加 kerberos=yes policy=myWhitePolicy");
+                    @"ipsec static add rule name=新建策略规则-knight filterlist=whiteFilterList filteraction=AllowAction-knight activate=yes description=小骑士添加 kerberos=yes policy=myWhitePolicy");
                 if (rel == "\r\n")
                 {
                     flag = true;
