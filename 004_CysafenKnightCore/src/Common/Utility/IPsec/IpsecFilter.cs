@@ -105,9 +105,9 @@ namespace Cysafen.Knight.Core.Common.Utility.IPsec
         private bool EqualsHelper(IpsecFilter filter)
         {
             bool result = false;
-            // The non-short-circuit & evaluates every comparison, so any null one of these four
-            // properties on the other filter throws.
-            if (filter.SrcAddr.Equals(this.SrcAddr) & filter.Srcport.Equals(this.Srcport) & filter.DstAddr.Equals(this.DstAddr) & filter.Dstport.Equals(this.Dstport))
+            // The non-short-circuit & evaluates every comparison; a null one of these four
+            // properties matches only another null.
+            if (string.Equals(filter.SrcAddr, this.SrcAddr) & string.Equals(filter.Srcport, this.Srcport) & string.Equals(filter.DstAddr, this.DstAddr) & string.Equals(filter.Dstport, this.Dstport))
             {
                 result = true;
             }
