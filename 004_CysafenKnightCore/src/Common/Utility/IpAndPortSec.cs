@@ -71,7 +71,7 @@ namespace Cysafen.Knight.Core.Common.Utility
             {
                
                 // The rule is added on every call; netsh reporting that it already exists is
-                // tolerated because only error 05085 is surfaced.
+                // tolerated because other output counts as success once the filter is listed.
                 sb.Append("netsh ipsec static add rule name=拒绝操作黑名单 policy=myBlackPolicy filterlist=blackFilterList filteraction=拒绝操作\r\n");
                 
             }
@@ -85,8 +85,8 @@ namespace Cysafen.Knight.Core.Common.Utility
             //错误信息判断
             if (t != "")
             {
-                // Only this one error code is returned to the caller; all other output counts as
-                // success and gives an empty string.
+                // This error code is returned to the caller; other output counts as success only
+                // when the filter is then found in the list, otherwise the output is returned.
                 int Secindex = t.IndexOf("ERR IPSec[05085]");
                 if (Secindex > -1)
                 {
@@ -94,6 +94,10 @@ namespace Cysafen.Knight.Core.Common.Utility
                     // Assumes a carriage return follows the message, which holds for the CRLF
                     // output of cmd; without one, endindex is -1 and Substring throws.
                     restr = t.Substring(Secindex, endindex - Secindex);
+                }
+                else if (!isHaveFilter(filterlistname, dstport, srcip, protocol))
+                {
+                    restr = t.Trim();
                 }
             }
             return restr;            
