@@ -380,7 +380,7 @@ namespace Cysafen.Knight.Core.Database
         /// <returns></returns>
         protected string dbNameCrtByDate(string dbName)
         {
-            string dbCrtDate = Convert.ToString(DateTime.Now.Year) + DateTime.Now.Month.ToString() + DateTime.Now.Day.ToString();
+            string dbCrtDate = Convert.ToString(DateTime.Now.Year) + DateTime.Now.Month.ToString("00") + DateTime.Now.Day.ToString("00");
             return string.Format("{0}{1}{2}", dbName, "-", dbCrtDate);
         }
     }
