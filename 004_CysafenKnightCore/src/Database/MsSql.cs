@@ -40,7 +40,7 @@ namespace Cysafen.Knight.Core.Database
         /// <value>The instance.</value>
         public static MsSql instance
         {
-            get { return instance; }
+            get { return (MsSql)DataBaseController.GetInstance(DatabaseType.MsSQL); }
         }
 
         private static string QuoteName(string name)
@@ -246,18 +246,30 @@ namespace Cysafen.Knight.Core.Database
                         {
                             if (SystemService.StopService(MSSQLSVR))
                             {
-                                File.Move(DatabaseIno[0].ToString(), string.Format("{0}{1}.mdf", DbPath, DbName));
-                                File.Move(DatabaseIno[1].ToString(), string.Format("{0}{1}.ldf", DbPath, DbName));
-                                SystemService.StartService(MSSQLSVR);
+                                try
+                                {
+                                    File.Move(DatabaseIno[0].ToString(), string.Format("{0}{1}.mdf", DbPath, DbName));
+                                    File.Move(DatabaseIno[1].ToString(), string.Format("{0}{1}.ldf", DbPath, DbName));
+                                }
+                                finally
+                                {
+                                    SystemService.StartService(MSSQLSVR);
+                                }
                             }
                         }
                         else if (SystemService.ExistService(MSSQLSVREXP))
                         {
                             if (SystemService.StopService(MSSQLSVREXP))
                             {
-                                File.Move(DatabaseIno[0].ToString(), string.Format("{0}{1}.mdf", DbPath, DbName));
-                                File.Move(DatabaseIno[1].ToString(), string.Format("{0}{1}.ldf", DbPath, DbName));
-                                SystemService.StartService(MSSQLSVREXP);
+                                try
+                                {
+                                    File.Move(DatabaseIno[0].ToString(), string.Format("{0}{1}.mdf", DbPath, DbName));
+                                    File.Move(DatabaseIno[1].ToString(), string.Format("{0}{1}.ldf", DbPath, DbName));
+                                }
+                                finally
+                                {
+                                    SystemService.StartService(MSSQLSVREXP);
+                                }
                             }
                         }
                     }
@@ -381,13 +393,15 @@ namespace Cysafen.Knight.Core.Database
                 {
                     StringBuilder strbuilcmd = new StringBuilder("use master\r\n");
                     strbuilcmd.Append("declare @spid int\r\n");
+                    strbuilcmd.Append("declare @killcmd varchar(30)\r\n");
                     strbuilcmd.Append("declare getspid SCROLL cursor for \r\n");
                     strbuilcmd.Append("select spid from sysprocesses where dbid in (select dbid from sysdatabases where name=N'" + QuoteValue(DbName) + "')\r\n");
                     strbuilcmd.Append("open getspid\r\n");
                     strbuilcmd.Append("fetch next from getspid into @spid\r\n");
                     strbuilcmd.Append("while @@fetch_status<>-1 \r\n");
                     strbuilcmd.Append("begin\r\n");
-                    strbuilcmd.Append("exec('kill '+@spid)\r\n");
+                    strbuilcmd.Append("set @killcmd='kill '+cast(@spid as varchar(10))\r\n");
+                    strbuilcmd.Append("exec(@killcmd)\r\n");
                     strbuilcmd.Append("fetch next from getspid into @spid\r\n");
                     strbuilcmd.Append("end\r\n");
                     strbuilcmd.Append("close getspid \r\n");
@@ -420,6 +434,7 @@ namespace Cysafen.Knight.Core.Database
             StreamReader sr = new StreamReader(fs);
             StringBuilder sb = new StringBuilder();
             string strRead = " ";
+            using (sr)
             using (DbConnection con = this.GetOpenConnection())
             {
                 try
@@ -442,7 +457,7 @@ namespace Cysafen.Knight.Core.Database
                             iSplitCount++;
                         }
                     }
-                    if (iSplitCount == 0)
+                    if (iSplitCount == 0 || sb.ToString().Trim().Length > 0)
                     {
                         cmd.CommandText = sb.ToString();
                         DoExecuteNonQuery(cmd);
@@ -486,7 +501,7 @@ namespace Cysafen.Knight.Core.Database
 
         public override bool DataBaseExists(string DbName)
         {
-            string sqlStr = string.Format("select * from sysdatabases where name=N'{0}'", QuoteValue(DbName));
+            string sqlStr = string.Format("select count(*) from sysdatabases where name=N'{0}'", QuoteValue(DbName));
             try
             {
                 using (DbConnection con = GetOpenConnection())
@@ -725,7 +740,7 @@ namespace Cysafen.Knight.Core.Database
             {
                 DbCommand cmd = this.GetSqlStringCommand(strCmd);
                 DbCommand finalCommand = PrepareCommand(cmd, con);
-                if (DoExecuteNonQuery(cmd) > 0)
+                if (DoExecuteNonQuery(cmd) != 0)
                 {
                     return true;
                 }
