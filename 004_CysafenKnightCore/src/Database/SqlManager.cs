@@ -397,8 +397,9 @@ namespace Cysafen.Knight.Core.Database
                         iWhereNum++;
                     }
                 }
-                // A file with no GO line at all runs as one single batch.
-                if (iWhereNum == 0)
+                // A file with no GO line at all runs as one single batch; text after the last GO
+                // runs as a final batch.
+                if (iWhereNum == 0 || m_strBuild.ToString().Trim().Length > 0)
                 {
                     strSQLCmd = m_strBuild.ToString();
                     ExecuteCommand(strSQLCmd);
@@ -411,6 +412,10 @@ namespace Cysafen.Knight.Core.Database
                 Knight.Core.System.Logs log = new Knight.Core.System.Logs();
                 log.WriteLog(Knight.Core.System.LogFile.Error, ex.Message);
                 return -1;
+            }
+            finally
+            {
+                m_streamReader.Close();
             }
         }
     }
