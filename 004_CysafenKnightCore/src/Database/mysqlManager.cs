@@ -33,7 +33,7 @@ namespace Cysafen.Knight.Core.Database
             if (!string.IsNullOrEmpty(_ConnectionString) && _ConnectionString.IndexOf("Database=") > -1)
             {
                 string _temp = _ConnectionString.Substring(_ConnectionString.IndexOf("Database="));
-                _temp = _temp.Substring(0, _temp.IndexOf(";") + 1);
+                _temp = _temp.IndexOf(";") > -1 ? _temp.Substring(0, _temp.IndexOf(";") + 1) : _temp;
                 _ConnectionString = _ConnectionString.Replace(_temp, "Database=" + conStr + ";");
             }
             return _ConnectionString;
