@@ -173,7 +173,7 @@ namespace Cysafen.Knight.Core.Ftp
                         user = new FtpUser();
                         user.UserName = userValue[0];
 
-                        string valueDetail = string.Format("USER={0}|1", user.UserName);
+                        string valueDetail = string.Format("USER={0}|{1}", user.UserName, userDomain.ID);
                         user.HomeDir = ff.ReadValue(valueDetail, "HomeDir", "").Trim();
                         string diskQuo = ff.ReadValue(valueDetail, "DiskQuota", "").Trim();              //1|134217728|0
                         string[] diskQuoValue = diskQuo.Split(new string[] { "|" }, StringSplitOptions.None);
@@ -218,7 +218,7 @@ namespace Cysafen.Knight.Core.Ftp
                     user.IsUsed = userValue[1];
                     user.Key = key;
 
-                    string valueDetail = string.Format("USER={0}|1", user.UserName);
+                    string valueDetail = string.Format("USER={0}|{1}", user.UserName, userDomain.ID);
                     user.Password = ff.ReadValue(valueDetail, "Password", "").Trim();
                     user.HomeDir = ff.ReadValue(valueDetail, "HomeDir", "").Trim();
                     user.RelPaths = ff.ReadValue(valueDetail, "RelPaths", "").Trim();
@@ -290,7 +290,7 @@ namespace Cysafen.Knight.Core.Ftp
             string newUserName = string.Format("[USER={0}|{1}]", newUser, userDomain.ID);
             content = content.Replace(oldUserName, newUserName);
             //重写配置文件
-            global::System.IO.StreamWriter writer = new global::System.IO.StreamWriter(_iniFilePath, false);
+            global::System.IO.StreamWriter writer = new global::System.IO.StreamWriter(_iniFilePath, false, global::System.Text.Encoding.Default);
             writer.Write(content);
             writer.Flush();
             writer.Close();
@@ -340,7 +340,7 @@ namespace Cysafen.Knight.Core.Ftp
             {
                 if (item.Value.IndexOf(string.Format("[{0}]", userDomain.Key)) == 0)
                 {
-                    regexValue = string.Format("{0}=[\\w]+\\|\\S+\\s*", user.Key);
+                    regexValue = string.Format("{0}=[^|\\r\\n]+\\|\\S+\\s*", user.Key);
                     regex = new global::System.Text.RegularExpressions.Regex(regexValue);
                     matchValue = regex.Replace(item.Value, "");
                     regex = new global::System.Text.RegularExpressions.Regex(@"User[\S]+\r\n", global::System.Text.RegularExpressions.RegexOptions.Multiline);
@@ -354,14 +354,14 @@ namespace Cysafen.Knight.Core.Ftp
                     newContent.Append(matchValue);
                     continue;
                 }
-                if (item.Value.IndexOf(string.Format("[USER={0}|1]", user.UserName)) != 0)
+                if (item.Value.IndexOf(string.Format("[USER={0}|{1}]", user.UserName, userDomain.ID)) != 0)
                 {
                     newContent.Append(item.Value);
                 }
             }
 
             //重写配置文件
-            global::System.IO.StreamWriter writer = new global::System.IO.StreamWriter(_iniFilePath, false);
+            global::System.IO.StreamWriter writer = new global::System.IO.StreamWriter(_iniFilePath, false, global::System.Text.Encoding.Default);
             writer.Write(newContent.ToString());
             writer.Flush();
             writer.Close();
