@@ -2,6 +2,7 @@ using System;
 using System.Web;
 using System.Diagnostics;
 using System.Management;
+using System.Collections.Generic;
 using Cysafen.Knight.Core.System;
 /*****************系统监控***************/
 //流量
@@ -24,6 +25,7 @@ namespace Cysafen.Knight.Core.Monitor
         #region Properties
         private PerformanceCounter[] netCounter;
         private string[] _instance;
+        private readonly Dictionary<string, PerformanceCounter> _counters = new Dictionary<string, PerformanceCounter>();
 
         #endregion
 
@@ -40,8 +42,8 @@ namespace Cysafen.Knight.Core.Monitor
             netCounter = new PerformanceCounter[_instance.Length];
             for (int i = 0; i < _instance.Length; i++)
             {
-                // Counters are created unconfigured; GetData sets category, counter and instance
-                // on every read.
+                // Counters are created unconfigured; GetData keeps one configured counter per
+                // counter name and instance.
                 netCounter[i] = new PerformanceCounter();
             }
 
@@ -121,12 +123,19 @@ namespace Cysafen.Knight.Core.Monitor
 
         private double GetData(PerformanceCounter category, String CategoryName, String CounterName, String InstanceName)
         {
-            category.CategoryName = CategoryName;
-            category.CounterName = CounterName;
-            category.InstanceName = InstanceName;
-            // Rate counters need two samples, so the first NextValue on a newly set counter
-            // returns 0.
-            return category.NextValue();
+            lock (_counters)
+            {
+                string key = CounterName + "\\" + InstanceName;
+                PerformanceCounter counter;
+                if (!_counters.TryGetValue(key, out counter))
+                {
+                    counter = new PerformanceCounter(CategoryName, CounterName, InstanceName, true);
+                    _counters.Add(key, counter);
+                }
+                // Rate counters need two samples, so the first NextValue on a newly set counter
+                // returns 0.
+                return counter.NextValue();
+            }
         }
     }
 }
