@@ -73,6 +73,10 @@ namespace Cysafen.Knight.Core.Security
                 }
 
                 DirectorySecurity DirSecurity = DirInfo_First.GetAccessControl();
+                // Inherited entries are turned into explicit ones so the loop below can remove them.
+                DirSecurity.SetAccessRuleProtection(true, true);
+                DirInfo_First.SetAccessControl(DirSecurity);
+                DirSecurity = DirInfo_First.GetAccessControl();
                 //添加一条新的规则
                 FileSystemAccessRule FileRule = new FileSystemAccessRule(GroupB,
                                                                         FileSystemRights.FullControl,
@@ -98,7 +102,9 @@ namespace Cysafen.Knight.Core.Security
                         && !a.IdentityReference.Value.Equals("BUILTIN\\Administrators")) 
                         DirSecurity.RemoveAccessRuleAll(a);
                 }
-                // Nothing reaches disk until this write, and the modified DACL replaces the
+                DirSecurity.AddAccessRule(FileRule);
+                DirSecurity.AddAccessRule(FileRule2);
+                // The rule changes reach disk only with this write, and the modified DACL replaces the
                 // folder's current one as a whole.
                 DirInfo_First.SetAccessControl(DirSecurity);
                 return true;
@@ -149,7 +155,7 @@ namespace Cysafen.Knight.Core.Security
             // not caught here.
             List<FileSystemAccessRule> result = new List<FileSystemAccessRule>();
             FileSystemAccessRule BRule = null;
-            DirectorySecurity DirSecurity = Directory.GetAccessControl(FolderPath, AccessControlSections.All);
+            DirectorySecurity DirSecurity = Directory.GetAccessControl(FolderPath, AccessControlSections.Access);
             foreach (FileSystemAccessRule BRule1 in DirSecurity.GetAccessRules(true, true, typeof(NTAccount)))
             {
                 BRule = BRule1;
