@@ -332,29 +332,29 @@ namespace Cysafen.Knight.Core.Security
             {
                 case "完全控制":
                     // /p replaces the existing ACL with one Everyone entry instead of adding to
-                    // it; cacls may also wait for a Y/N answer that is never sent.
-                    p.StandardInput.WriteLine("cacls " + dish + "\\ /p everyone:f");
+                    // it; the Y/N answer cacls asks for is piped in.
+                    p.StandardInput.WriteLine("echo y|cacls " + dish + "\\ /p everyone:f");
                     p.StandardInput.WriteLine("exit");
                     p.WaitForExit();
                     p.Close();
                     restr = "true";
                     break;
                 case "读取":
-                    p.StandardInput.WriteLine("cacls " + dish + "\\ /p everyone:r");
+                    p.StandardInput.WriteLine("echo y|cacls " + dish + "\\ /p everyone:r");
                     p.StandardInput.WriteLine("exit");
                     p.WaitForExit();
                     restr = "true";
                     p.Close();
                     break;
                 case "写入":
-                    p.StandardInput.WriteLine("cacls " + dish + "\\ /p everyone:c");
+                    p.StandardInput.WriteLine("echo y|cacls " + dish + "\\ /p everyone:c");
                     p.StandardInput.WriteLine("exit");
                     p.WaitForExit();
                     restr = "true";
                     p.Close();
                     break;
                 case "禁止访问":
-                    p.StandardInput.WriteLine("cacls " + dish + "\\ /d everyone");
+                    p.StandardInput.WriteLine("echo y|cacls " + dish + "\\ /d everyone");
                     p.StandardInput.WriteLine("exit");
                     p.WaitForExit();
                     restr = "true";
