@@ -34,8 +34,9 @@ namespace Cysafen.Knight.Core.SoftInstall
             using (Process process = Process.Start(startInfo))
             {
                 process.WaitForExit();
-                Done = true;
-                return true;
+                bool succeeded = process.ExitCode == 0 || process.ExitCode == 3010; // 3010: ERROR_SUCCESS_REBOOT_REQUIRED
+                Done = succeeded;
+                return succeeded;
             }
         }
         /// <summary>
