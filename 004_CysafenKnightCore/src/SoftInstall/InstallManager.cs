@@ -311,14 +311,16 @@ namespace Cysafen.Knight.Core.SoftInstall
                 var request = (HttpWebRequest)WebRequest.Create(uri);
                 request.Method = "GET";
 
-                var response = (HttpWebResponse)request.GetResponse();
-                if (response != null && response.ResponseUri != null && !String.IsNullOrEmpty(response.ResponseUri.PathAndQuery))
+                using (var response = (HttpWebResponse)request.GetResponse())
                 {
-                    string s = response.ResponseUri.PathAndQuery;
-                    int finalSlash = s.LastIndexOf('/');
-                    if (finalSlash > 0 && finalSlash < s.Length)
+                    if (response != null && response.ResponseUri != null && !String.IsNullOrEmpty(response.ResponseUri.PathAndQuery))
                     {
-                        fileName = s.Substring(finalSlash + 1);
+                        string s = response.ResponseUri.PathAndQuery;
+                        int finalSlash = s.LastIndexOf('/');
+                        if (finalSlash > 0 && finalSlash < s.Length)
+                        {
+                            fileName = s.Substring(finalSlash + 1);
+                        }
                     }
                 }
             }
@@ -342,7 +344,7 @@ namespace Cysafen.Knight.Core.SoftInstall
 
                 var index = header.IndexOf("filename=", StringComparison.OrdinalIgnoreCase);
                 if (index <= -1 || header.Length <= index + 9)
-                    return header;
+                    return null;
 
                 // +9: skip the "filename=" portion of the HTTP response string
                 index += 9;
@@ -547,8 +549,11 @@ namespace Cysafen.Knight.Core.SoftInstall
                     if (DownloadReadySemaphore.WaitOne(3000, false))
                     {
                         var install = _installerContexts[i];
-                        GlobalEvent.SetMsg(string.Format("正在安装软件[{0}]", install.ProductName));
-                        DoInstall(install);
+                        if (install.InstallationState == InstallationState.Downloaded)
+                        {
+                            GlobalEvent.SetMsg(string.Format("正在安装软件[{0}]", install.ProductName));
+                            DoInstall(install);
+                        }
                     }
                     else
                     {
