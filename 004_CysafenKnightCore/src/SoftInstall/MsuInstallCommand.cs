@@ -38,10 +38,17 @@ namespace Cysafen.Knight.Core.SoftInstall
                 process.Start();
                 process.StandardError.ReadToEnd();
                 process.WaitForExit();
+                int exitCode = process.ExitCode;
 
                 process.Close();
 
                 
+                // 3010 (ERROR_SUCCESS_REBOOT_REQUIRED) is also a successful install
+                if (exitCode != 0 && exitCode != 3010)
+                {
+                    return false;
+                }
+
                 Done = true;
                 return true;
             }
