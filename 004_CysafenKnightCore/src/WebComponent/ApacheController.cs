@@ -97,7 +97,7 @@ namespace Cysafen.Knight.Core.WebComponent
                 ApacheManager.GetInstance(Path).SvrPortEdt(Port);
             }
             ApacheManager.GetInstance(Path).ResetApacheCgibinPath();
-            System.Command.RunCommand(Path + @"bin\httpd.exe -k install");
+            System.Command.RunCommand(string.Format("\"{0}\" -k install", Path + @"bin\httpd.exe"));
             System.SystemService.StartService(ServiceName);
             return true;
         }
