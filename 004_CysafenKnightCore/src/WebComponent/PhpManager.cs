@@ -291,7 +291,8 @@ namespace Cysafen.Knight.Core.WebComponent
             {
                 // The root is the text before the first "\lib". For "C:\Zend\lib\Optimizer-3.3.0"
                 // it is "C:\Zend".
-                zendPath = zendDllPath.Substring(0, zendDllPath.IndexOf("\\lib"));
+                int libIndex = zendDllPath.IndexOf("\\lib");
+                zendPath = libIndex >= 0 ? zendDllPath.Substring(0, libIndex) : zendDllPath;
             }
             return zendPath;
         }
