@@ -591,7 +591,7 @@ namespace Cysafen.Knight.Core.WebComponent
         public static bool EditFilter(bool isAdd, string FilterPath, string FilterName)
         {
             DirectoryEntry filers = Entry(string.Format("{0}/Filters", entryPath));
-            string value = filers.Properties["FilterLoadOrder"].Value.ToString();
+            string value = global::System.Convert.ToString(filers.Properties["FilterLoadOrder"].Value);
 
             if (value.IndexOf(FilterName) > -1)
             {
@@ -623,16 +623,14 @@ namespace Cysafen.Knight.Core.WebComponent
                 container.Properties["FilterPath"][0] = FilterPath;
                 container.Properties["FilterEnabled"][0] = true;
                 container.CommitChanges();
-                var order = global::System.Convert.ToString(filers.Properties["FilterLoadOrder"].Value);
-                if (string.IsNullOrEmpty(order))
+                if (string.IsNullOrEmpty(value))
                 {
-                    // The load order gets the literal ISAPI_Rewrite appended, whatever FilterName
-                    // is.
-                    value = "ISAPI_Rewrite";
+                    // The load order gets FilterName appended.
+                    value = FilterName;
                 }
                 else
                 {
-                    value += ",ISAPI_Rewrite";
+                    value += "," + FilterName;
                 }
                 filers.Properties["FilterLoadOrder"][0] = value;
                 filers.CommitChanges();
@@ -793,7 +791,7 @@ namespace Cysafen.Knight.Core.WebComponent
                 result += " " + item.ToString().Split(':')[2];
             }
 
-            return result;
+            return result.Trim();
         }
 
         /// <summary>
@@ -816,8 +814,8 @@ namespace Cysafen.Knight.Core.WebComponent
                 siteInfo.Port = PropertyCount(item, "ServerBindings") <= 1 ? int.Parse(PropertyValue(item, "ServerBindings").ToString().Split(':')[1]) : int.Parse(((object[])PropertyValue(item, "ServerBindings"))[0].ToString().Split(':')[1]);
                 siteInfo.SiteDir = PropertyValue(root, "Path").ToString();
                 siteInfo.SiteLogDir = PropertyValue(item, "LogFileDirectory").ToString();
-                // With several bindings the hosts are joined with a leading space, so the Domain
-                // value starts with a space in that case. The single-binding path returns just the
+                // With several bindings the hosts are joined with single spaces, with no leading
+                // space. The single-binding path returns just the
                 // host, which is empty for a binding like ":80:".
                 siteInfo.Domain = PropertyCount(item, "ServerBindings") <= 1 ? PropertyValue(item, "ServerBindings").ToString().Split(':')[2] : ServerBindings((object[])PropertyValue(item, "ServerBindings"));
                 siteInfo.SiteStatus = int.Parse(PropertyValue(item, "ServerState").ToString()) == 2 ? true : false;
