@@ -61,7 +61,7 @@ namespace Cysafen.Knight.Core
             {
                 result = "6";
             }
-            else if (ver.Major == 6)
+            else if (ver.Major >= 6)
             {
                 result = "7";
             }
