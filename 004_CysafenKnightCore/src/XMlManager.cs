@@ -188,8 +188,9 @@ namespace Cysafen.Knight.Core
               
                XmlNode root = doc.DocumentElement;
 
-               foreach (XmlNode node in root.ChildNodes)
+               for (int i = root.ChildNodes.Count - 1; i >= 0; i--)
                {
+                   XmlNode node = root.ChildNodes[i];
                    XmlElement element = (XmlElement)node;
 
                    if (element.GetAttribute("genre") == ElementName)
