@@ -301,6 +301,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.DataManager
                 if (!service.MySQLExist())
                 {
                     MessageBox.Show("本地计算机未安装MySQL服务！");
+                    this.DialogResult = DialogResult.None;
                     return;
                 }
 
@@ -332,6 +333,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.DataManager
                 if (!service.MsSQLExist())
                 {
                     MessageBox.Show("本地计算机未安装MSSQLSERVER服务！");
+                    this.DialogResult = DialogResult.None;
                     return;
                 }
                 if (this.txtUser.Text.Trim() != "")
@@ -369,6 +371,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.DataManager
         {
             // Checks the fields, then initializes the selected database. Any exception, including
             // a bad port conversion, ends in the catch with a generic message.
+            this.DialogResult = DialogResult.None;
             if (this.comboBox1.SelectedItem.ToString() == "mssql")
             {
                 try
