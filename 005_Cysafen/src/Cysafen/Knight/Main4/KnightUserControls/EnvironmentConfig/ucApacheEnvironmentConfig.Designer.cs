@@ -382,6 +382,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.EnvironmentConfig
         /// </summary>
         private void btnReset_Click(object sender, EventArgs e)
         {
+            if (bgwWebServerOper.IsBusy) return;
             _BtnServerStatus = 2; //控制启动,停止和重新启动
 
             bgwWebServerOper.RunWorkerAsync();
@@ -392,6 +393,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.EnvironmentConfig
         /// </summary>
         private void btnStop_Click(object sender, EventArgs e)
         {
+            if (bgwWebServerOper.IsBusy) return;
             _BtnServerStatus = 1; //控制启动,停止和重新启动
 
             bgwWebServerOper.RunWorkerAsync();
@@ -402,6 +404,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.EnvironmentConfig
         /// </summary>
         private void btnStart_Click(object sender, EventArgs e)
         {
+            if (bgwWebServerOper.IsBusy) return;
             _BtnServerStatus = 0; //控制启动,停止和重新启动
 
             bgwWebServerOper.RunWorkerAsync();
@@ -920,7 +923,19 @@ namespace Cysafen.Knight.Main4.KnightUserControls.EnvironmentConfig
 
         private void bgwInstallSoft_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
-            bgwCheckConfig.RunWorkerAsync();
+            if (e.Error != null)
+            {
+                _Oper.SetControlEnabledFun(pnlWebServerOper, true);
+                _Oper.SetControlEnabledFun(pnlCheckResult, true);
+                _Oper.SetControlEnabledFun(llbSiteConfig, true);
+                _Oper.SetControlEnabledFun(btnReCkeckConfig, true);
+                _Oper.SetControlEnabledFun(btnOneInstall, true);
+                System.Windows.Forms.MessageBox.Show("安装失败：" + e.Error.Message);
+            }
+            if (!bgwCheckConfig.IsBusy)
+            {
+                bgwCheckConfig.RunWorkerAsync();
+            }
         }
 
         /// <summary>
