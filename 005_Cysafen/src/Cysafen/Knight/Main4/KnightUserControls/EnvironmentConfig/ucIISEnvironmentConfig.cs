@@ -446,6 +446,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.EnvironmentConfig
         /// </summary>
         private void btnStart_Click(object sender, EventArgs e)
         {
+            if (bgwWebServerOper.IsBusy) return;
             _BtnServerStatus = 0;
             bgwWebServerOper.RunWorkerAsync();
         }
@@ -454,6 +455,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.EnvironmentConfig
         /// </summary>
         private void btnStop_Click(object sender, EventArgs e)
         {
+            if (bgwWebServerOper.IsBusy) return;
             _BtnServerStatus = 1;
             bgwWebServerOper.RunWorkerAsync();
         }
@@ -462,6 +464,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.EnvironmentConfig
         /// </summary>
         private void btnReset_Click(object sender, EventArgs e)
         {
+            if (bgwWebServerOper.IsBusy) return;
             _BtnServerStatus = 2;
             bgwWebServerOper.RunWorkerAsync();
         }
@@ -621,7 +624,19 @@ namespace Cysafen.Knight.Main4.KnightUserControls.EnvironmentConfig
         }
         private void bgwInstallSoft_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            bgwCheckConfig.RunWorkerAsync();
+            if (e.Error != null)
+            {
+                _Oper.SetControlEnabledFun(pnlWebServerOper, true);
+                _Oper.SetControlEnabledFun(pnlCheckResult, true);
+                _Oper.SetControlEnabledFun(llbSiteConfig, true);
+                _Oper.SetControlEnabledFun(btnReCkeckConfig, true);
+                _Oper.SetControlEnabledFun(btnOneInstall, true);
+                MessageBox.Show("安装失败：" + e.Error.Message);
+            }
+            if (!bgwCheckConfig.IsBusy)
+            {
+                bgwCheckConfig.RunWorkerAsync();
+            }
             labStatus.Text = "";
         }
 
