@@ -200,7 +200,8 @@ namespace Cysafen.Knight.Main4.KnightUserControls.SecurityStrategy
                 }
                 else
                     MessageBox.Show("删除失败");
-                GetLogs();
+                if (GetLogs != null)
+                    GetLogs();
             }
         }
         /// <summary>
@@ -223,7 +224,8 @@ namespace Cysafen.Knight.Main4.KnightUserControls.SecurityStrategy
                 }
                 else
                     MessageBox.Show("删除失败");
-                GetLogs();
+                if (GetLogs != null)
+                    GetLogs();
             }
         }
         /// <summary>
@@ -270,6 +272,8 @@ namespace Cysafen.Knight.Main4.KnightUserControls.SecurityStrategy
                 MessageBox.Show("操作成功");
                 this.btnNoAppoint.Text = "不指派白名单";
                 this.grpBlack.Text = "黑名单--(未指派)";
+                this.rdoAppointBlack.Enabled = true;
+                this.rdoAppointBlack.Checked = false;
             }
             if (rdoAppointWhite.Enabled == false)
             {
@@ -278,6 +282,8 @@ namespace Cysafen.Knight.Main4.KnightUserControls.SecurityStrategy
                 MessageBox.Show("操作成功");
                 this.btnNoAppoint.Text = "不指派黑名单";
                 this.grpWhite.Text = "白名单--(未指派)";
+                this.rdoAppointWhite.Enabled = true;
+                this.rdoAppointWhite.Checked = false;
             }
         }
 
