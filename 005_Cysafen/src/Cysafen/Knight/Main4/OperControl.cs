@@ -288,7 +288,7 @@ namespace Cysafen.Knight.Main4
             }
             else
             {
-                lib.Text = "";
+                lib.Items.Clear();
             }
         }
         private delegate void ShowFrom(Form from);
