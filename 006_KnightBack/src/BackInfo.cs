@@ -173,9 +173,9 @@ namespace KnightBack
                 res.Close();
                 requestStream.Close();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                retString = ex.ToString();
+                retString = string.Empty;
             }
 
             return retString;
