@@ -67,6 +67,7 @@ namespace KnightBack
                     {
                         MessageBox.Show("该端口已监控");
                     }
+                    listV_Port.Items.Clear();
                     PortMonitoring(_UserName, _Ip, _Port, _Password);
                 }
             }
@@ -130,8 +131,6 @@ namespace KnightBack
                 if (!string.IsNullOrEmpty(result))
                 {
                     _Doc = new XmlDocument();
-                    // PostWebRequest returns exception text on failure, so LoadXml can throw here
-                    // on a failed request.
                     _Doc.LoadXml(result);
                     if (_Doc.SelectSingleNode(_Status).InnerText == "true")
                     {
@@ -164,8 +163,8 @@ namespace KnightBack
         {
             for (int i = 0; i < listV_Port.Items.Count; i++)
             {
-                // Column 0 holds AIP, the address sent for lookup.
-                string ip = SendWebRequest("http://whois.pconline.com.cn/ip.jsp?ip=" + listV_Port.Items[i].SubItems[0].Text);
+                // Column 2 holds BIP, the address sent for lookup.
+                string ip = SendWebRequest("http://whois.pconline.com.cn/ip.jsp?ip=" + listV_Port.Items[i].SubItems[2].Text);
                 listV_Port.Items[i].SubItems[4].Text = ip;
             }
 
