@@ -92,8 +92,7 @@ namespace KnightBack
         }
 
         /// <summary>
-        /// Unlike the other helpers, failure is reported as the exception text in the return value,
-        /// so a caller cannot tell it from a server reply.
+        /// Failure gives an empty string, so a caller cannot take it for a server reply.
         /// </summary>
         public static string PostWebRequest(string postUrl, string par)
         {
@@ -117,9 +116,9 @@ namespace KnightBack
                 response.Close();
                 requestStream.Close();
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                res = e.ToString();
+                res = string.Empty;
             }
             return res;
         }
