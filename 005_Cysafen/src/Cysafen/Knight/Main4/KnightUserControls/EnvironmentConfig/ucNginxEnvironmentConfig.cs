@@ -332,6 +332,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.EnvironmentConfig {
 		/// 启动Nginx
 		/// </summary>
 		private void btnStart_Click(object sender, EventArgs e) {
+			if(bgwWebServerOper.IsBusy) return;
 			_BtnServerStatus = 0;
 			bgwWebServerOper.RunWorkerAsync();
 		}
@@ -340,6 +341,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.EnvironmentConfig {
 		/// 停止Nginx
 		/// </summary>
 		private void btnStop_Click(object sender, EventArgs e) {
+			if(bgwWebServerOper.IsBusy) return;
 			_BtnServerStatus = 1;
 			bgwWebServerOper.RunWorkerAsync();
 		}
@@ -348,6 +350,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.EnvironmentConfig {
 		/// 重启Nginx
 		/// </summary>
 		private void btnReset_Click(object sender, EventArgs e) {
+			if(bgwWebServerOper.IsBusy) return;
 			_BtnServerStatus = 2;
 			bgwWebServerOper.RunWorkerAsync();
 		}
@@ -478,7 +481,17 @@ namespace Cysafen.Knight.Main4.KnightUserControls.EnvironmentConfig {
 
 		//安装后台操作结束
 		private void bgwInstallSoft_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e) {
-			bgwCheckConfig.RunWorkerAsync();
+			if(e.Error != null) {
+				_Oper.SetControlEnabledFun(pnlWebServerOper, true);
+				_Oper.SetControlEnabledFun(pnlCheckResult, true);
+				_Oper.SetControlEnabledFun(llbSiteConfig, true);
+				_Oper.SetControlEnabledFun(btnReCkeckConfig, true);
+				_Oper.SetControlEnabledFun(btnOneInstall, true);
+				MessageBox.Show("安装失败：" + e.Error.Message);
+			}
+			if(!bgwCheckConfig.IsBusy) {
+				bgwCheckConfig.RunWorkerAsync();
+			}
 		}
 		#endregion
 
