@@ -126,10 +126,10 @@ namespace Knight.Tests
         private static readonly string ServU = Path.Combine(Path.GetTempPath(), "knightsite-servu-" + Process.GetCurrentProcess().Id);
 
         /// <summary>
-        /// ServUDaemon.ini with the user u1, and ServUDaemon.exe (any file with a version) in the
-        /// folder the Serv-U service's ImagePath names.
+        /// ServUDaemon.ini with the user u1 (or user) in the domain with ID 1 (or domain), and
+        /// ServUDaemon.exe (any file with a version) in the folder the Serv-U service's ImagePath names.
         /// </summary>
-        private string ServUDaemon()
+        private string ServUDaemon(string domain = "1", string user = "u1")
         {
             Directory.CreateDirectory(ServU);
             File.Copy(typeof(Assert).Assembly.Location, Path.Combine(ServU, "ServUDaemon.exe"), true);
@@ -138,10 +138,10 @@ namespace Knight.Tests
                 "[GLOBAL]",
                 "Version=6.4.0.6",
                 "[DOMAINS]",
-                "Domain1=127.0.0.1||21|MyFtpServer|1|0|0",
+                "Domain1=127.0.0.1||21|MyFtpServer|" + domain + "|0|0",
                 "[Domain1]",
-                "User1=u1|1|0",
-                "[USER=u1|1]",
+                "User1=" + user + "|1|0",
+                "[USER=" + user + "|" + domain + "]",
                 "Password=ab0123456789abcdef0123456789abcdef",
                 "HomeDir=" + folder + "\\ftp1",
                 "Access1=" + folder + "\\ftp1|RWAMLCDP",
@@ -463,10 +463,13 @@ namespace Knight.Tests
             Assert.Contains("ServerAlias www.a.test", text);
         }
 
-        [Fact]
-        public void FtpUsersAreAddedChangedAndDeletedFromTheFtpList()
+        [Theory]
+        [InlineData("1", "u1")]
+        // a domain whose ID isn't 1, and a user name with a dot
+        [InlineData("2", "u.1")]
+        public void FtpUsersAreAddedChangedAndDeletedFromTheFtpList(string domain, string user)
         {
-            string ini = ServUDaemon();
+            string ini = ServUDaemon(domain, user);
             string home = Directory.CreateDirectory(Path.Combine(folder, "ftp2")).FullName;
             string home3 = Directory.CreateDirectory(Path.Combine(folder, "ftp3")).FullName;
             ucSiteManagerMain screen = Screen();
@@ -481,7 +484,7 @@ namespace Knight.Tests
                         listed.AddRange(list.Items.Cast<ListViewItem>().Select(i => i.Text));
                         list.Items.Cast<ListViewItem>().Single(i => i.Text == "u2").Selected = true;
                         Press(f, "btnUpdateFtp");
-                        list.Items.Cast<ListViewItem>().Single(i => i.Text == "u1").Selected = true;
+                        list.Items.Cast<ListViewItem>().Single(i => i.Text == user).Selected = true;
                         Press(f, "btnDelFtp");
                         listed.AddRange(list.Items.Cast<ListViewItem>().Select(i => i.Text + " " + i.SubItems[2].Text));
                         f.Close();
@@ -494,14 +497,14 @@ namespace Knight.Tests
                 Assert.Equal(new[] { "添加成功", "修改成功", "确定要删除该ftp用户", "删除成功" }, dialogs.Messages);
             }
 
-            Assert.Equal(new[] { "u1", "u2", "u3 200" }, listed);
+            Assert.Equal(new[] { user, "u2", "u3 200" }, listed);
             string text = File.ReadAllText(ini);
-            Assert.Contains("[USER=u3|1]", text);
+            Assert.Contains("[USER=u3|" + domain + "]", text);
             // the user's rights go with the new home folder
             Assert.Contains("HomeDir=" + home3 + "\r", text);
             Assert.Contains("Access1=" + home3 + "|RWAMLCDP\r", text);
             Assert.Contains("DiskQuota=1|209715200|0", text);
-            Assert.DoesNotContain("u1", text);
+            Assert.DoesNotContain(user, text);
         }
 
         [Fact]
