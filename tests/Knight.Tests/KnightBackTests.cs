@@ -159,6 +159,11 @@ namespace Knight.Tests
                     port.Text = "33a9";
                     Assert.NotNull(ClickClosingDialog(add, "MessageBoxForm"));
                     Assert.Equal(" 3389", File.ReadAllText("test.txt"));
+
+                    // another port lists the connections anew, not a second time
+                    port.Text = "8080";
+                    Assert.Null(ClickClosingDialog(add, "MessageBoxForm"));
+                    Assert.Single(list.Items.Cast<ListViewItem>(), item => item.SubItems[3].Text == clientPort);
                 }
                 finally
                 {
@@ -166,6 +171,19 @@ namespace Knight.Tests
                     client.Close();
                     rdp.Stop();
                 }
+            }
+
+            // a server that can't be reached lists nothing
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            string closed = ((IPEndPoint)free.LocalEndpoint).Port.ToString();
+            free.Stop();
+            using (MonitoringPort form = new MonitoringPort { _Ip = "127.0.0.1", _Port = closed, _UserName = "admin", _Password = "pwd" })
+            {
+                form.Show();
+                Field<TextBox>(form, "txt_Port").Text = "8081";
+                Assert.Null(ClickClosingDialog(Field<Button>(form, "btn_Ok"), "MessageBoxForm"));
+                Assert.Empty(Field<ListView>(form, "listV_Port").Items);
             }
         }
 
