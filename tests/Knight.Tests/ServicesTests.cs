@@ -186,6 +186,26 @@ namespace Knight.Tests
         }
 
         [Fact]
+        public void ServicesLogIsKeptWhenItCannotBeSent()
+        {
+            string log = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "log-file.txt");
+            File.WriteAllText(log, "a & b = c\r\n");
+            try
+            {
+                // the vendor's server can't be reached here
+                Cysafen.Knight.InnerService.Common common = new Cysafen.Knight.InnerService.Common();
+                // as InService's constructor does
+                common.Init();
+                Assert.False(common.SendLog());
+                Assert.Equal("a & b = c\r\n", File.ReadAllText(log));
+            }
+            finally
+            {
+                File.Delete(log);
+            }
+        }
+
+        [Fact]
         public void SecurityLogIsKeptInTheConfigDatabase()
         {
             // Knight.cdb through SqliteHelper: the host must find libe_sqlite3.so beside System.Data.SQLite
