@@ -242,6 +242,11 @@ namespace Knight.Tests
 
             Assert.Equal("3.3.0", php.ZendVersion());
             Assert.Equal(folder + "\\Zend", php.ZendPath());
+
+            // PHP's install moves the optimizer into its ext folder, a path with no lib in it
+            Directory.CreateDirectory(Path.Combine(folder, "php", "ext", "Zend_3.3.0"));
+            WriteConfig("php/php.ini", "[PHP]", "[Zend]", "zend_extension_manager.optimizer_ts=\"" + folder + "\\php\\ext\\Zend_3.3.0\"");
+            Assert.Equal(folder + "\\php\\ext\\Zend_3.3.0", php.ZendPath());
         }
 
         [Fact]
