@@ -45,12 +45,12 @@ namespace Cysafen.Knight.Core.SoftInstall
         /// <summary> 释放资源 </summary>
         public void Dispose()
         {
-            ManagedWinInet turn1ManagedWinInet = _managedWinInet;
+            ManagedWinInet managedWinInet = _managedWinInet;
             _managedWinInet = null;
-            if (turn1ManagedWinInet != null)
+            if (managedWinInet != null)
             {
-                turn1ManagedWinInet.InternetClose();
-                turn1ManagedWinInet.Dispose();
+                managedWinInet.InternetClose();
+                managedWinInet.Dispose();
             }
             GC.SuppressFinalize(this);
         }
