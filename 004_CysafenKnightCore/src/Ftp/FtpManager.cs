@@ -98,22 +98,22 @@ namespace Cysafen.Knight.Core.Ftp
 
             int domainCount = GetDomainCount();
 
-            string[] str1;
+            string[] domainFields;
             string domainValue;
             for (int i = 1; i <= domainCount; i++)
             {
                 domainValue = ff.ReadValue("DOMAINS", string.Format("Domain{0}", i), "").Trim();
 
-                str1 = domainValue.Split(new string[] { "|" }, StringSplitOptions.None);
-                if (str1.Length > 0 && str1[3].Equals(domainName, StringComparison.CurrentCultureIgnoreCase))
+                domainFields = domainValue.Split(new string[] { "|" }, StringSplitOptions.None);
+                if (domainFields.Length > 0 && domainFields[3].Equals(domainName, StringComparison.CurrentCultureIgnoreCase))
                 {
                     domain = new FtpDomain();
                     domain.Key = "Domain" + i;
-                    domain.Name = str1[3];
-                    domain.IpAddress = str1[0];
-                    domain.Port = str1[2];
-                    domain.ID = str1[4];
-                    domain.IpAddress = str1[0];
+                    domain.Name = domainFields[3];
+                    domain.IpAddress = domainFields[0];
+                    domain.Port = domainFields[2];
+                    domain.ID = domainFields[4];
+                    domain.IpAddress = domainFields[0];
                     break;
                 }
             }
@@ -478,16 +478,16 @@ namespace Cysafen.Knight.Core.Ftp
         public string Encrypt(string pwd)
         {
             string _base = "abcdefghijklmnopkrstuvwxyzZBCDEFGHIJKLMNOPKRSTUVWXYZ";
-            string str2 = "";
+            string salt = "";
             Random random = new Random();
             for (int i = 0; i < 2; i++)
             {
-                int num2 = random.Next(_base.Length);
-                str2 = str2 + _base[num2];
+                int index = random.Next(_base.Length);
+                salt = salt + _base[index];
             }
-            string s = str2 + pwd;
+            string s = salt + pwd;
             s = global::System.Web.Security.FormsAuthentication.HashPasswordForStoringInConfigFile(s, "MD5");
-            return str2 + s;
+            return salt + s;
         }
 
         public bool FtpBack(string path)
