@@ -263,13 +263,13 @@ namespace Cysafen.Knight.Core.Common.Utility
             // uses CRLF and $ matches only before \n.
             Regex r = new Regex(reg, RegexOptions.Multiline);
             MatchCollection mc = r.Matches(text);
-            string str1 = "";
+            string value = "";
             foreach (Match m in mc)
             {
                 // Keeps the text after the first colon, so an IPv6 value or one containing colons
                 // stays whole only because the cut happens at the label.
-                str1 = m.Value.Substring(m.Value.IndexOf(':') + 1).Trim();
-                rList.Add(str1);
+                value = m.Value.Substring(m.Value.IndexOf(':') + 1).Trim();
+                rList.Add(value);
             }
 
             return rList;

@@ -17,7 +17,6 @@ namespace Cysafen.Knight.Core.Common.Utility
         {
             string result = "";
             string systemPath=Environment.GetEnvironmentVariable("SystemRoot");
-            string evn=Environment.GetEnvironmentVariable("SYSTEMDRIVE");
             string f=systemPath + "\\system32\\cmd.exe";
             Process p = new Process();
             p.StartInfo.FileName = f;
@@ -29,9 +28,9 @@ namespace Cysafen.Knight.Core.Common.Utility
             p.Start();
             p.StandardInput.WriteLine(cmd);
             p.StandardInput.WriteLine("exit");
-            StreamReader aa = p.StandardOutput;
-            result = aa.ReadToEnd();
-            aa.Close();
+            StreamReader reader = p.StandardOutput;
+            result = reader.ReadToEnd();
+            reader.Close();
             p.WaitForExit();
             p.Close();
             return result;

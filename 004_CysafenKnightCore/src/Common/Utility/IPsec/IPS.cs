@@ -20,14 +20,13 @@ namespace Cysafen.Knight.Core.Common.Utility.IPsec
         {
             String str = "";
 
-            String programFilePath = Environment.GetEnvironmentVariable("SystemRoot");
-            Environment.GetEnvironmentVariable("SYSTEMDRIVE");
-            String str1 = programFilePath + @"\system32\cmd.exe";
+            String systemRoot = Environment.GetEnvironmentVariable("SystemRoot");
+            String cmdPath = systemRoot + @"\system32\cmd.exe";
 
             // 实例化执行类为myprocess
             global::System.Diagnostics.Process myprocess = new global::System.Diagnostics.Process();
             // 给产生实例指定应用进程
-            myprocess.StartInfo.FileName = str1;
+            myprocess.StartInfo.FileName = cmdPath;
             // 是否使用操作系统外壳程序来启动进程
             myprocess.StartInfo.UseShellExecute = false;
             // 启用输入重定向
