@@ -324,33 +324,33 @@ namespace Cysafen.Knight.Main4.KnightUserControls.DataManager
             this.control.SetControlTextFun(this.lblMysqlName, dbName);
             // The name is appended with no separator, so getDbPath must return a path that already
             // ends in a backslash.
-            string str = this.DbService.getDbPath() + dbName;
-            this.control.SetControlTextFun(this.lblMysqlPath, str);
+            string dbPath = this.DbService.getDbPath() + dbName;
+            this.control.SetControlTextFun(this.lblMysqlPath, dbPath);
             // Dividing by 1024.0 keeps the fraction: a length of 3584 shows as "3.5KB".
-            double directoryLength = this.DbService.GetDirectoryLength(str) / 1024.0;
+            double directoryLength = this.DbService.GetDirectoryLength(dbPath) / 1024.0;
             this.control.SetControlTextFun(this.lblMysqlSize, directoryLength.ToString() + "KB");
             ArrayList tableList = this.DbService.getTableList(dbName);
-            int num = 0;
+            int tableCount = 0;
             // The loop just reaches tableList.Count. Any non-zero value lets the MySQL backup
             // buttons proceed.
             for (int i = 0; i < tableList.Count; i++)
             {
-                num++;
+                tableCount++;
             }
-            this.control.SetControlTextFun(this.lblMysqlCount, num.ToString());
+            this.control.SetControlTextFun(this.lblMysqlCount, tableCount.ToString());
             ArrayList dbUser = this.DbService.GetDbUser(dbName);
-            int num3 = 0;
-            foreach (string str2 in dbUser)
+            int userIndex = 0;
+            foreach (string user in dbUser)
             {
-                // Labels are 25 pixels apart (0x19) starting at y = 20, so the third user (num3 =
+                // Labels are 25 pixels apart starting at y = 20, so the third user (userIndex =
                 // 2) sits at y = 70.
                 Label pic = new Label {
-                    Location = new Point(20, 20 + (num3 * 0x19)),
+                    Location = new Point(20, 20 + (userIndex * 25)),
                     AutoSize = true
                 };
-                this.control.SetControlTextFun(pic, str2.ToString());
+                this.control.SetControlTextFun(pic, user);
                 this.control.AddControlFun(this.gbOperUser, pic);
-                num3++;
+                userIndex++;
             }
         }
 
@@ -401,16 +401,15 @@ namespace Cysafen.Knight.Main4.KnightUserControls.DataManager
         /// </summary>
         private string OpenDialog()
         {
-            string str = string.Empty;
-            string str2 = string.Empty;
+            string selectedPath = string.Empty;
             FolderBrowserDialog dialog = new FolderBrowserDialog {
-                SelectedPath = str
+                SelectedPath = string.Empty
             };
             if (DialogResult.OK == dialog.ShowDialog())
             {
-                str2 = dialog.SelectedPath;
+                selectedPath = dialog.SelectedPath;
             }
-            return str2;
+            return selectedPath;
         }
 
         private void btnAttachMssql_Click(object sender, EventArgs e)
@@ -458,20 +457,19 @@ namespace Cysafen.Knight.Main4.KnightUserControls.DataManager
         /// </summary>
         public string OpenDialog(string fileExtend, string title)
         {
-            string str = string.Empty;
             OpenFileDialog dialog = new OpenFileDialog {
                 Title = title,
-                InitialDirectory = str,
+                InitialDirectory = string.Empty,
                 Filter = fileExtend + "|All files (*.*)|*.*",
                 FilterIndex = 1,
                 RestoreDirectory = true
             };
-            string str2 = string.Empty;
+            string selectedFile = string.Empty;
             if (DialogResult.OK == dialog.ShowDialog())
             {
-                str2 = dialog.FileName;
+                selectedFile = dialog.FileName;
             }
-            return str2;
+            return selectedFile;
         }
 
         private void btnAutoBackMssql_Click(object sender, EventArgs e)
@@ -606,11 +604,10 @@ namespace Cysafen.Knight.Main4.KnightUserControls.DataManager
         /// </summary>
         public string SaveDialog(string fileExtend, string title, string fileName)
         {
-            string str = string.Empty;
-            string str2 = string.Empty;
+            string selectedFile = string.Empty;
             SaveFileDialog dialog = new SaveFileDialog {
                 Title = title,
-                InitialDirectory = str,
+                InitialDirectory = string.Empty,
                 Filter = fileExtend + "|All files (*.*)|*.*",
                 FilterIndex = 1,
                 RestoreDirectory = true,
@@ -618,9 +615,9 @@ namespace Cysafen.Knight.Main4.KnightUserControls.DataManager
             };
             if (DialogResult.OK == dialog.ShowDialog())
             {
-                str2 = dialog.FileName;
+                selectedFile = dialog.FileName;
             }
-            return str2;
+            return selectedFile;
         }
 
         private void btnChangePwd_Click(object sender, EventArgs e)
@@ -818,15 +815,14 @@ namespace Cysafen.Knight.Main4.KnightUserControls.DataManager
             else
             {
                 this._DbName = this.lblMysqlName.Text;
-                string str = string.Empty;
-                str = this.OpenDialog("sql files(*.sql)|*.sql", "请选择数据库备份文件!");
+                string backupFile = this.OpenDialog("sql files(*.sql)|*.sql", "请选择数据库备份文件!");
                 // Nothing happens if the user cancels either the file dialog or the
                 // irreversible-restore confirmation.
-                if (!string.IsNullOrEmpty(str) && (DialogResult.Yes == MessageBox.Show("确定要还原数据库吗？此操作不可恢复！", "提示", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk)))
+                if (!string.IsNullOrEmpty(backupFile) && (DialogResult.Yes == MessageBox.Show("确定要还原数据库吗？此操作不可恢复！", "提示", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk)))
                 {
                     try
                     {
-                        if (this.Service.DataBaseRecover(DatabaseType.MySQL, this._DbName, str))
+                        if (this.Service.DataBaseRecover(DatabaseType.MySQL, this._DbName, backupFile))
                         {
                             MessageBox.Show("还原成功!");
                         }
@@ -852,13 +848,12 @@ namespace Cysafen.Knight.Main4.KnightUserControls.DataManager
             else
             {
                 this._DbName = this.lblMssqlName.Text;
-                string str = string.Empty;
-                str = this.OpenDialog("bak files(*.bak)|*.bak", "请选择数据库备份文件!");
-                if (!string.IsNullOrEmpty(str) && (DialogResult.Yes == MessageBox.Show("确定要还原数据库吗？此操作不可恢复！", "提示", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk)))
+                string backupFile = this.OpenDialog("bak files(*.bak)|*.bak", "请选择数据库备份文件!");
+                if (!string.IsNullOrEmpty(backupFile) && (DialogResult.Yes == MessageBox.Show("确定要还原数据库吗？此操作不可恢复！", "提示", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk)))
                 {
                     try
                     {
-                        if (this.Service.DataBaseRecover(DatabaseType.MsSQL, this._DbName, str))
+                        if (this.Service.DataBaseRecover(DatabaseType.MsSQL, this._DbName, backupFile))
                         {
                             MessageBox.Show("还原成功!");
                         }
@@ -1040,49 +1035,49 @@ namespace Cysafen.Knight.Main4.KnightUserControls.DataManager
             foreach (DataRow row in table.Rows)
             {
                 FileInfo info;
-                double num;
-                string str2;
-                string text;
+                double size;
+                string dataFile;
+                string logFile;
                 // In sys.database_files, type 0 is a data file and type 1 is a log file. With
                 // several files of one type, the last row read sets the label.
                 if ("0".Equals(row["type"].ToString()))
                 {
                     info = new FileInfo(row["physical_name"].ToString());
                     // Bytes to megabytes with the fraction kept: 5,767,168 bytes shows as "5.5M".
-                    num = info.Length / 1024.0 / 1024.0;
-                    this.control.SetControlTextFun(this.lblMssqlSize, num.ToString() + "M");
-                    str2 = row["physical_name"].ToString();
+                    size = info.Length / 1024.0 / 1024.0;
+                    this.control.SetControlTextFun(this.lblMssqlSize, size.ToString() + "M");
+                    dataFile = row["physical_name"].ToString();
                     // Only the folder is shown: C:\Data\shop.mdf gives C:\Data.
-                    this.control.SetControlTextFun(this.lblMssqlPath, str2.Substring(0, str2.LastIndexOf(@"\")));
+                    this.control.SetControlTextFun(this.lblMssqlPath, dataFile.Substring(0, dataFile.LastIndexOf(@"\")));
                 }
                 else if ("1".Equals(row["type"].ToString()))
                 {
-                    text = row["physical_name"].ToString();
-                    this.control.SetControlTextFun(this.lblMssqlLogPath, text.Substring(0, text.LastIndexOf(@"\")));
+                    logFile = row["physical_name"].ToString();
+                    this.control.SetControlTextFun(this.lblMssqlLogPath, logFile.Substring(0, logFile.LastIndexOf(@"\")));
                     info = new FileInfo(row["physical_name"].ToString());
-                    num = info.Length / 1024.0 / 1024.0;
-                    this.control.SetControlTextFun(this.lblMssqlLogSize, num.ToString() + "M");
+                    size = info.Length / 1024.0 / 1024.0;
+                    this.control.SetControlTextFun(this.lblMssqlLogSize, size.ToString() + "M");
                 }
             }
             // Principal types S, U, G, C and K are SQL users, Windows users, Windows groups, and
             // certificate- or asymmetric-key-mapped users. Roles are not listed.
             table = this.DbService.GetDataTable(dbName, "select name from sys.database_principals where type in ('S','G','U','C','K')");
-            int num2 = 0;
+            int userIndex = 0;
             foreach (DataRow row2 in table.Rows)
             {
                 Label pic = new Label {
-                    Location = new Point(20, 20 + (num2 * 0x19)),
+                    Location = new Point(20, 20 + (userIndex * 25)),
                     AutoSize = true
                 };
                 this.control.SetControlTextFun(pic, row2["name"].ToString());
                 this.control.AddControlFun(this.gbOperMssqlUser, pic);
-                num2++;
+                userIndex++;
             }
             // Single quotes in the name are doubled so the name stays inside the string literal,
             // and a null name becomes empty. Rows[0] requires that sysdatabases has a row for the
             // name.
-            string str3 = this.DbService.GetDataTable("master", "select crdate from sysdatabases where name = '" + (dbName ?? string.Empty).Replace("'", "''") + "'").Rows[0]["crdate"].ToString();
-            this.control.SetControlTextFun(this.lblMssqlCrtTime, str3);
+            string createDate = this.DbService.GetDataTable("master", "select crdate from sysdatabases where name = '" + (dbName ?? string.Empty).Replace("'", "''") + "'").Rows[0]["crdate"].ToString();
+            this.control.SetControlTextFun(this.lblMssqlCrtTime, createDate);
         }
 
         private void linklblCopyMysqlPath_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
