@@ -2037,12 +2037,10 @@ namespace Cysafen.Knight.Main4.KnightUserControls.SiteManager
         {
             string filePathRewrite = "C:\\Program Files\\Helicon\\ISAPI_Rewrite\\httpd.ini";//fiter路径
             string filePath = "C:\\Program Files\\Helicon\\ISAPI_Rewrite\\ISAPI_Rewrite.dll";
-            bool flag = File.Exists(sitepath + "\\fangdao.gif");
-            bool flag1 = File.Exists(sitepath + "\\ISAPI_Rewrite.dll");
-            bool flag2 = File.Exists(sitepath + "\\httpd.ini");
+            bool imageExists = File.Exists(sitepath + "\\fangdao.gif");
             string filePathApp = AppDomain.CurrentDomain.BaseDirectory;
 
-            if (flag)
+            if (imageExists)
             {
                 File.Delete(sitepath + "\\fangdao.gif");
             }
@@ -2079,22 +2077,20 @@ namespace Cysafen.Knight.Main4.KnightUserControls.SiteManager
         public void ClearOneSiteFilter()
         {
 
-            bool flag = File.Exists(sitepath + "\\fangdao.gif");
-            bool flag1 = File.Exists(sitepath + "\\ISAPI_Rewrite.dll");
-            bool flag2 = File.Exists(sitepath + "\\httpd.ini");
+            bool imageExists = File.Exists(sitepath + "\\fangdao.gif");
+            bool filterDllExists = File.Exists(sitepath + "\\ISAPI_Rewrite.dll");
+            bool filterIniExists = File.Exists(sitepath + "\\httpd.ini");
 
-            string filePathApp = AppDomain.CurrentDomain.BaseDirectory;
-
-            if (flag)
+            if (imageExists)
             {
                 File.Delete(sitepath + "\\fangdao.gif");
             }
 
-            if (flag1)
+            if (filterDllExists)
             {
                 File.Delete(sitepath + "\\ISAPI_Rewrite.dll");
             }
-            if (flag2)
+            if (filterIniExists)
             {
                 File.Delete(sitepath + "\\httpd.ini");
             }
