@@ -234,18 +234,18 @@ namespace Cysafen.Knight.Core.Common.Utility.IPsec
 
         public static void AddDenyAndAllowAction()
         {
-            if (RuleExists(true))
+            if (FilterActionMissing(true))
             {
                 RunNetsh("ipsec static add filteraction name=DenyAction-knight description=拒绝访问操作-小骑士创建 inpass=no action=block");
             }
-            if (RuleExists(false))
+            if (FilterActionMissing(false))
             {
                 RunNetsh("ipsec static add filteraction name=AllowAction-knight description=允许访问操作-小骑士创建 inpass=no action=permit");
             }
         }
 
-        //检查规则是否存在，true是黑名单的动作，false是白名单的动作
-        public static bool RuleExists(bool isDenyAction)
+        //检查筛选器操作是否缺少，true是黑名单的动作，false是白名单的动作
+        public static bool FilterActionMissing(bool isDenyAction)
         {
             var flag = false;
             var r = @"ERR IPSec\[05053\]\s*:\s*没有名为.*";
