@@ -912,26 +912,24 @@ namespace Cysafen.Knight.Main4.KnightUserControls.EnvironmentConfig
             _Oper.SetControlEnabledFun(llbSiteConfig, false);
             System.Collections.ArrayList _AryTmp = new System.Collections.ArrayList();
             _AryTmp.Add(_StrSoftName);
-            _Ins.SoftsInstall(Core.WebSvrType.Apache, _AryTmp, _Path, 81, new string[] { _StrSoftVersion });
-
-            _Oper.SetControlEnabledFun(pnlWebServerOper, true);
-            _Oper.SetControlEnabledFun(pnlCheckResult, true);
-            _Oper.SetControlEnabledFun(llbSiteConfig, true);
-            _Oper.SetControlEnabledFun(btnReCkeckConfig, true);
-            _Oper.SetControlEnabledFun(btnOneInstall, true);
-        }
-
-        private void bgwInstallSoft_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
-        {
-            if (e.Error != null)
+            try
+            {
+                _Ins.SoftsInstall(Core.WebSvrType.Apache, _AryTmp, _Path, 81, new string[] { _StrSoftVersion });
+            }
+            finally
             {
                 _Oper.SetControlEnabledFun(pnlWebServerOper, true);
                 _Oper.SetControlEnabledFun(pnlCheckResult, true);
                 _Oper.SetControlEnabledFun(llbSiteConfig, true);
                 _Oper.SetControlEnabledFun(btnReCkeckConfig, true);
                 _Oper.SetControlEnabledFun(btnOneInstall, true);
-                System.Windows.Forms.MessageBox.Show("安装失败：" + e.Error.Message);
             }
+        }
+
+        private void bgwInstallSoft_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
+        {
+            if (e.Error != null)
+                System.Windows.Forms.MessageBox.Show("安装失败：" + e.Error.Message);
             if (!bgwCheckConfig.IsBusy)
             {
                 bgwCheckConfig.RunWorkerAsync();

@@ -615,24 +615,23 @@ namespace Cysafen.Knight.Main4.KnightUserControls.EnvironmentConfig
             _Oper.SetControlEnabledFun(llbSiteConfig, false);
             ArrayList dispNames = new ArrayList();
             dispNames.Add(SoftName);
-            _Ins.SoftsInstall(WebSvrType.IIS, dispNames, _Path, 0, new string[] { SoftVersion });
-            _Oper.SetControlEnabledFun(pnlWebServerOper, true);
-            _Oper.SetControlEnabledFun(pnlCheckResult, true);
-            _Oper.SetControlEnabledFun(llbSiteConfig, true);
-            _Oper.SetControlEnabledFun(btnReCkeckConfig, true);
-            _Oper.SetControlEnabledFun(btnOneInstall, true);
-        }
-        private void bgwInstallSoft_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
-        {
-            if (e.Error != null)
+            try
+            {
+                _Ins.SoftsInstall(WebSvrType.IIS, dispNames, _Path, 0, new string[] { SoftVersion });
+            }
+            finally
             {
                 _Oper.SetControlEnabledFun(pnlWebServerOper, true);
                 _Oper.SetControlEnabledFun(pnlCheckResult, true);
                 _Oper.SetControlEnabledFun(llbSiteConfig, true);
                 _Oper.SetControlEnabledFun(btnReCkeckConfig, true);
                 _Oper.SetControlEnabledFun(btnOneInstall, true);
-                MessageBox.Show("安装失败：" + e.Error.Message);
             }
+        }
+        private void bgwInstallSoft_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            if (e.Error != null)
+                MessageBox.Show("安装失败：" + e.Error.Message);
             if (!bgwCheckConfig.IsBusy)
             {
                 bgwCheckConfig.RunWorkerAsync();

@@ -471,24 +471,21 @@ namespace Cysafen.Knight.Main4.KnightUserControls.EnvironmentConfig {
 			_Oper.SetControlEnabledFun(llbSiteConfig, false);
 			ArrayList ai = new ArrayList();
 			ai.Add(sSoftName);
-			_Ins.SoftsInstall(WebSvrType.Nginx, ai, _Path, 82, new string[] { sVersion });
-			_Oper.SetControlEnabledFun(pnlWebServerOper, true);
-			_Oper.SetControlEnabledFun(pnlCheckResult, true);
-			_Oper.SetControlEnabledFun(llbSiteConfig, true);
-			_Oper.SetControlEnabledFun(btnReCkeckConfig, true);
-			_Oper.SetControlEnabledFun(btnOneInstall, true);
-		}
-
-		//安装后台操作结束
-		private void bgwInstallSoft_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e) {
-			if(e.Error != null) {
+			try {
+				_Ins.SoftsInstall(WebSvrType.Nginx, ai, _Path, 82, new string[] { sVersion });
+			} finally {
 				_Oper.SetControlEnabledFun(pnlWebServerOper, true);
 				_Oper.SetControlEnabledFun(pnlCheckResult, true);
 				_Oper.SetControlEnabledFun(llbSiteConfig, true);
 				_Oper.SetControlEnabledFun(btnReCkeckConfig, true);
 				_Oper.SetControlEnabledFun(btnOneInstall, true);
-				MessageBox.Show("安装失败：" + e.Error.Message);
 			}
+		}
+
+		//安装后台操作结束
+		private void bgwInstallSoft_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e) {
+			if(e.Error != null)
+				MessageBox.Show("安装失败：" + e.Error.Message);
 			if(!bgwCheckConfig.IsBusy) {
 				bgwCheckConfig.RunWorkerAsync();
 			}
