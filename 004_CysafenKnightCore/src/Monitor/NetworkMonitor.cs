@@ -23,8 +23,10 @@ namespace Cysafen.Knight.Core.Monitor
 
 
         #region Properties
-        private PerformanceCounter[] netCounter;
         private string[] _instance;
+        /// <summary>
+        /// One configured counter per counter name and adapter, made on its first read.
+        /// </summary>
         private readonly Dictionary<string, PerformanceCounter> _counters = new Dictionary<string, PerformanceCounter>();
 
         #endregion
@@ -39,14 +41,6 @@ namespace Cysafen.Knight.Core.Monitor
             // The adapter list is fixed here. Because the singleton is built once, adapters that
             // appear later are never sampled.
             _instance = nCategory.GetInstanceNames();
-            netCounter = new PerformanceCounter[_instance.Length];
-            for (int i = 0; i < _instance.Length; i++)
-            {
-                // Counters are created unconfigured; GetData keeps one configured counter per
-                // counter name and instance.
-                netCounter[i] = new PerformanceCounter();
-            }
-
         }
 
         #endregion
@@ -83,14 +77,14 @@ namespace Cysafen.Knight.Core.Monitor
         /// <returns></returns>
         public String NetRecvData()
         {
-            if (netCounter.Length <= 0)
+            if (_instance.Length <= 0)
             { return "{Receive(B)：0.0}"; }
             double RecvCounter = 0;
-            for (int i = 0; i < netCounter.Length; i++)
+            for (int i = 0; i < _instance.Length; i++)
             {
                 // Sums every adapter, so the figure is the total bytes per second across all
                 // interfaces.
-                RecvCounter += GetData(netCounter[i], CategoryName, "Bytes Received/sec", _instance[i]);
+                RecvCounter += GetData(CategoryName, "Bytes Received/sec", _instance[i]);
             }
             // The long cast drops the fraction before conversion. Time is the local clock in
             // 24-hour format.
@@ -106,14 +100,14 @@ namespace Cysafen.Knight.Core.Monitor
         /// </summary>
         /// <returns></returns>
         public String NetSentData()
-        { if (netCounter.Length <= 0)
+        { if (_instance.Length <= 0)
             {
                 return "{Sent(B)：0.0}";
             }
             double SentCounter = 0;
-            for (int i = 0; i < netCounter.Length; i++)
+            for (int i = 0; i < _instance.Length; i++)
             {
-                SentCounter += GetData(netCounter[i], CategoryName, "Bytes Sent/sec", _instance[i]);
+                SentCounter += GetData(CategoryName, "Bytes Sent/sec", _instance[i]);
             }
             return "{\"Sent\":" + SystemManager.UnitConvert((long)SentCounter, DataUnit.KiloByte).ToString("F") + ",\"Time\":\"" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\"}";
         }
@@ -121,7 +115,7 @@ namespace Cysafen.Knight.Core.Monitor
         #endregion
 
 
-        private double GetData(PerformanceCounter category, String CategoryName, String CounterName, String InstanceName)
+        private double GetData(String CategoryName, String CounterName, String InstanceName)
         {
             lock (_counters)
             {
