@@ -34,7 +34,7 @@ namespace Cysafen.Knight.Core.SoftInstall
             using (Process process = Process.Start(startInfo))
             {
                 process.WaitForExit();
-                bool succeeded = process.ExitCode == 0 || process.ExitCode == 3010; // 3010: ERROR_SUCCESS_REBOOT_REQUIRED
+                bool succeeded = InstallSucceeded(process.ExitCode);
                 Done = succeeded;
                 return succeeded;
             }

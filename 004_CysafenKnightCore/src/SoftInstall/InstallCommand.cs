@@ -54,6 +54,14 @@ namespace Cysafen.Knight.Core.SoftInstall
         internal abstract int InstallTime { get; }
 
         /// <summary>
+        /// 安装程序的退出码是否表示成功：0，或 3010（ERROR_SUCCESS_REBOOT_REQUIRED，需重启）
+        /// </summary>
+        internal static bool InstallSucceeded(long exitCode)
+        {
+            return exitCode == 0 || exitCode == 3010;
+        }
+
+        /// <summary>
         /// 替换安装参数中的 %InstallDir% 与系统环境变量
         /// </summary>
         /// <param name="arguments">安装参数</param>

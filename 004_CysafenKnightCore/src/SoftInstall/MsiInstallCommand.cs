@@ -41,7 +41,7 @@ namespace Cysafen.Knight.Core.SoftInstall
                 this.Installer.Context.ProductName + "' is " +
                 result.ToString(CultureInfo.InvariantCulture));
 
-            if (result == 0 || result == 3010) // 3010: ERROR_SUCCESS_REBOOT_REQUIRED
+            if (InstallSucceeded(result))
             {
                 this.Done = true;
                 return true;

@@ -43,8 +43,7 @@ namespace Cysafen.Knight.Core.SoftInstall
                 process.Close();
 
                 
-                // 3010 (ERROR_SUCCESS_REBOOT_REQUIRED) is also a successful install
-                if (exitCode != 0 && exitCode != 3010)
+                if (!InstallSucceeded(exitCode))
                 {
                     return false;
                 }
