@@ -183,6 +183,39 @@ namespace Knight.Tests
 
             Assert.Equal(dir + ",1,0", Call("ResourcesCenter", "GetDownloadSettings", Password).InnerText);
             Assert.False(Directory.Exists(dir + "2"));
+
+            // the password is a setting of Web.config: a new one holds once the site has restarted
+            string config = Path.Combine(_Host.Dir, "web", "Web.config");
+            string saved = File.ReadAllText(config);
+            File.WriteAllText(config, saved.Replace("value=\"&lt;WEB_SERVICE_PASSWORD&gt;\"", "value=\"changed\""));
+            try
+            {
+                Assert.True(Answers("changed"));
+                Assert.Throws<SoapFault>(() => Call("ResourcesCenter", "GetDownloadSettings", Password));
+            }
+            finally
+            {
+                File.WriteAllText(config, saved);
+                Assert.True(Answers(Password));
+            }
+        }
+
+        /// <summary>Whether a call with this password is answered within a minute</summary>
+        private bool Answers(string password)
+        {
+            for (int i = 0; i < 120; i++)
+            {
+                try
+                {
+                    Call("ResourcesCenter", "GetDownloadSettings", password);
+                    return true;
+                }
+                catch (Exception)
+                {
+                    Thread.Sleep(500);
+                }
+            }
+            return false;
         }
 
         [Fact]

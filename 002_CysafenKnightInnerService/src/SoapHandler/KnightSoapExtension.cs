@@ -1,4 +1,5 @@
 using System;
+using System.Web.Configuration;
 using System.Web.Services.Protocols;
 
 namespace Cysafen.Knight.InnerService.SoapHandler
@@ -26,12 +27,16 @@ namespace Cysafen.Knight.InnerService.SoapHandler
             if(message .Stage == SoapMessageStage.AfterDeserialize )
             {
                 bool check = false;
+                // The account is read from Web.config's appSettings, so it can be changed there;
+                // without both settings no header passes.
+                string userName = WebConfigurationManager.AppSettings["WebServiceUserName"];
+                string password = WebConfigurationManager.AppSettings["WebServicePassword"];
                 foreach (SoapHeader s in message.Headers)
                 {
                     if (s is UserHeader)
                     {
                         UserHeader uh = (UserHeader)s;
-                        if(uh.UserName =="KnightWebServiceUserName" && uh.Password == "<WEB_SERVICE_PASSWORD>")
+                        if(userName != null && password != null && uh.UserName == userName && uh.Password == password)
                         {
                             check = true;
                             break;
