@@ -18,7 +18,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.ResourceCenter
     public partial class ucResourceCenter : BasePanel
     {
         private Dictionary<string, int> _existsState;
-        private string _softListUrl = "http://download.example/SoftList.aspx";
+        private string _softListUrl = "https://download.example/SoftList.aspx";
         private Dictionary<String, Download> downList = new Dictionary<string, Download>();
         public ucResourceCenter()
         {
