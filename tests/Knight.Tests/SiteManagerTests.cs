@@ -535,6 +535,8 @@ namespace Knight.Tests
         public void ApacheAndNginxRewriteIsSwitchedOnForASite()
         {
             Apache();
+            // a copy left by an earlier failed run is written over, not added to
+            File.WriteAllText(Path.Combine(folder, "conf", "httpd.conf.tmp"), "Stale line\r\n");
             string nginxConf = Nginx();
             WebSiteInfo site = new WebSiteInfo { Name = "n.test", Domain = "n.test", SiteDir = folder + "\\nwww", SiteLogDir = folder + "\\nlogs", DefDoc = "index.html", Port = 8081 };
             Directory.CreateDirectory(Path.Combine(folder, "nwww"));
@@ -554,6 +556,7 @@ namespace Knight.Tests
             }
 
             Assert.Contains("\nLoadModule rewrite_module", File.ReadAllText(Path.Combine(folder, "conf", "httpd.conf")));
+            Assert.DoesNotContain("Stale line", File.ReadAllText(Path.Combine(folder, "conf", "httpd.conf")));
             Assert.Contains("gzip  on;", File.ReadAllText(nginxConf));
             Assert.Contains("rewrite.conf", File.ReadAllText(Path.Combine(folder, "conf", "vhosts", "n.test.conf")));
             Assert.True(File.Exists(Path.Combine(folder, "nwww", "rewrite.conf")));

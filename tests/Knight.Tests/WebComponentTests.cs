@@ -130,6 +130,14 @@ namespace Knight.Tests
 
             Assert.True(sites.WebSiteDel("a.test"));
             Assert.Empty(sites.Sites());
+
+            // a localhost site listens on 127.0.0.1: its port is the number after the colon
+            Assert.True(sites.WebSiteCrt(Site("localhost")));
+            Assert.Equal(8080, sites.SiteInfo("localhost").Port);
+            // an httpd.conf with no Listen line still takes a new site
+            WriteConfig("conf/httpd.conf", "ServerRoot \"C:/Apache\"");
+            Assert.True(sites.WebSiteCrt(Site("b.test")));
+            Assert.Equal(new ArrayList { "localhost", "b.test" }, sites.Sites());
         }
 
         [Fact]

@@ -59,9 +59,7 @@ namespace Cysafen.Knight.Core.WebComponent
 			}
 			if (!File.Exists(_installDir + _apacheCustomHost + _apacheVHosts))
 			{
-                // File.Create returns an open stream that is not disposed here, so the file stays
-                // open until that stream is finalized.
-                File.Create(_installDir + _apacheCustomHost + _apacheVHosts);
+                File.Create(_installDir + _apacheCustomHost + _apacheVHosts).Close();
 			}
         }
 
@@ -90,8 +88,7 @@ namespace Cysafen.Knight.Core.WebComponent
                         }
                         if (!File.Exists(_installDir + _apacheCustomHost + _apacheVHosts))
                         {
-                            // The stream returned by File.Create is left open here as well.
-                            File.Create(_installDir + _apacheCustomHost + _apacheVHosts);
+                            File.Create(_installDir + _apacheCustomHost + _apacheVHosts).Close();
                         }
 
                         instance = new ApacheManager();
@@ -172,17 +169,15 @@ namespace Cysafen.Knight.Core.WebComponent
 			string tmp = fc.ReadAll();
 
 			MatchCollection mcc = Regex.Matches(tmp, _apacheDefPort);
-			IList<int> listenPorts = null;
+			IList<int> listenPorts = new List<int>();
 			if (mcc.Count > 0)
 			{
-				listenPorts = new List<int>();
 				foreach (Match mc in mcc)
 				{
 					listenPorts.Add(Int32.Parse(GetConfigurationValueByNodeName(mc, "Listen")));
 				}
 			}
 
-			// Returns null, not an empty list, when no Listen line is present.
 			return listenPorts;
 		}
 
@@ -285,8 +280,6 @@ namespace Cysafen.Knight.Core.WebComponent
 
 			//确定端口侦听
 			IList<int> portList = SvrPortList();
-			// SvrPortList returns null when httpd.conf has no "Listen" line, so Contains would
-			// throw before any site is written.
 			if (!portList.Contains(site.Port))
 			{
 				AppendPort(site.Port);
@@ -503,7 +496,7 @@ namespace Cysafen.Knight.Core.WebComponent
 				if (mc.Success)
 				{
 					//分割出端口号
-					tmpValue = Regex.Match(mc.Value, @"\d+", RegexOptions.Compiled | RegexOptions.IgnoreCase).Value;
+					tmpValue = Regex.Match(mc.Value, @"\d+(?=>)", RegexOptions.Compiled | RegexOptions.IgnoreCase).Value;
 					site.Port = Int32.Parse(tmpValue);
 				}
 
@@ -771,9 +764,7 @@ namespace Cysafen.Knight.Core.WebComponent
 				Regex regFind = new Regex("^LoadModule rewrite_module");
 				FileStream file = new FileStream(tempFileName, FileMode.Open, FileAccess.ReadWrite);
 				StreamReader sr = new StreamReader(file);                                     //读文本文件
-				// FileMode.Append adds to any ".tmp" file left from an earlier failed run instead
-				// of starting fresh.
-				FileStream file2 = new FileStream(tempFileName + ".tmp", FileMode.Append, FileAccess.Write);//对应上面txt输出流
+				FileStream file2 = new FileStream(tempFileName + ".tmp", FileMode.Create, FileAccess.Write);//对应上面txt输出流
 				StreamWriter sw = new StreamWriter(file2);
 
 				string temp = sr.ReadLine();
