@@ -2712,9 +2712,9 @@ namespace Cysafen.Knight.InnerService
         [WebMethod(Description = "读取新建网站信息文档")]
         [SoapHeader("_Uh", Direction = SoapHeaderDirection.In)]
         [KnightSoapExtensionAttribute()]
-        public void ReadSiteManger(string Time, string SiteName, string SiteUrl, string UISiteName)
+        public void ReadSiteManger(ref string Time, ref string SiteName, ref string SiteUrl, string UISiteName)
         {
-            XMlManager.ReadSiteManger(Time, SiteName, SiteUrl, UISiteName);
+            XMlManager.ReadSiteManger(ref Time, ref SiteName, ref SiteUrl, UISiteName);
         }
 
         /// <summary>

@@ -286,7 +286,7 @@ namespace Cysafen.Knight.Core
            /// <param name="SiteName"></param>
            /// <param name="SiteUrl"></param>
            /// <param name="UISiteName"></param>
-           public static void ReadSiteManger(string Time, string SiteName, string SiteUrl, string UISiteName)
+           public static void ReadSiteManger(ref string Time, ref string SiteName, ref string SiteUrl, string UISiteName)
            {
                XmlDocument doc = new XmlDocument();
                if (File.Exists(SiteManagerPath))

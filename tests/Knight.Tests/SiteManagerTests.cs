@@ -355,6 +355,11 @@ namespace Knight.Tests
                     Assert.Equal(new[] { "站点创建成功！" }, dialogs.Messages);
                 }
                 Assert.Contains("SiteName=\"n.test\" SiteUrl=\"http://www.n.test:8081\"", File.ReadAllText(noted));
+                // and is read back from there by its name
+                string time = "", name = "n.test", url = "";
+                new Cysafen.Knight.WebServicesHelp.IS().ReadSiteManger(ref time, ref name, ref url, "");
+                Assert.Equal("http://www.n.test:8081", url);
+                Assert.NotEmpty(time);
             }
             finally
             {
