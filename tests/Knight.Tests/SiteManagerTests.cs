@@ -469,10 +469,12 @@ namespace Knight.Tests
         }
 
         [Theory]
-        [InlineData("1", "u1")]
+        [InlineData("1", "u1", "200", "209715200")]
         // a domain whose ID isn't 1, and a user name with a dot
-        [InlineData("2", "u.1")]
-        public void FtpUsersAreAddedChangedAndDeletedFromTheFtpList(string domain, string user)
+        [InlineData("2", "u.1", "200", "209715200")]
+        // a quota of 2048 MB and more is more bytes than an int holds
+        [InlineData("1", "u1", "4096", "4294967296")]
+        public void FtpUsersAreAddedChangedAndDeletedFromTheFtpList(string domain, string user, string quota, string quotaBytes)
         {
             string ini = ServUDaemon(domain, user);
             string home = Directory.CreateDirectory(Path.Combine(folder, "ftp2")).FullName;
@@ -495,20 +497,20 @@ namespace Knight.Tests
                         f.Close();
                     } },
                 { "FtpAdd", f => { Fill(f, "txtUser", "u2"); Fill(f, "txtPwd", "p2"); Fill(f, "txtQuota", "50"); Fill(f, "txtDir", home); Press(f, "btnOK"); } },
-                { "FtpUpdate", f => { Fill(f, "txtUser", "u3"); Fill(f, "txtPwd", "p3"); Fill(f, "txtQuota", "200"); Fill(f, "txtDir", home3); Press(f, "btnOK"); } }
+                { "FtpUpdate", f => { Fill(f, "txtUser", "u3"); Fill(f, "txtPwd", "p3"); Fill(f, "txtQuota", quota); Fill(f, "txtDir", home3); Press(f, "btnOK"); } }
             }))
             {
                 Call(screen, "linklblFtpList_LinkClicked", null, null);
                 Assert.Equal(new[] { "添加成功", "修改成功", "确定要删除该ftp用户", "删除成功" }, dialogs.Messages);
             }
 
-            Assert.Equal(new[] { user, "u2", "u3 200" }, listed);
+            Assert.Equal(new[] { user, "u2", "u3 " + quota }, listed);
             string text = File.ReadAllText(ini);
             Assert.Contains("[USER=u3|" + domain + "]", text);
             // the user's rights go with the new home folder
             Assert.Contains("HomeDir=" + home3 + "\r", text);
             Assert.Contains("Access1=" + home3 + "|RWAMLCDP\r", text);
-            Assert.Contains("DiskQuota=1|209715200|0", text);
+            Assert.Contains("DiskQuota=1|" + quotaBytes + "|0", text);
             Assert.DoesNotContain(user, text);
         }
 

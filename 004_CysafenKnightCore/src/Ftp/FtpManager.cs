@@ -179,8 +179,7 @@ namespace Cysafen.Knight.Core.Ftp
                         string[] diskQuoValue = diskQuo.Split(new string[] { "|" }, StringSplitOptions.None);
                         if (diskQuoValue != null && diskQuoValue.Length > 1)
                         {
-                            user.DiskQuota = Convert.ToInt32(diskQuoValue[1]);
-                            user.DiskQuota = user.DiskQuota / (1024 * 1024);
+                            user.DiskQuota = (int)(Convert.ToInt64(diskQuoValue[1]) / (1024 * 1024));
                         }
                         else
                             user.DiskQuota = 99999999;
@@ -455,9 +454,9 @@ namespace Cysafen.Knight.Core.Ftp
             catch { return false; }
         }
 
-        private int GetDiskQuota(int diskQuota)
+        private long GetDiskQuota(int diskQuota)
         {
-            return (1024 * 1024) * diskQuota;
+            return (1024L * 1024) * diskQuota;
         }
 
         public bool DelFTPUser(string ftpUser)
