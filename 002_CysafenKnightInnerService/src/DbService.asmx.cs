@@ -178,6 +178,10 @@ namespace Cysafen.Knight.InnerService
             {
                 return false;
             }
+            if (type == DatabaseType.MySQL)
+            {
+                return Cysafen.Knight.Core.Database.MySql.instance.ExecSqlStr(file, dbName) != -1;
+            }
             SqlManager.DBName = dbName;
             return SqlManager.Instance.ExecSqlStr(file) != -1;
         }

@@ -347,6 +347,11 @@ namespace Knight.Tests
 
             Assert.Equal(new[] { "执行成功!" }, _Messages);
             Assert.Equal(3, Count("orders"));
+
+            // DbService runs a file given as MySQL in MySQL too
+            File.WriteAllText(file, "INSERT INTO orders VALUES (4);\n");
+            Assert.True(new Cysafen.Knight.WebServicesHelp.DB().ExecSqlFile(DatabaseType.MySQL, _DbName, file));
+            Assert.Equal(4, Count("orders"));
         }
 
         [Fact]
