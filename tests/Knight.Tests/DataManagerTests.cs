@@ -234,6 +234,20 @@ namespace Knight.Tests
         }
 
         [Fact]
+        public void PickingADatabaseDroppedSinceTheListWasReadShowsTheErrorAndFreesTheTree()
+        {
+            CreateDatabase();
+            Open();
+            _Db.ExecQuery("DROP DATABASE `" + _DbName + "`");
+            TreeView tree = Find<TreeView>(_Screen, "MySqlList");
+            tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == _DbName);
+
+            WaitFor(() => tree.Enabled && _Messages.Count > 0);
+            Assert.StartsWith("获取数据库信息失败：", _Messages.Single());
+            Assert.False(((Panel)Field(_Screen, "panelmysqlinitInfo")).Visible);
+        }
+
+        [Fact]
         public void CreateDialogMakesTheDatabaseAndItsUser()
         {
             string user = NewUser();

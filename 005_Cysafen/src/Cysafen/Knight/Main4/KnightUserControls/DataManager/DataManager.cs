@@ -176,17 +176,26 @@ namespace Cysafen.Knight.Main4.KnightUserControls.DataManager
             int comboBoxSelectIndexFun = this.control.GetComboBoxSelectIndexFun(this.cbSelectDB);
             // Index 0 is "MySql" and index 1 is "MsSql", matching the order of cbSelectDB.Items in
             // the designer.
-            if (comboBoxSelectIndexFun == 0)
+            try
             {
-                this.control.ClearTreeviewFun(this.MySqlList);
-                this.GetMySqlInfo();
+                if (comboBoxSelectIndexFun == 0)
+                {
+                    this.control.ClearTreeviewFun(this.MySqlList);
+                    this.GetMySqlInfo();
+                }
+                else if (comboBoxSelectIndexFun == 1)
+                {
+                    this.control.ClearTreeviewFun(this.MssqlList);
+                    this.GetMsSqlInfo();
+                }
             }
-            else if (comboBoxSelectIndexFun == 1)
+            finally
             {
-                this.control.ClearTreeviewFun(this.MssqlList);
-                this.GetMsSqlInfo();
+                // A check or query that throws still ends the load (RunWorkerCompleted shows the
+                // error), so the user can switch engines or retry.
+                this.control.SetControlVisibleFun(this.panelInit, false);
+                this.control.SetControlEnabledFun(this.cbSelectDB, true);
             }
-            this.control.SetControlEnabledFun(this.cbSelectDB, true);
         }
 
         /// <summary>
@@ -1007,17 +1016,38 @@ namespace Cysafen.Knight.Main4.KnightUserControls.DataManager
         private void backgroundWorker2_DoWork(object sender, DoWorkEventArgs e)
         {
             this.control.SetControlVisibleFun(this.panelmysqlinitInfo, true);
-            this.getMysqlInfo(this._DbName);
-            this.control.SetControlVisibleFun(this.panelmysqlinitInfo, false);
-            this.control.SetControlEnabledFun(this.MySqlList, true);
+            try
+            {
+                this.getMysqlInfo(this._DbName);
+            }
+            finally
+            {
+                this.control.SetControlVisibleFun(this.panelmysqlinitInfo, false);
+                this.control.SetControlEnabledFun(this.MySqlList, true);
+            }
         }
 
         private void backgroundWorker3_DoWork(object sender, DoWorkEventArgs e)
         {
             this.control.SetControlVisibleFun(this.panelgetMssqlInfo, true);
-            this.GetDbInfo(this._DbName);
-            this.control.SetControlVisibleFun(this.panelgetMssqlInfo, false);
-            this.control.SetControlEnabledFun(this.MssqlList, true);
+            try
+            {
+                this.GetDbInfo(this._DbName);
+            }
+            finally
+            {
+                this.control.SetControlVisibleFun(this.panelgetMssqlInfo, false);
+                this.control.SetControlEnabledFun(this.MssqlList, true);
+            }
+        }
+
+        private void backgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            // A load still running when the window closed fails on its disposed controls: no message.
+            if (e.Error != null && !this.IsDisposed)
+            {
+                MessageBox.Show("获取数据库信息失败：" + e.Error.Message);
+            }
         }
 
         /// <summary>
@@ -2257,14 +2287,17 @@ namespace Cysafen.Knight.Main4.KnightUserControls.DataManager
             // backgroundWorker1
             // 
             this.backgroundWorker1.DoWork += new System.ComponentModel.DoWorkEventHandler(this.backgroundWorker1_DoWork);
+            this.backgroundWorker1.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.backgroundWorker_RunWorkerCompleted);
             // 
             // backgroundWorker2
             // 
             this.backgroundWorker2.DoWork += new System.ComponentModel.DoWorkEventHandler(this.backgroundWorker2_DoWork);
+            this.backgroundWorker2.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.backgroundWorker_RunWorkerCompleted);
             // 
             // backgroundWorker3
             // 
             this.backgroundWorker3.DoWork += new System.ComponentModel.DoWorkEventHandler(this.backgroundWorker3_DoWork);
+            this.backgroundWorker3.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.backgroundWorker_RunWorkerCompleted);
             // 
             // linklabAutoBackList
             // 
