@@ -437,11 +437,10 @@ namespace Cysafen.Knight.Core.Common.Utility
             }
             try
             {
-                // Returns true whenever the command is started; netsh output is not checked, so a
-                // filter that is not present still reports success.
+                // netsh reports a filter it could not find (none with that spec, or one added with
+                // another protocol) as an "ERR IPsec[...]" line, as it does for a failed add.
                 string cmdsql = "netsh ipsec static delete filter filterlist=" + filterlistname + " dstaddr=me srcaddr=" + srcip + " dstport=" + dstport + "";
-                Security.RunDosCmd(cmdsql);
-                succ = true;
+                succ = Security.RunDosCmd(cmdsql).IndexOf("ERR IPsec", StringComparison.OrdinalIgnoreCase) < 0;
             }
             catch (Exception ex)
             {

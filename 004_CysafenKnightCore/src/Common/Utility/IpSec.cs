@@ -68,8 +68,7 @@ namespace Cysafen.Knight.Core.Common.Utility
             try
             {
                 string cmdsql = "netsh ipsec static delete filter filterlist=" + filterlistname + " dstaddr=" + dstAddr + " srcaddr=" + srcip + " dstport=" + dstport;
-                Security.RunDosCmd(cmdsql);
-                return true;
+                return Security.RunDosCmd(cmdsql).IndexOf("ERR IPsec", StringComparison.OrdinalIgnoreCase) < 0;
             }
             catch (Exception)
             {
