@@ -22,6 +22,8 @@ namespace Cysafen.Knight.Core.Database
         /// process.
         /// </summary>
         private static string _DBName;
+        [ThreadStatic]
+        private static SqlManager instance;
         private SqlConnection connection;
         public SqlManager(string connectionString)
         {
@@ -50,10 +52,17 @@ namespace Cysafen.Knight.Core.Database
         {
             get
             {
-                // Every access builds a new manager and so a new connection. DBName is spliced in
-                // as is: server srv with DBName Shop gives "Data Source=srv;Initial
+                // Each thread keeps one manager, so its connection is reused (and reopened by
+                // Connection when DBName changes) instead of a new one per access. DBName is
+                // spliced in as is: server srv with DBName Shop gives "Data Source=srv;Initial
                 // Catalog=Shop;Integrated Security=True".
-                return new SqlManager(string.Format("Data Source={0};Initial Catalog=" + DBName + ";Integrated Security=True", DataBaseUtility.GetMSSQLSVREXPInstanceName()));
+                string connectionString = string.Format("Data Source={0};Initial Catalog=" + DBName + ";Integrated Security=True", DataBaseUtility.GetMSSQLSVREXPInstanceName());
+                if (instance == null)
+                {
+                    instance = new SqlManager(connectionString);
+                }
+                instance.ConnectionString = connectionString;
+                return instance;
             }
         }
 
