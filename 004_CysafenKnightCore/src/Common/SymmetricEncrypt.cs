@@ -194,8 +194,9 @@ namespace Cysafen.Knight.Core.Common
         /// <returns></returns>
         public string Decrypt(string encryptedString, SymmetricEncryptType encryptionType)
         {
+            // Through the property, so a new type also gets its own provider (with a new key and IV).
+            EncryptionType = encryptionType;
             strEncryptedString = encryptedString;
-            this.encryptionType = encryptionType;
             return Decrypt();
         }
 
@@ -239,8 +240,8 @@ namespace Cysafen.Knight.Core.Common
         /// <returns></returns>
         public string Encrypt(string originalString, SymmetricEncryptType encryptionType)
         {
+            EncryptionType = encryptionType;
             strOriginalString = originalString;
-            this.encryptionType = encryptionType;
             return Encrypt();
         }
 
